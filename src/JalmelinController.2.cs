@@ -8,6 +8,8 @@ using ImageControClass;
 using ImageVariableClass;
 using StringLookup;
 
+namespace velbevik
+{
 public partial class JalmelinController : ImageControCs
 {
     public void Read_Di_parameters(int CameraName, out double Upper_Limit, out double List_Lower_Limit,out double Upper_Limit1, out double List_Lower_Limit1,out double k)
@@ -114,8 +116,7 @@ public partial class JalmelinController : ImageControCs
     }
     public void Save_Date_Name_Mes(string NamePath,string Name, string NameDate)
     {
-        // Writes to a file under NamePath using a different table entry from Read_Date_Name_Mes,
-        // which reads through the section and file built from entry 120.
+        // Writes to the file under NamePath that Read_Date_Name_Mes reads, built from entry 1610.
         Global.str2 = NamePath + StringTable.n42l1K1md(1610);
         Global.strOne2 = System.IO.Path.GetFileNameWithoutExtension(Global.str2);
         Global.WriteIni(Global.strOne2, Name, NameDate.ToString(), Global.str2);
@@ -127,7 +128,7 @@ public partial class JalmelinController : ImageControCs
         {
             // Only Global.strOne is passed to ContentReader; the path in Global.str is not used
             // here.
-            Global.str = NamePath + StringTable.n42l1K1md(120);
+            Global.str = NamePath + StringTable.n42l1K1md(1610);
             Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
             NameDate = Convert.ToString(Global.ContentReader(Global.strOne, Name, ""));
         }
@@ -443,11 +444,12 @@ public partial class JalmelinController : ImageControCs
             mRow1[3] = (double)mDataVariables.hv_MetParameter[1].TupleSelect(3);
             base.Distance_Sl_2D(WindowHandle, mRow, mRow1, 1, 100, 400, m_Edge_Parameter2.K,
                 m_Edge_Parameter2.Measurement1_Lower_Limit, m_Edge_Parameter2.Measurement1_Upper_Limit,
-                out m_Edge_Parameter2.Out_Measurement1_Distance, out m_Edge_Parameter2.Test1_OK_NG);
+                ref m_Edge_Parameter2.Out_Measurement1_Distance, ref m_Edge_Parameter2.Test1_OK_NG);
         }
         catch (System.Exception)
         {
 
         }
     }
+}
 }

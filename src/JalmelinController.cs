@@ -9,6 +9,8 @@ using ImageControClass;
 using System.Net.Sockets;
 
 
+namespace velbevik
+{
 public partial class JalmelinController : ImageControClass.ImageControCs
 {
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -278,6 +280,9 @@ public partial class JalmelinController : ImageControClass.ImageControCs
         mDataVariables.List_Set_Features_Min.RemoveAt(m_Select);
         mDataVariables.List_Set_Features_Max.RemoveAt(m_Select);
         mDataVariables.P_str_List_Location_Light_Aisle1.RemoveAt(m_Select);
+        mDataVariables.Location_Rec1_Area.RemoveAt(m_Select);
+        mDataVariables.Location_Rec2_Template_num1.RemoveAt(m_Select);
+        mDataVariables.P_str_List_Affine_Rectangle.RemoveAt(m_Select);
     }
     //定位的 矩形1创建
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -498,4 +503,5 @@ public partial class JalmelinController : ImageControClass.ImageControCs
         mDataVariables.List_ModelID[m_Select] = mDataVariables.hv_ModelID;
     }
 
+}
 }

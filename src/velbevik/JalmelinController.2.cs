@@ -2,7 +2,7 @@ using ACCESS;
 using DataVariables1;
 using DSELight;
 using Global1;
-using halcondotnet;
+using HalconDotNet;
 using HalconMdI;
 using ImageControClass;
 using ImageVariableClass;
@@ -120,9 +120,8 @@ namespace velbevik
 			{
 				MessageBox.Show("ERR:", "MESSAGE INFO", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
-			// Only a card return code of exactly 1 yields 1. Success (0) and every other error
-			// code both yield 0, so callers cannot tell them apart.
-			bool flag2 = num == 1;
+			// Every error code yields 1; success (0) yields 0.
+			bool flag2 = num != 0;
 			int result;
 			if (flag2)
 			{
@@ -409,7 +408,7 @@ namespace velbevik
 			int result2;
 			if (flag)
 			{
-				// A home status of 0 maps to 0 and 1 maps to 1. Every other value maps to 3.
+				// A home status of 0 maps to 0, 1 to 1 and 2 to 2. Every other value maps to 3.
 				result2 = 0;
 			}
 			else
@@ -421,7 +420,7 @@ namespace velbevik
 				}
 				else
 				{
-					bool flag3 = result == 1;
+					bool flag3 = result == 2;
 					if (flag3)
 					{
 						result2 = 2;

@@ -549,7 +549,7 @@ namespace velbevik
     public void Delete_Select(Shape_Matching mDataVariables)
     {
       // The count is lowered before the removals. Every list must lose the same index so the lists
-      // stay aligned, but List_int_Set_OK is not included among the lists removed here.
+      // stay aligned.
       mDataVariables.Count_Location_Tool--;
       // Select_Location_Tool is left unchanged. After the last tool is deleted it points past the
       // end, and the next indexed access throws.
@@ -570,7 +570,7 @@ namespace velbevik
       mDataVariables.P_str_List_Location_Light_Aisle1.RemoveAt(SelectIndex);
       mDataVariables.P_str_List_Location_Mark_X.RemoveAt(SelectIndex);
       mDataVariables.P_str_List_Location_Mark_Y.RemoveAt(SelectIndex);
-
+      mDataVariables.List_int_Set_OK.RemoveAt(SelectIndex);
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void drawing_Rec1_Region(HObject mMani_Image, HWindow WindowHandle, Shape_Matching mDataVariables)

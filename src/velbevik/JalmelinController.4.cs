@@ -12,7 +12,7 @@ using DataVariables1;
 using ImageVariableClass;
 using Global1;
 using ACCESS;
-using TcpIpPront;
+using TcpIpPront1;
 
 using DSELight;
 

@@ -9,7 +9,7 @@ using ImageControClass;
 using DataVariables1;
 using DSELight;
 using ACCESS;
-using TcpIpPront;
+using TcpIpPront1;
 using ImageVariableClass;
 using Global1;
 namespace velbevik

@@ -30,6 +30,16 @@ namespace velbevik
         private int stateCode;
         private object logLock;
 
+        public JalmelinController()
+        {
+            m_Data = new DataVariables();
+            LightController = new DLightVerA();
+            tcpClient = new TcpIpPront();
+            plcClient = new TcpIpPront();
+            accessDatabase = new Access();
+            logLock = new object();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void delegate_Piner_Form_Control(Panel mPanel, Form hWindow_Mdi)
         {

@@ -64,7 +64,7 @@ namespace velbevik
                     mDataVariables.Rec2_Template_num1.column1,
                     mDataVariables.Rec2_Template_num1.phi,
                     mDataVariables.Rec2_Template_num1.length1,
-                    mDataVariables.Rec2_Template_num1.length2, "red", 1, out mDataVariables.Template_DrawID);
+                    mDataVariables.Rec2_Template_num1.length2, "red", 1, ref mDataVariables.Template_DrawID);
         }
 
 
@@ -90,7 +90,7 @@ namespace velbevik
             // this relies on Select_Tool being 0.
             Get_drawing_object_rectangle2_user1(mDataVariables.Template_DrawID, Select_Tool, ref List_Template);//找出在畫面上搞的位置
 
-            Rectangle2template(WindowHandle, List_Template, Select_Tool, out mDataVariables.Rectangle);//秀出來
+            Rectangle2template(WindowHandle, List_Template, Select_Tool, ref mDataVariables.Rectangle);//秀出來
 
             // Clears the drawing only after the rectangle has been read and converted; clearing
             // earlier would lose the user's edit.
@@ -135,7 +135,7 @@ namespace velbevik
                                       mShape_Matching.Location_Out_hv_Row,
                                       mShape_Matching.Location_Out_hv_Column,
                                       mShape_Matching.Location_Out_hv_Angle,
-                                      out mShape_Matching.OutRectangle_AffineTrans);
+                                      ref mShape_Matching.OutRectangle_AffineTrans);
 
                 Find_Barcode_Defect_One(WindowHandle, mMani_Image,
                                   mShape_Matching.OutRectangle_AffineTrans,

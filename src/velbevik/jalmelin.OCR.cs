@@ -57,7 +57,7 @@ namespace velbevik
                     mDataVariables.Rec2_Template_num1.column1,
                     mDataVariables.Rec2_Template_num1.phi,
                     mDataVariables.Rec2_Template_num1.length1,
-                    mDataVariables.Rec2_Template_num1.length2, "red", 1, out mDataVariables.Template_DrawID);
+                    mDataVariables.Rec2_Template_num1.length2, "red", 1, ref mDataVariables.Template_DrawID);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -78,7 +78,7 @@ namespace velbevik
             List_Template[0] = mDataVariables.Rec2_Template_num1;//把檢測區放進去
             Get_drawing_object_rectangle2_user1(mDataVariables.Template_DrawID, Select_Tool, ref List_Template);//找出在畫面上搞的位置
 
-            Rectangle2template(WindowHandle, List_Template, Select_Tool, out mDataVariables.Rectangle);//秀出來
+            Rectangle2template(WindowHandle, List_Template, Select_Tool, ref mDataVariables.Rectangle);//秀出來
 
             // The drawing object is cleared after the region is built, so a new draw is needed to
             // edit again.
@@ -133,7 +133,7 @@ namespace velbevik
                                       mShape_Matching.Location_Out_hv_Row,
                                       mShape_Matching.Location_Out_hv_Column,
                                       mShape_Matching.Location_Out_hv_Angle,
-                                      out mShape_Matching.OutRectangle_AffineTrans);
+                                      ref mShape_Matching.OutRectangle_AffineTrans);
 
                 Region_Defect(WindowHandle, mMani_Image,
                     mShape_Matching.OutRectangle_AffineTrans,

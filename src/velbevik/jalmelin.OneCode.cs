@@ -28,7 +28,7 @@ namespace velbevik
                     mDataVariables.One_Code_Rec2_Template_num1[Select_QR_Code_Tool].column1,
                     mDataVariables.One_Code_Rec2_Template_num1[Select_QR_Code_Tool].phi,
                     mDataVariables.One_Code_Rec2_Template_num1[Select_QR_Code_Tool].length1,
-                    mDataVariables.One_Code_Rec2_Template_num1[Select_QR_Code_Tool].length2, "red", 1, out mDataVariables.One_Code_Template_DrawID);
+                    mDataVariables.One_Code_Rec2_Template_num1[Select_QR_Code_Tool].length2, "red", 1, ref mDataVariables.One_Code_Template_DrawID);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Get_One_Code_Template_rectangle1(HObject mMani_Image, HWindow WindowHandle, One_Code mDataVariables)
@@ -41,7 +41,7 @@ namespace velbevik
 
             Clear_drawing_object_user1(ref mDataVariables.One_Code_Template_DrawID);
 
-            Rectangle2template(WindowHandle, mDataVariables.One_Code_Rec2_Template_num1, Select_One_Code_Tool, out mDataVariables.One_Code_Rectangle);
+            Rectangle2template(WindowHandle, mDataVariables.One_Code_Rec2_Template_num1, Select_One_Code_Tool, ref mDataVariables.One_Code_Rectangle);
 
             // Stores the displayed region per tool; Find_One_Code reads it from this list, not
             // from One_Code_Rectangle.

@@ -48,7 +48,7 @@ namespace velbevik
                     mDataVariables.QR_Code_Rec2_Template_num1[Select_QR_Code_Tool].column1,
                     mDataVariables.QR_Code_Rec2_Template_num1[Select_QR_Code_Tool].phi,
                     mDataVariables.QR_Code_Rec2_Template_num1[Select_QR_Code_Tool].length1,
-                    mDataVariables.QR_Code_Rec2_Template_num1[Select_QR_Code_Tool].length2, "red", 1, out mDataVariables.QR_Code_Template_DrawID);
+                    mDataVariables.QR_Code_Rec2_Template_num1[Select_QR_Code_Tool].length2, "red", 1, ref mDataVariables.QR_Code_Template_DrawID);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -66,7 +66,7 @@ namespace velbevik
 
             Clear_drawing_object_user1(ref mDataVariables.QR_Code_Template_DrawID);
 
-            Rectangle2template(WindowHandle, mDataVariables.QR_Code_Rec2_Template_num1, Select_QR_Code_Tool, out mDataVariables.QR_Code_Rectangle);
+            Rectangle2template(WindowHandle, mDataVariables.QR_Code_Rec2_Template_num1, Select_QR_Code_Tool, ref mDataVariables.QR_Code_Rectangle);
 
             // Search methods read the region from this list, so it must be updated after each
             // edit.
@@ -99,7 +99,7 @@ namespace velbevik
                                       mShape_Matching.Location_Out_hv_Row,
                                       mShape_Matching.Location_Out_hv_Column,
                                       mShape_Matching.Location_Out_hv_Angle,
-                                      out mShape_Matching.OutRectangle_AffineTrans);
+                                      ref mShape_Matching.OutRectangle_AffineTrans);
 
                 Disp_rectangle1N4(WindowHandle,
                        mShape_Matching.OutRectangle_AffineTrans,
@@ -138,7 +138,7 @@ namespace velbevik
 
             mDataVariables.P_str_List_QR_Code_Test_OK_NG[Select_QR_Code_Tool] = true;
 
-            Rectangle2template_D(WindowHandle, mDataVariables.Rectangle1, SelectToo, fontsize, str_Message, out mDataVariables.QR_Code_Rectangle);
+            Rectangle2template_D(WindowHandle, mDataVariables.Rectangle1, SelectToo, fontsize, str_Message, ref mDataVariables.QR_Code_Rectangle);
 
             mDataVariables.P_str_List_QR_Code_Rectangle[Select_QR_Code_Tool] = mDataVariables.QR_Code_Rectangle;
         }
