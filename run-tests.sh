@@ -2,7 +2,7 @@
 # Installs what is missing (as root), builds everything and runs the tests under Mono and Xvfb.
 set -e
 cd "$(dirname "$0")"
-packages="mono-runtime mono-devel libmono-system-xml-linq4.0-cil libmono-system-windows-forms4.0-cil libmono-system-drawing4.0-cil libgdiplus xvfb xauth"
+packages="fonts-dejavu-core mono-runtime mono-devel libmono-system-xml-linq4.0-cil libmono-system-windows-forms4.0-cil libmono-system-drawing4.0-cil libgdiplus xvfb xauth"
 if ! dpkg -s $packages >/dev/null 2>&1; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $packages >/dev/null

@@ -18,10 +18,10 @@ namespace Global1
         private static readonly object fileLock = new object();
         private static readonly Encoding utf8 = new UTF8Encoding(false);
 
-        /// <summary>The application folder, ending with a separator.</summary>
+        /// <summary>The application folder (the one holding this library), ending with a separator.</summary>
         public static string gGetDirPath1ress()
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string dir = Path.GetDirectoryName(typeof(Global).Assembly.Location);
             return dir.EndsWith(Path.DirectorySeparatorChar.ToString()) ? dir : dir + Path.DirectorySeparatorChar;
         }
 

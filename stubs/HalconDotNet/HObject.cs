@@ -32,18 +32,21 @@ namespace HalconDotNet
     internal sealed class HImage : HIconic
     {
         internal readonly int Width, Height;
-        internal readonly byte[] Gray;
+        internal readonly byte[][] Channels;
         internal HRegion Domain;
 
         internal HImage(int width, int height, byte[] gray = null, HRegion domain = null)
+            : this(width, height, new[] { gray ?? new byte[width * height] }, domain) { }
+
+        internal HImage(int width, int height, byte[][] channels, HRegion domain = null)
         {
-            Width = width; Height = height;
-            Gray = gray ?? new byte[width * height];
+            Width = width; Height = height; Channels = channels;
             Domain = domain ?? HRegion.Rectangle(0, 0, height - 1, width - 1);
         }
 
+        internal byte[] Gray => Channels[0];
         internal byte this[int row, int col] => Gray[row * Width + col];
-        internal HImage WithDomain(HRegion domain) => new HImage(Width, Height, Gray, domain.Clip(Width, Height));
+        internal HImage WithDomain(HRegion domain) => new HImage(Width, Height, Channels, domain.Clip(Width, Height));
         internal override HRegion AsRegion() => Domain;
     }
 
@@ -113,5 +116,32 @@ namespace HalconDotNet
 
         internal HRegion Clip(int width, int height) => Intersection(Rectangle(0, 0, height - 1, width - 1));
         internal override HRegion AsRegion() => this;
+
+        internal HashSet<long> PixelSet() => new HashSet<long>(Pixels.Select(p => Key(p.Row, p.Col)));
+        internal static long Key(int row, int col) => ((long)row << 32) | (uint)col;
+
+        internal IEnumerable<(int Row, int Col)> Boundary()
+        {
+            HashSet<long> set = PixelSet();
+            return Pixels.Where(p => !set.Contains(Key(p.Row - 1, p.Col)) || !set.Contains(Key(p.Row + 1, p.Col))
+                || !set.Contains(Key(p.Row, p.Col - 1)) || !set.Contains(Key(p.Row, p.Col + 1)));
+        }
+    }
+
+    internal sealed class HXld : HIconic
+    {
+        internal readonly List<(double Row, double Col)> Points;
+        internal HXld(IEnumerable<(double Row, double Col)> points) { Points = points.ToList(); }
+        internal override HRegion AsRegion() => HRegion.FromPixels(Points.Select(p => ((int)Math.Round(p.Row), (int)Math.Round(p.Col))));
+    }
+
+    // A drawing object: a shape with parameters that a window shows until it is cleared.
+    internal sealed class HDrawingObject
+    {
+        internal readonly string Type;
+        internal readonly Dictionary<string, HTuple> Params = new Dictionary<string, HTuple>();
+        internal HWindow Window;
+        internal bool Cleared;
+        internal HDrawingObject(string type) { Type = type; }
     }
 }

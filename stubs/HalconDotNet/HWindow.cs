@@ -1,7 +1,9 @@
-// Stand-in for MVTec HALCON's HalconDotNet.HWindow and HWindowControl: a window records what is shown
-// on it as a grey canvas and a list of texts; a "buffer" window needs no display.
+// Stand-in for MVTec HALCON's HalconDotNet.HWindow and HWindowControl: a window paints what is shown
+// on it into an RGB canvas and keeps the texts; a "buffer" window needs no display and has no mouse.
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace HalconDotNet
@@ -9,10 +11,14 @@ namespace HalconDotNet
     public class HWindow
     {
         internal readonly int Width, Height;
-        internal readonly byte[] Canvas;
+        internal readonly byte[][] Canvas;
         internal readonly List<string> Texts = new List<string>();
         internal readonly HWindowControl Control;
         internal int PartRow1, PartCol1, PartRow2, PartCol2;
+        internal Color Color = Color.White;
+        internal bool Fill = true;
+        internal int FontSize = 12;
+        internal readonly List<HDrawingObject> DrawingObjects = new List<HDrawingObject>();
 
         public HWindow(int row, int column, int width, int height, HTuple fatherWindow, string mode, string machine)
             : this(width, height, null) { }
@@ -20,20 +26,132 @@ namespace HalconDotNet
         internal HWindow(int width, int height, HWindowControl control)
         {
             Width = Math.Max(1, width); Height = Math.Max(1, height); Control = control;
-            Canvas = new byte[Width * Height];
+            Canvas = new[] { new byte[Width * Height], new byte[Width * Height], new byte[Width * Height] };
             PartRow2 = Height - 1; PartCol2 = Width - 1;
         }
 
         internal static HWindow Of(HTuple handle) =>
             handle.Length == 1 && handle.Values[0] is HWindow w ? w : throw new HOperatorException("invalid window handle");
 
-        internal HImage Dump() => new HImage(Width, Height, (byte[])Canvas.Clone());
+        internal HImage Dump() => new HImage(Width, Height, Canvas.Select(c => (byte[])c.Clone()).ToArray());
+
+        double ScaleRow => Height / (double)(PartRow2 - PartRow1 + 1);
+        double ScaleCol => Width / (double)(PartCol2 - PartCol1 + 1);
+
+        internal void Clear()
+        {
+            foreach (byte[] c in Canvas) Array.Clear(c, 0, c.Length);
+            Texts.Clear();
+        }
+
+        void Set(int wr, int wc, Color color)
+        {
+            if (wr < 0 || wc < 0 || wr >= Height || wc >= Width) return;
+            int i = wr * Width + wc;
+            Canvas[0][i] = color.R; Canvas[1][i] = color.G; Canvas[2][i] = color.B;
+        }
+
+        // Paints image pixels (r, c) into the window cells that the part maps them onto.
+        void PaintPixels(IEnumerable<(int Row, int Col)> pixels, Func<int, int, Color> colorAt)
+        {
+            double sr = ScaleRow, sc = ScaleCol;
+            foreach (var (r, c) in pixels)
+            {
+                int r0 = (int)Math.Floor((r - PartRow1) * sr), r1 = Math.Max(r0 + 1, (int)Math.Floor((r + 1 - PartRow1) * sr));
+                int c0 = (int)Math.Floor((c - PartCol1) * sc), c1 = Math.Max(c0 + 1, (int)Math.Floor((c + 1 - PartCol1) * sc));
+                if (r1 <= 0 || c1 <= 0 || r0 >= Height || c0 >= Width) continue;
+                Color color = colorAt(r, c);
+                for (int wr = r0; wr < r1; wr++)
+                    for (int wc = c0; wc < c1; wc++) Set(wr, wc, color);
+            }
+        }
+
+        internal void Display(HIconic item)
+        {
+            if (item is HImage im)
+            {
+                byte[] red = im.Channels[0], green = im.Channels[Math.Min(1, im.Channels.Length - 1)], blue = im.Channels[im.Channels.Length - 1];
+                PaintPixels(im.Domain.Pixels, (r, c) => { int i = r * im.Width + c; return Color.FromArgb(red[i], green[i], blue[i]); });
+            }
+            else if (item is HXld xld)
+                PaintPixels(xld.Points.Select(p => ((int)Math.Round(p.Row), (int)Math.Round(p.Col))), (r, c) => Color);
+            else
+            {
+                HRegion region = item.AsRegion();
+                PaintPixels(Fill ? region.Pixels : region.Boundary(), (r, c) => Color);
+            }
+        }
+
+        internal void Text(string text, double row, double col, bool imageCoordinates, Color color, bool box)
+        {
+            Texts.Add(text);
+            int wr = imageCoordinates ? (int)((row - PartRow1) * ScaleRow) : (int)row;
+            int wc = imageCoordinates ? (int)((col - PartCol1) * ScaleCol) : (int)col;
+            using (var font = new Font(FontFamily.GenericSansSerif, FontSize, GraphicsUnit.Pixel))
+            using (var measure = new Bitmap(1, 1))
+            {
+                SizeF size;
+                using (Graphics g = Graphics.FromImage(measure)) size = g.MeasureString(text, font);
+                using (var bmp = new Bitmap(Math.Max(1, (int)Math.Ceiling(size.Width)), Math.Max(1, (int)Math.Ceiling(size.Height))))
+                {
+                    using (Graphics g = Graphics.FromImage(bmp))
+                    {
+                        g.Clear(Color.Black);
+                        g.DrawString(text, font, Brushes.White, 0, 0);
+                    }
+                    for (int y = 0; y < bmp.Height; y++)
+                        for (int x = 0; x < bmp.Width; x++)
+                        {
+                            int ink = bmp.GetPixel(x, y).R;
+                            if (ink > 127) Set(wr + y, wc + x, color);
+                            else if (box) Set(wr + y, wc + x, Color.LightGray);
+                        }
+                }
+            }
+        }
+
+        internal (double Row, double Col, int Button) Mouse()
+        {
+            if (Control == null) throw new HOperatorException("no mouse in a buffer window");
+            if (!Control.InvokeRequired) Application.DoEvents();
+            var (x, y, button) = Control.MouseState();
+            return (PartRow1 + y / ScaleRow, PartCol1 + x / ScaleCol, button);
+        }
+
+        // Waits for the user's mouse on the control showing this window.
+        internal (double Row, double Col, int Button) WaitMouse(Func<int, bool> until)
+        {
+            while (true)
+            {
+                var m = Mouse();
+                if (until(m.Button)) return m;
+                System.Threading.Thread.Sleep(5);
+            }
+        }
     }
 
     public class HWindowControl : UserControl
     {
         HWindow window;
+        int mouseX, mouseY, mouseButton;
+        readonly object mouseLock = new object();
 
         public HWindow HalconWindow => window ?? (window = new HWindow(Math.Max(1, Width), Math.Max(1, Height), this));
+
+        internal (int X, int Y, int Button) MouseState()
+        {
+            lock (mouseLock) return (mouseX, mouseY, mouseButton);
+        }
+
+        static int Code(MouseButtons b) => (b & MouseButtons.Left) != 0 ? 1 : (b & MouseButtons.Middle) != 0 ? 2 : (b & MouseButtons.Right) != 0 ? 4 : 0;
+
+        void Track(MouseEventArgs e, int button)
+        {
+            lock (mouseLock) { mouseX = e.X; mouseY = e.Y; mouseButton = button; }
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e) { Track(e, Code(e.Button)); base.OnMouseMove(e); }
+        protected override void OnMouseDown(MouseEventArgs e) { Track(e, Code(e.Button)); base.OnMouseDown(e); }
+        protected override void OnMouseUp(MouseEventArgs e) { Track(e, 0); base.OnMouseUp(e); }
     }
 }

@@ -1,0 +1,47 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using HalconDotNet;
+
+namespace Security.Tests
+{
+    // Test images drawn with System.Drawing and read through read_image; pixels read back from files.
+    static class Images
+    {
+        public static HObject Make(int width, int height, int background, Action<Graphics> draw = null)
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
+            using (var bmp = new Bitmap(width, height, PixelFormat.Format24bppRgb))
+            {
+                using (Graphics g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(Color.FromArgb(background, background, background));
+                    draw?.Invoke(g);
+                }
+                bmp.Save(path, ImageFormat.Png);
+            }
+            HOperatorSet.ReadImage(out HObject image, path);
+            File.Delete(path);
+            return image;
+        }
+
+        public static Brush Grey(int value) => new SolidBrush(Color.FromArgb(value, value, value));
+
+        public static Bitmap Load(string path)
+        {
+            using (var file = new Bitmap(path)) return new Bitmap(file);
+        }
+
+        public static Bitmap Pixels(HObject image)
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
+            HOperatorSet.WriteImage(image, "png", 0, path);
+            Bitmap bmp = Load(path);
+            File.Delete(path);
+            return bmp;
+        }
+
+        public static HWindow Window(int width, int height) => new HWindow(0, 0, width, height, 0, "buffer", "");
+    }
+}
