@@ -29,7 +29,7 @@ namespace HalconDotNet
         internal abstract HRegion AsRegion();
     }
 
-    internal sealed class HImage : HIconic
+    internal sealed partial class HImage : HIconic
     {
         internal readonly int Width, Height;
         internal readonly byte[][] Channels;
@@ -56,7 +56,7 @@ namespace HalconDotNet
         internal HRun(int row, int c0, int c1) { Row = row; C0 = c0; C1 = c1; }
     }
 
-    internal sealed class HRegion : HIconic
+    internal sealed partial class HRegion : HIconic
     {
         internal readonly List<HRun> Runs;
 

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace HalconDotNet
 {
-    public class HTuple
+    public partial class HTuple
     {
         internal readonly List<object> Values;
 

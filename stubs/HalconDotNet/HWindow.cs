@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace HalconDotNet
 {
-    public class HWindow
+    public partial class HWindow
     {
         internal readonly int Width, Height;
         internal readonly byte[][] Canvas;
