@@ -401,8 +401,7 @@ public partial class JalmelinController : ImageControCs
         try
         {
             int aSelect_Tool = mDataVariables.Select_Tool;
-            // Both the per-tool flag and Test_Ok_NG start true, but only Test_Ok_NG is reset to
-            // false on success; the per-tool entry stays true even when the measurement completes.
+            // Both the per-tool flag and Test_Ok_NG start true and are reset to false on success.
             mDataVariables.Test_Ok_NG_Array[aSelect_Tool] = true;
             mDataVariables.Test_Ok_NG = true;
             // Results are written straight into the Select_Tool slot of hv_MetParameter and the
@@ -411,6 +410,7 @@ public partial class JalmelinController : ImageControCs
                 mDataVariables.List_hv_MetrologyHandle[aSelect_Tool],
                 mDataVariables.List_hv_ArrayMetro1[aSelect_Tool], out mDataVariables.hv_MetParameter[aSelect_Tool], out mDataVariables.Array_Average_Row[aSelect_Tool], out mDataVariables.Array_Average_Cow[aSelect_Tool]);
             mDataVariables.Test_Ok_NG = false;
+            mDataVariables.Test_Ok_NG_Array[aSelect_Tool] = false;
         }
         catch (System.Exception)
         {
@@ -423,7 +423,7 @@ public partial class JalmelinController : ImageControCs
         try
         {
             // Set to true before any work so that a failure anywhere in the try leaves the flag
-            // true; only the call to Distance_Sl_2D overwrites it through its out argument.
+            // true; only the call to Distance_Sl_2D overwrites it through its ref argument.
             m_Edge_Parameter2.Test1_OK_NG = true;
             // Only slots 0-3 are filled; indices 0/2 take averaged rows and 1/3 averaged columns
             // of tools 0 and 1, so both tools must have been measured by Find_Measurement_Center2D

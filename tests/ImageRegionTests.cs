@@ -12,13 +12,6 @@ namespace Security.Tests
 {
     public class ImageRegionTests
     {
-        // The station's window control with a user's mouse.
-        class UserWindow : HWindowControl
-        {
-            public void Press(MouseButtons button, int x, int y) => OnMouseDown(new MouseEventArgs(button, 1, x, y, 0));
-            public void Release(int x, int y) => OnMouseUp(new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
-        }
-
         static double[] AreaCenter(HObject region)
         {
             HOperatorSet.AreaCenter(region, out HTuple area, out HTuple row, out HTuple column);
@@ -124,20 +117,12 @@ namespace Security.Tests
             tool.Brush_Size = 5;
             using (var control = new UserWindow { Width = 100, Height = 80 })
             {
-                void Stroke(MouseButtons button, int x, int y) => Task.Run(() =>
-                {
-                    Thread.Sleep(50);
-                    control.Press(button, x, y);
-                    Thread.Sleep(50);
-                    control.Release(x, y);
-                });
-
-                Stroke(MouseButtons.Left, 60, 50);
+                control.Draw(MouseButtons.Left, (60, 50), (60, 50));
                 controller.Edit_Region_run2(image, control.HalconWindow, tool, true);
                 HOperatorSet.GenCircle(out HObject disc, 50, 60, 5);
                 Assert.Equal(400 + AreaCenter(disc)[0], AreaCenter(tool.Location_Union_Region_Thresold)[0]);
 
-                Stroke(MouseButtons.Right, 60, 50);
+                control.Draw(MouseButtons.Right, (60, 50), (60, 50));
                 controller.Edit_Region_run2(image, control.HalconWindow, tool, false);
                 Assert.Equal(new[] { 400.0, 19.5, 19.5 }, AreaCenter(tool.Location_Union_Region_Thresold));
             }

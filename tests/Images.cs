@@ -2,6 +2,9 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using HalconDotNet;
 
 namespace Security.Tests
@@ -43,5 +46,21 @@ namespace Security.Tests
         }
 
         public static HWindow Window(int width, int height) => new HWindow(0, 0, width, height, 0, "buffer", "");
+    }
+
+    // The station's window control with a user's mouse, played from another thread: the button goes down at
+    // the first point, up at the second, and so on.
+    class UserWindow : HWindowControl
+    {
+        public Task Draw(MouseButtons button, params (int X, int Y)[] points) => Task.Run(() =>
+        {
+            for (int i = 0; i < points.Length; i++)
+            {
+                Thread.Sleep(50);
+                var (x, y) = points[i];
+                if (i % 2 == 0) OnMouseDown(new MouseEventArgs(button, 1, x, y, 0));
+                else OnMouseUp(new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
+            }
+        });
     }
 }

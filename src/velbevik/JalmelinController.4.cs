@@ -464,8 +464,9 @@ namespace velbevik
                 mDataVariables.Location_Out_Test_Scores = 0;
 
 
-                // Unlike FindShapeModel_Count, the score tuple is not cleared here first, so a
-                // search that throws leaves the previous image's scores.
+                // As in FindShapeModel_Count, the score tuple is cleared so that a failed search
+                // does not leave the previous image's scores behind.
+                mDataVariables.HTuple_Location_Out_Test_Scores = new HTuple();
                 M_Jalmelin[0].FindShapeModelOut_Count(WindowHandle, mMani_Image, mDataVariables.P_str_List_Location_Rectangle[i_Loc_Algo_Count_Index], mDataVariables.P_str_List_Location_Angle_Start[i_Loc_Algo_Count_Index], mDataVariables.P_str_List_Location_Angle_Extent[i_Loc_Algo_Count_Index], mDataVariables.P_str_List_Location_ModelID[i_Loc_Algo_Count_Index], ref mDataVariables.Location_Out_hv_Row, ref mDataVariables.Location_Out_hv_Column, ref mDataVariables.Location_Out_hv_Angle, ref mDataVariables.HTuple_Location_Out_Test_Scores);
 
 
@@ -591,9 +592,8 @@ namespace velbevik
                 mDataVariables.Location_Out_Test_Scores = 0;
 
 
-                // Unlike FindShapeModelAffine, this uses the benchmark's template region at the
-                // selected tool index, not index 0.
-                AffineTransFormation(WindowHandle, mMani_Image, mFind_benchmark.P_str_List_Affine_Rectangle[i_Loc_Algo_Count_Index], mDataVariables.P_str_List_Location_Rectangle[i_Loc_Algo_Count_Index], mFind_benchmark.Location_Out_hv_Row, mFind_benchmark.Location_Out_hv_Column, mFind_benchmark.Location_Out_hv_Angle, ref mFind_benchmark.OutRectangle_AffineTrans);
+                // As in FindShapeModelAffine, the benchmark's reference rectangle is at index 0.
+                AffineTransFormation(WindowHandle, mMani_Image, mFind_benchmark.P_str_List_Affine_Rectangle[0], mDataVariables.P_str_List_Location_Rectangle[i_Loc_Algo_Count_Index], mFind_benchmark.Location_Out_hv_Row, mFind_benchmark.Location_Out_hv_Column, mFind_benchmark.Location_Out_hv_Angle, ref mFind_benchmark.OutRectangle_AffineTrans);
 
                 M_Jalmelin[0].FindShapeModelOut(WindowHandle, mMani_Image, mFind_benchmark.OutRectangle_AffineTrans, mDataVariables.P_str_List_Location_Angle_Start[i_Loc_Algo_Count_Index], mDataVariables.P_str_List_Location_Angle_Extent[i_Loc_Algo_Count_Index], mDataVariables.P_str_List_Location_ModelID[i_Loc_Algo_Count_Index], ref mDataVariables.Location_Out_hv_Row, ref mDataVariables.Location_Out_hv_Column, ref mDataVariables.Location_Out_hv_Angle, ref mDataVariables.Location_Out_Test_Scores);
 

@@ -20,7 +20,7 @@ namespace velbevik
                 // it. If an exception is thrown first, it stays true.
                 m_Edge_Parameter2.Test2_OK_NG = true;
                 double[] mFirst_Line = new double[10];
-                m_Edge_Parameter2.Test1_OK_NG = true;
+                m_Edge_Parameter2.Test2_OK_NG = true;
                 // The first line runs from averaged point 2 to averaged point 3, stored as row,
                 // column, row, column. The arrays have 10 slots, but only the first four are
                 // filled.

@@ -101,9 +101,8 @@ namespace velbevik
                                   "1_datacode_model108_126",
                                    "1_datacode_model18_32" };
 
-            // Runs over indices 0 to 5 only, so the seventh name is never used; QR_Code_ModelID
-            // needs at least six slots.
-            for (int i = 0; i < 6; i++)
+            // One model per name; QR_Code_ModelID needs a slot for each.
+            for (int i = 0; i < Code_Name.Length; i++)
             {
                 CreateDataCode2dModelH(Code_Name[i],
                                       "ecc200",

@@ -61,7 +61,7 @@ namespace HalconDotNet
             HWindow w = HWindow.Of(windowHandle);
             bool box = true;
             for (int i = 0; i < genParamName.Length; i++)
-                if (genParamName[i].S == "box") box = genParamValue[i].S == "true";
+                if (genParamName[i].S == "box") box = genParamValue[i].O is string value ? value == "true" : throw new HOperatorException("wrong value of box");
             string[] lines = stringVal.ToSArr();
             for (int i = 0; i < lines.Length; i++)
                 w.Text(lines[i], row.D + 16 * i, column.D, coordSystem.S == "image", ColorOf(color.ToSArr().First()), box);

@@ -198,7 +198,7 @@ namespace HalconDotNet
                 for (int c = cMin; c <= cMax; c++)
                 {
                     var (sr, sc) = Apply(inv, r, c);
-                    if (set.Contains(HRegion.Key((int)Math.Round(sr), (int)Math.Round(sc)))) pixels.Add((r, c));
+                    if (set.Contains(HRegion.Key((int)Math.Floor(sr + 0.5), (int)Math.Floor(sc + 0.5)))) pixels.Add((r, c));
                 }
             return HRegion.FromPixels(pixels);
         }
@@ -218,7 +218,7 @@ namespace HalconDotNet
                 for (int c = 0; c < im.Width; c++)
                 {
                     var (sr, sc) = Apply(inv, r, c);
-                    int ir = (int)Math.Round(sr), ic = (int)Math.Round(sc);
+                    int ir = (int)Math.Floor(sr + 0.5), ic = (int)Math.Floor(sc + 0.5);
                     if (ir < 0 || ic < 0 || ir >= im.Height || ic >= im.Width) continue;
                     for (int k = 0; k < channels.Length; k++) channels[k][r * im.Width + c] = im.Channels[k][ir * im.Width + ic];
                 }
