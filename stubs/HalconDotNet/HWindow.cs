@@ -133,21 +133,26 @@ namespace HalconDotNet
     public class HWindowControl : UserControl
     {
         HWindow window;
-        int mouseX, mouseY, mouseButton;
-        readonly object mouseLock = new object();
+        (int X, int Y, int Button) mouse;
+        readonly Queue<(int X, int Y, int Button)> events = new Queue<(int X, int Y, int Button)>();
 
         public HWindow HalconWindow => window ?? (window = new HWindow(Math.Max(1, Width), Math.Max(1, Height), this));
 
+        // Each read takes the next mouse event not yet read, so no press is lost between two reads.
         internal (int X, int Y, int Button) MouseState()
         {
-            lock (mouseLock) return (mouseX, mouseY, mouseButton);
+            lock (events)
+            {
+                if (events.Count > 0) mouse = events.Dequeue();
+                return mouse;
+            }
         }
 
         static int Code(MouseButtons b) => (b & MouseButtons.Left) != 0 ? 1 : (b & MouseButtons.Middle) != 0 ? 2 : (b & MouseButtons.Right) != 0 ? 4 : 0;
 
         void Track(MouseEventArgs e, int button)
         {
-            lock (mouseLock) { mouseX = e.X; mouseY = e.Y; mouseButton = button; }
+            lock (events) events.Enqueue((e.X, e.Y, button));
         }
 
         protected override void OnMouseMove(MouseEventArgs e) { Track(e, Code(e.Button)); base.OnMouseMove(e); }
