@@ -106,6 +106,30 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void Ncc_regions_drawn_by_the_user_or_given_as_values_become_the_tool_regions()
+        {
+            var controller = Station.New();
+            HObject image = Images.Make(120, 100, 20);
+            var tool = new Ncc_Matching();
+            controller.Int_Ncc_Parameter(tool, "grey");
+            using (var control = new UserWindow { Width = 120, Height = 100 })
+            {
+                control.Draw(MouseButtons.Left, (20, 10), (59, 39));
+                controller.Crate_Ncc_Region3(image, control.HalconWindow, tool, "search area");
+                Assert.Equal(new[] { 40.0 * 30, 24.5, 39.5 }, AreaCenter(tool.List_Region[0]));
+
+                // Centre, then the end of the long axis, then a point at the half width.
+                control.Draw(MouseButtons.Left, (60, 50), (80, 50), (60, 40), (60, 40));
+                controller.Crate_Ncc_Template_Region(image, control.HalconWindow, tool, "template");
+                Assert.Equal(new[] { 41.0 * 21, 50, 60 }, AreaCenter(tool.Region_ModelID));
+            }
+
+            tool.Rectangle1 = new HTuple(5, 6, 14, 25);
+            controller.Get_Ncc_Rectangle1_D(Images.Window(120, 100), tool, 14, "area");
+            Assert.Equal(new[] { 10.0 * 20, 9.5, 15.5 }, AreaCenter(tool.List_Region[0]));
+        }
+
+        [Fact]
         public void Brush_adds_and_erases_a_disc_where_the_user_presses()
         {
             var controller = Station.New();
