@@ -1,5 +1,5 @@
-// Stand-in for MVTec HALCON's HalconDotNet.HObject: a tuple of iconic objects. Images are grey byte
-// arrays with a domain, regions are sorted pixel runs, contours are point lists.
+// Stand-in for MVTec HALCON's HalconDotNet.HObject: a tuple of iconic objects. Images are grey or RGB byte
+// channels with a domain, regions are sorted pixel runs, contours are point lists.
 using System;
 using System.Collections.Generic;
 using System.Linq;
