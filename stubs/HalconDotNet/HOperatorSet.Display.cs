@@ -26,11 +26,6 @@ namespace HalconDotNet
             HWindow.Of(windowHandle).Fill = mode.S == "fill" ? true : mode.S == "margin" ? false : throw new HOperatorException("wrong draw mode " + mode.S);
         }
 
-        public static void SetLineWidth(HTuple windowHandle, HTuple width)
-        {
-            if (width.D < 1) throw new HOperatorException("wrong line width");
-        }
-
         public static void SetPart(HTuple windowHandle, HTuple row1, HTuple column1, HTuple row2, HTuple column2)
         {
             HWindow w = HWindow.Of(windowHandle);
@@ -43,11 +38,6 @@ namespace HalconDotNet
             var digits = System.Text.RegularExpressions.Regex.Match(font.S, @"\d+");
             if (!digits.Success || int.Parse(digits.Value) < 1) throw new HOperatorException("wrong font " + font.S);
             HWindow.Of(windowHandle).FontSize = int.Parse(digits.Value);
-        }
-
-        public static void ClearWindow(HTuple windowHandle)
-        {
-            HWindow.Of(windowHandle).Clear();
         }
 
         public static void DispObj(HObject objectVal, HTuple windowHandle)

@@ -161,11 +161,6 @@ namespace HalconDotNet
             imageScaled = new HObject(new HImage(im.Width, im.Height, channels, im.Domain));
         }
 
-        public static void HomMat2dIdentity(out HTuple homMat2DIdentity)
-        {
-            homMat2DIdentity = new HTuple(new[] { 1.0, 0, 0, 0, 1, 0 });
-        }
-
         public static void VectorAngleToRigid(HTuple row1, HTuple column1, HTuple angle1, HTuple row2, HTuple column2, HTuple angle2, out HTuple homMat2D)
         {
             double phi = angle2.D - angle1.D, cos = Math.Cos(phi), sin = Math.Sin(phi);

@@ -85,7 +85,6 @@ namespace HalconDotNet
         public static implicit operator long(HTuple t) => t.L;
         public static implicit operator double(HTuple t) => t.D;
         public static implicit operator string(HTuple t) => t.S;
-        public static explicit operator bool(HTuple t) => t.L != 0;
 
         static HTuple Each(HTuple a, HTuple b, Func<object, object, object> op)
         {

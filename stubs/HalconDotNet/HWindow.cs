@@ -38,12 +38,6 @@ namespace HalconDotNet
         double ScaleRow => Height / (double)(PartRow2 - PartRow1 + 1);
         double ScaleCol => Width / (double)(PartCol2 - PartCol1 + 1);
 
-        internal void Clear()
-        {
-            foreach (byte[] c in Canvas) Array.Clear(c, 0, c.Length);
-            Texts.Clear();
-        }
-
         void Set(int wr, int wc, Color color)
         {
             if (wr < 0 || wc < 0 || wr >= Height || wc >= Width) return;
