@@ -126,8 +126,6 @@ public partial class JalmelinController : ImageControCs
     {
         try
         {
-            // Only Global.strOne is passed to ContentReader; the path in Global.str is not used
-            // here.
             Global.str = NamePath + StringTable.n42l1K1md(1610);
             Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
             NameDate = Convert.ToString(Global.ContentReader(Global.strOne, Name, ""));
@@ -354,7 +352,7 @@ public partial class JalmelinController : ImageControCs
             // with the shared polarity, interpolation, count and selection settings; any failure
             // shows a message box and leaves the list entries unchanged.
             base.Create_Measurementcenter2_Ref(mDataVariables.Select_positive_negative, mDataVariables.Select_bicubic_bilinear_nearest_neighbor, mDataVariables.num_measures, mDataVariables.List_MeasureLength1[aSelect_Tool], mDataVariables.List_MeasureLength2[aSelect_Tool],
-               mDataVariables.List_MeasureSigma[aSelect_Tool], mDataVariables.List_MeasureThreshold[aSelect_Tool], mDataVariables.measure_select, out mDataVariables.hv_MetrologyHandle, out mDataVariables.hv_ArrayMetro1);
+               mDataVariables.List_MeasureSigma[aSelect_Tool], mDataVariables.List_MeasureThreshold[aSelect_Tool], mDataVariables.measure_select, ref mDataVariables.hv_MetrologyHandle, ref mDataVariables.hv_ArrayMetro1);
             mDataVariables.List_hv_MetrologyHandle[aSelect_Tool] = mDataVariables.hv_MetrologyHandle;
             mDataVariables.List_hv_ArrayMetro1[aSelect_Tool] = mDataVariables.hv_ArrayMetro1;
         }

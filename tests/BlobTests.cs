@@ -118,14 +118,16 @@ namespace Security.Tests
                 g.FillRectangle(Images.Grey(200), -20, -8, 40, 16);
             });
             HWindow window = Images.Window(160, 120);
-            Bolb tool = Tools(image, window, new[] { 30, 30, 0, 25, 25.0 }, new[] { 80, 110, 0, 35, 35.0 });
+            // The middle region holds no blob.
+            Bolb tool = Tools(image, window, new[] { 30, 30, 0, 25, 25.0 }, new[] { 30, 125, 0, 15, 15.0 }, new[] { 80, 110, 0, 35, 35.0 });
 
             c.Auto_Find_Bolb2(image, window, tool, new Shape_Matching());
 
-            double area = tool.P_str_List_Out_Scores[1];
+            double area = tool.P_str_List_Out_Scores[2];
             Assert.InRange(area, 600, 680);
-            Assert.Equal(new[] { "Rectangle2分数结果OK_1600%", "Rectangle2分数结果NG_" + area + "% 范围是否在 1~99" }, File.ReadAllLines(log));
-            Assert.Equal(new[] { true, false }, new[] { tool.Test_Ok_NG_Array[0], tool.Test_Ok_NG_Array[1] });
+            Assert.Equal(0.0, tool.P_str_List_Out_Scores[1]);
+            Assert.Equal(new[] { "Rectangle2分数结果OK_1600%", "Rectangle2分数结果NG_0% 范围是否在 1~99", "Rectangle2分数结果NG_" + area + "% 范围是否在 1~99" }, File.ReadAllLines(log));
+            Assert.Equal(new[] { true, false, false }, tool.Test_Ok_NG_Array.Take(3));
             Assert.InRange(tool.hv_Out1_AngleDeg.D, 28.5, 31.5);
             Assert.InRange(Math.Sin((tool.hv_Out2_AngleDeg.D - 30) * Math.PI / 180), -0.03, 0.03);
             Assert.InRange(tool.hv_Out_CoreRow.D, 79, 81);

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -181,6 +182,15 @@ namespace Security.Tests
                 }
             File.Delete(saved);
             File.Delete(errorImage);
+
+            // The format follows the name's extension.
+            foreach (var (extension, format) in new[] { (".jpeg", ImageFormat.Jpeg), (".tiff", ImageFormat.Tiff) })
+            {
+                controller.Save_Image_Mode(Part(), name + extension);
+                saved = Directory.GetFiles(Global1.Global.gGetSrveimageDirPath(), "*" + name + extension).Single();
+                using (var image = System.Drawing.Image.FromFile(saved)) Assert.Equal(format, image.RawFormat);
+                File.Delete(saved);
+            }
         }
 
         [Fact]

@@ -177,6 +177,17 @@ namespace Security.Tests
             controller.Find_Measurement_Center2D(image, window, tool);
             Assert.Equal(29.5, tool.Array_Average_Row[3], 3);
 
+            // Rebuilt with tool 3 measured last, selected tool 1 alone takes light-to-dark edges: the left edge.
+            tool.Select_positive_negative = "negative";
+            tool.Select_Tool = 1;
+            controller.Ref_2D_Measurement_Center(tool);
+            foreach (int i in new[] { 1, 3 })
+            {
+                tool.Select_Tool = i;
+                controller.Find_Measurement_Center2D(image, window, tool);
+            }
+            Assert.Equal(new[] { 39.5, 29.5 }, new[] { tool.Array_Average_Cow[1], tool.Array_Average_Row[3] }.Select(v => Math.Round(v, 3)));
+
             // Nothing to measure: NG.
             controller.Find_Measurement_Center2D(Images.Make(160, 120, 0), window, tool);
             Assert.True(tool.Test_Ok_NG && tool.Test_Ok_NG_Array[3]);

@@ -9,9 +9,8 @@ namespace ImageControClass
     public partial class ImageControCs
     {
         // The station's metrology model: each centre or 2D tool is one object in it, so an alignment moves
-        // them all with the part. hv_MetrologyObject is the object last created or measured.
+        // them all with the part.
         HTuple hv_MetrologyModel = new HTuple();
-        HTuple hv_MetrologyObject = new HTuple();
 
         // Edge pairs in a measure rectangle along the region's main axis; their widths, scaled by K.
         // The measure is made from the region each time, so the handle passed in is not used.
@@ -57,7 +56,6 @@ namespace ImageControClass
                 hv_MeasureLength1, hv_MeasureLength2, hv_MeasureSigma, hv_MeasureThreshold, new HTuple(), new HTuple(), out hv_ArrayMetro1);
             HOperatorSet.GenRectangle2(out ho_Rectangle, hv_Row, hv_Column, hv_Phi, hv_Length1, hv_Length2);
             disp_region(hv_WindowHandle, ho_Rectangle, "green");
-            hv_MetrologyObject = hv_ArrayMetro1;
             hv_MetrologyHandle = hv_MetrologyModel;
         }
 
@@ -70,20 +68,17 @@ namespace ImageControClass
             metrology_model_for(ho_Image);
             HOperatorSet.AddMetrologyObjectLineMeasure(hv_MetrologyModel, hv_Row1, hv_Column1, hv_Row2, hv_Column2,
                 hv_MeasureLength1, hv_MeasureLength2, hv_MeasureSigma, hv_MeasureThreshold, new HTuple(), new HTuple(), out hv_ArrayMetro1);
-            hv_MetrologyObject = hv_ArrayMetro1;
             hv_MetrologyHandle = hv_MetrologyModel;
         }
 
-        // Gives the object last created or measured new measure parameters.
-        public void Create_Measurementcenter2_Ref(HTuple hv_Select_positive_negative, HTuple hv_Select_bicubic_bilinear_nearest_neighbor, HTuple hv_num_measures, HTuple hv_MeasureLength1, HTuple hv_MeasureLength2, HTuple hv_MeasureSigma, HTuple hv_MeasureThreshold, HTuple hv_measure_select, out HTuple hv_MetrologyHandle, out HTuple hv_ArrayMetro1)
+        // Gives the metrology object hv_ArrayMetro1 of the model hv_MetrologyHandle new measure parameters.
+        public void Create_Measurementcenter2_Ref(HTuple hv_Select_positive_negative, HTuple hv_Select_bicubic_bilinear_nearest_neighbor, HTuple hv_num_measures, HTuple hv_MeasureLength1, HTuple hv_MeasureLength2, HTuple hv_MeasureSigma, HTuple hv_MeasureThreshold, HTuple hv_measure_select, ref HTuple hv_MetrologyHandle, ref HTuple hv_ArrayMetro1)
         {
             HTuple hv_ParamNames = new HTuple("measure_length1", "measure_length2", "measure_sigma", "measure_threshold",
                 "measure_transition", "measure_interpolation", "num_measures", "measure_select");
             HTuple hv_ParamValues = hv_MeasureLength1.TupleConcat(hv_MeasureLength2).TupleConcat(hv_MeasureSigma).TupleConcat(hv_MeasureThreshold)
                 .TupleConcat(hv_Select_positive_negative).TupleConcat(hv_Select_bicubic_bilinear_nearest_neighbor).TupleConcat(hv_num_measures).TupleConcat(hv_measure_select);
-            HOperatorSet.SetMetrologyObjectParam(hv_MetrologyModel, hv_MetrologyObject, hv_ParamNames, hv_ParamValues);
-            hv_MetrologyHandle = hv_MetrologyModel;
-            hv_ArrayMetro1 = hv_MetrologyObject;
+            HOperatorSet.SetMetrologyObjectParam(hv_MetrologyHandle, hv_ArrayMetro1, hv_ParamNames, hv_ParamValues);
         }
 
         // The centre of the reference region becomes the model's reference system.
@@ -109,7 +104,6 @@ namespace ImageControClass
             HTuple hv_Parameter, hv_Row, hv_Column;
             HObject ho_Contours, ho_Rectangle;
             HOperatorSet.ApplyMetrologyModel(ho_Image, hv_MetrologyHandle);
-            hv_MetrologyObject = hv_ArrayMetro1;
             HOperatorSet.GetMetrologyObjectResult(hv_MetrologyHandle, hv_ArrayMetro1, "all", "result_type", "all_param", out hv_Parameter);
             HOperatorSet.GetMetrologyObjectMeasures(out ho_Contours, hv_MetrologyHandle, hv_ArrayMetro1, "all", out hv_Row, out hv_Column);
             disp_region(hv_WindowHandle, ho_Contours, "yellow");
@@ -150,7 +144,6 @@ namespace ImageControClass
             HTuple hv_Row, hv_Column;
             HObject ho_Contours;
             HOperatorSet.ApplyMetrologyModel(ho_Image, hv_MetrologyHandle);
-            hv_MetrologyObject = hv_ArrayMetro1;
             HOperatorSet.GetMetrologyObjectMeasures(out ho_Contours, hv_MetrologyHandle, hv_ArrayMetro1, "all", out hv_Row, out hv_Column);
             HOperatorSet.GetMetrologyObjectResult(hv_MetrologyHandle, hv_ArrayMetro1, "all", "result_type", "all_param", out hv_MetParameter);
             disp_region(hv_WindowHandle, ho_Contours, "yellow");

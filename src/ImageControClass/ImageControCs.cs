@@ -70,7 +70,8 @@ namespace ImageControClass
         public void Save_Image(HObject ho_Image, HTuple hv_FileName)
         {
             string extension = System.IO.Path.GetExtension(hv_FileName.S).TrimStart('.').ToLowerInvariant();
-            HTuple hv_Format = extension == "png" || extension == "jpg" || extension == "tif" ? extension : "bmp";
+            HTuple hv_Format = extension == "jpg" || extension == "jpeg" ? "jpeg" : extension == "tif" || extension == "tiff" ? "tiff"
+                : extension == "png" ? "png" : "bmp";
             HOperatorSet.WriteImage(ho_Image, hv_Format, 0, hv_FileName);
         }
 

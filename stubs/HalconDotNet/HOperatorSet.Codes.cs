@@ -203,12 +203,18 @@ namespace HalconDotNet
             usedThreshold = threshold;
         }
 
-        // The rectangle of least area around each region's pixel centres (rotating calipers on the hull).
+        // The rectangle of least area around each region's pixel centres (rotating calipers on the hull);
+        // all 0 for an empty region.
         public static void SmallestRectangle2(HObject regions, out HTuple row, out HTuple column, out HTuple phi, out HTuple length1, out HTuple length2)
         {
             row = new HTuple(); column = new HTuple(); phi = new HTuple(); length1 = new HTuple(); length2 = new HTuple();
             foreach (HRegion region in regions.Regions)
             {
+                if (region.Area == 0)
+                {
+                    row.Values.Add(0.0); column.Values.Add(0.0); phi.Values.Add(0.0); length1.Values.Add(0.0); length2.Values.Add(0.0);
+                    continue;
+                }
                 var points = region.Runs.SelectMany(r => new[] { (Row: (double)r.Row, Col: (double)r.C0), (Row: (double)r.Row, Col: (double)r.C1) }).Distinct().ToList();
                 var hull = Hull(points);
                 var best = (Area: double.MaxValue, Row: 0.0, Col: 0.0, Phi: 0.0, L1: 0.0, L2: 0.0);
