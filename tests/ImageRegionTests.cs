@@ -115,6 +115,8 @@ namespace Security.Tests
             controller.Int_Ncc_Parameter(tool, "grey");
             using (var control = new UserWindow { Width = 120, Height = 100 })
             {
+                // A click made before the draw is not one of its corners.
+                control.Draw(MouseButtons.Left, (100, 90), (100, 90)).Wait();
                 control.Draw(MouseButtons.Left, (20, 10), (59, 39));
                 controller.Crate_Ncc_Region3(image, control.HalconWindow, tool, "search area");
                 Assert.Equal(new[] { 40.0 * 30, 24.5, 39.5 }, AreaCenter(tool.List_Region[0]));

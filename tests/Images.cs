@@ -48,18 +48,22 @@ namespace Security.Tests
         public static HWindow Window(int width, int height) => new HWindow(0, 0, width, height, 0, "buffer", "");
     }
 
-    // The station's window control with a user's mouse, played from another thread: the button goes down at
-    // the first point, up at the second, and so on.
+    // The station's window control with a user's mouse, played from another thread after a pause in which the
+    // station starts to wait for it: the button goes down at the first point, moves held to the second and goes up there, and so on.
     class UserWindow : HWindowControl
     {
         public Task Draw(MouseButtons button, params (int X, int Y)[] points) => Task.Run(() =>
         {
             for (int i = 0; i < points.Length; i++)
             {
-                Thread.Sleep(50);
+                Thread.Sleep(i == 0 ? 300 : 50);
                 var (x, y) = points[i];
                 if (i % 2 == 0) OnMouseDown(new MouseEventArgs(button, 1, x, y, 0));
-                else OnMouseUp(new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
+                else
+                {
+                    OnMouseMove(new MouseEventArgs(button, 0, x, y, 0));
+                    OnMouseUp(new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
+                }
             }
         });
     }

@@ -134,14 +134,4 @@ namespace HalconDotNet
         internal HXld(IEnumerable<(double Row, double Col)> points) { Points = points.ToList(); }
         internal override HRegion AsRegion() => HRegion.FromPixels(Points.Select(p => ((int)Math.Round(p.Row), (int)Math.Round(p.Col))));
     }
-
-    // A drawing object: a shape with parameters that a window shows until it is cleared.
-    internal sealed class HDrawingObject
-    {
-        internal readonly string Type;
-        internal readonly Dictionary<string, HTuple> Params = new Dictionary<string, HTuple>();
-        internal HWindow Window;
-        internal bool Cleared;
-        internal HDrawingObject(string type) { Type = type; }
-    }
 }

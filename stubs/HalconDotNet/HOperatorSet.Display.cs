@@ -8,7 +8,7 @@ namespace HalconDotNet
 {
     public static partial class HOperatorSet
     {
-        static Color ColorOf(string name)
+        internal static Color ColorOf(string name)
         {
             if (name.StartsWith("#") && name.Length >= 7)
                 return Color.FromArgb(Convert.ToInt32(name.Substring(1, 2), 16), Convert.ToInt32(name.Substring(3, 2), 16), Convert.ToInt32(name.Substring(5, 2), 16));
@@ -66,9 +66,9 @@ namespace HalconDotNet
         // The user presses the left button at one corner and releases it at the other.
         public static void DrawRectangle1(HTuple windowHandle, out HTuple row1, out HTuple column1, out HTuple row2, out HTuple column2)
         {
-            HWindow w = HWindow.Of(windowHandle);
-            var a = w.WaitMouse(b => b == 1);
-            var b2 = w.WaitMouse(b => b == 0);
+            var points = HWindow.Of(windowHandle).Strokes(1);
+            var a = points[0];
+            var b2 = points[1];
             row1 = Math.Min(a.Row, b2.Row); column1 = Math.Min(a.Col, b2.Col);
             row2 = Math.Max(a.Row, b2.Row); column2 = Math.Max(a.Col, b2.Col);
         }
@@ -76,11 +76,10 @@ namespace HalconDotNet
         // A first stroke from the centre gives the direction and length1, a second click gives length2.
         public static void DrawRectangle2(HTuple windowHandle, out HTuple row, out HTuple column, out HTuple phi, out HTuple length1, out HTuple length2)
         {
-            HWindow w = HWindow.Of(windowHandle);
-            var centre = w.WaitMouse(b => b == 1);
-            var end = w.WaitMouse(b => b == 0);
-            var side = w.WaitMouse(b => b == 1);
-            w.WaitMouse(b => b == 0);
+            var points = HWindow.Of(windowHandle).Strokes(2);
+            var centre = points[0];
+            var end = points[1];
+            var side = points[2];
             double angle = Math.Atan2(-(end.Row - centre.Row), end.Col - centre.Col);
             row = centre.Row; column = centre.Col; phi = angle;
             length1 = Math.Sqrt(Math.Pow(end.Row - centre.Row, 2) + Math.Pow(end.Col - centre.Col, 2));
@@ -119,12 +118,13 @@ namespace HalconDotNet
                 if (name == "color") ColorOf(genParamValue[i].S);
                 d.Params[name] = genParamValue[i];
             }
+            d.Window?.Changed();
         }
 
         public static void GetDrawingObjectParams(HTuple drawID, HTuple genParamName, out HTuple genParamValue)
         {
             HDrawingObject d = DrawingObject(drawID);
-            genParamValue = new HTuple(genParamName.ToSArr().Select(n => d.Params.TryGetValue(n, out HTuple v) ? v : throw new HOperatorException("wrong parameter " + n)).ToArray());
+            lock (d.Params) genParamValue = new HTuple(genParamName.ToSArr().Select(n => d.Params.TryGetValue(n, out HTuple v) ? v : throw new HOperatorException("wrong parameter " + n)).ToArray());
         }
 
         public static void AttachDrawingObjectToWindow(HTuple windowHandle, HTuple drawID)
@@ -133,14 +133,7 @@ namespace HalconDotNet
             HWindow w = HWindow.Of(windowHandle);
             d.Window = w;
             w.DrawingObjects.Add(d);
-            HObject shape;
-            if (d.Type == "rectangle1") GenRectangle1(out shape, d.Params["row1"], d.Params["column1"], d.Params["row2"], d.Params["column2"]);
-            else GenRectangle2(out shape, d.Params["row"], d.Params["column"], d.Params["phi"], d.Params["length1"], d.Params["length2"]);
-            Color color = w.Color;
-            bool fill = w.Fill;
-            w.Color = ColorOf(d.Params["color"].S); w.Fill = false;
-            w.Display(shape.Region());
-            w.Color = color; w.Fill = fill;
+            w.Changed();
         }
 
         public static void ClearDrawingObject(HTuple drawID)
@@ -148,6 +141,7 @@ namespace HalconDotNet
             if (drawID.Length == 0) return;
             HDrawingObject d = DrawingObject(drawID);
             d.Window?.DrawingObjects.Remove(d);
+            d.Window?.Changed();
             d.Cleared = true;
         }
     }

@@ -151,9 +151,9 @@ namespace HalconDotNet
         // The user presses the left button at the line's start and releases it at its end.
         public static void DrawLine(HTuple windowHandle, out HTuple row1, out HTuple column1, out HTuple row2, out HTuple column2)
         {
-            HWindow w = HWindow.Of(windowHandle);
-            var begin = w.WaitMouse(b => b == 1);
-            var end = w.WaitMouse(b => b == 0);
+            var points = HWindow.Of(windowHandle).Strokes(1);
+            var begin = points[0];
+            var end = points[1];
             row1 = begin.Row; column1 = begin.Col; row2 = end.Row; column2 = end.Col;
         }
     }
