@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.IO;
 using System.Linq;
 using HalconDotNet;
@@ -132,33 +133,39 @@ namespace Security.Tests
             HWindow window = Images.Window(260, 150);
             c.m_Data.m_Set_WindowHandle = window;
             Bitmap matrix = Code(BarcodeFormat.DATA_MATRIX, "LOT-0042", 48, 48), bars = Code(BarcodeFormat.CODE_128, "D-7", 204, 40);
-            HObject Scene(int dx, int dy, bool spot = false) => Images.Make(260, 150, 255, g =>
+            // The scene shifted by (dx, dy) and turned about the mark's centre by deg, counter-clockwise.
+            HObject Scene(int dx, int dy, bool spot = false, float deg = 0) => Images.Make(260, 150, 255, g =>
             {
-                g.FillRectangle(Images.Grey(100), 18 + dx, 18 + dy, 24, 8);
-                g.FillRectangle(Images.Grey(100), 18 + dx, 18 + dy, 8, 24);
-                Draw(g, matrix, 60 + dx, 10 + dy);
+                g.SmoothingMode = SmoothingMode.AntiAlias;
+                g.TranslateTransform(36 + dx, 36 + dy);
+                g.RotateTransform(-deg);
+                g.TranslateTransform(-36 - dx, -36 - dy);
+                g.FillRectangle(Images.Grey(100), 18 + dx, 18 + dy, 36, 12);
+                g.FillRectangle(Images.Grey(100), 18 + dx, 18 + dy, 12, 36);
+                Draw(g, matrix, 76 + dx, 14 + dy);
                 Draw(g, bars, 20 + dx, 80 + dy);
                 if (spot) g.FillRectangle(Brushes.Black, 228 + dx, 98 + dy, 3, 3);
             });
-            HObject taught = Scene(0, 0), moved = Scene(20, 14);
+            HObject taught = Scene(0, 0), moved = Scene(20, 14), turned = Scene(10, 12, false, 6);
             var location = new Shape_Matching();
             c.Int_Location_Parameter(location, "mark");
-            location.Rectangle1 = new HTuple(new[] { 30.0, 30, 0, 16, 16 });
+            location.Rectangle1 = new HTuple(new[] { 36.0, 36, 0, 22, 22 });
             c.Get_Location_Rectangle2_D(taught, window, location, 0, 12, "mark ");
             location.Rectangle1 = new HTuple(new[] { 0.0, 0, 149, 259 });
             c.Get_Location_Rectangle1_D(window, location, 12, "search");
-            c.FindShapeModel(moved, window, location);
+            c.FindShapeModel(turned, window, location);
             Assert.False(location.Location_Test_Ok_NG_Array[0]);
 
             var codes = new QR_Code();
             c.Crea_Code_Mode(codes);
             c.Int_QR_Code_Parameter(codes, "matrix");
-            codes.Rectangle1 = new HTuple(new[] { 34.0, 84, 0, 30, 30 });
+            codes.Rectangle1 = new HTuple(new[] { 38.0, 100, 0, 36, 36 });
             c.Get_QR_Code(taught, window, codes, 1, 12, "tool ");
-            c.Find_QR_Code1(moved, window, codes, location);
+            c.Find_QR_Code1(turned, window, codes, location);
             Assert.Equal("LOT-0042", codes.P_str_List_Out_QR_Code_Date[0]);
             Assert.False(codes.P_str_List_QR_Code_Test_OK_NG[0]);
 
+            c.FindShapeModel(moved, window, location);
             var defect = new Barcode_Defect();
             c.Int_Barcode_Defect_Parameter(defect, "print");
             Set(defect.Rec2_Template_num1, 100, 122, 114, 26);

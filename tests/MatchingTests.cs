@@ -38,12 +38,13 @@ namespace Security.Tests
             c.Get_Location_Rectangle1_D(w, tool, 12, "s");
         }
 
-        // Within a pixel and the angle step (about 2.9 degrees for these parts).
+        // Within a pixel, and within a degree of the turn (half a degree for an unturned part).
         static void At(HTuple row, HTuple col, HTuple angle, double r, double c, double deg)
         {
             Assert.InRange(row.D, r - 1, r + 1);
             Assert.InRange(col.D, c - 1, c + 1);
-            Assert.InRange(angle.TupleDeg().D, deg - 3, deg + 3);
+            double within = deg == 0 ? 0.5 : 1;
+            Assert.InRange(angle.TupleDeg().D, deg - within, deg + within);
         }
 
         static void At(Shape_Matching t, double r, double c, double deg) => At(t.Location_Out_hv_Row, t.Location_Out_hv_Column, t.Location_Out_hv_Angle, r, c, deg);
@@ -65,6 +66,7 @@ namespace Security.Tests
             Teach(c, w, tool, Image(Part(L, 60, 60)), 60, 60, new HTuple(40, 40, 120, 120));
             Assert.Equal(1, tool.List_int_Set_OK[0]);
             At(tool, 60, 60, 0);
+            Assert.InRange(tool.Location_Out_Test_Scores.D, 0.99, 1);
             HOperatorSet.AreaCenter(tool.P_str_List_Affine_Rectangle[0], out HTuple area, out HTuple refRow, out HTuple refCol);
             Assert.Equal(new[] { 60.0, 60 }, new[] { refRow.D, refCol.D });
 
@@ -83,9 +85,9 @@ namespace Security.Tests
             Assert.StartsWith("mark1 ", named);
             Assert.EndsWith("不通过", named);
 
-            c.FindShapeModel_num1(Image(Part(L, 80, 70, -35)), w, tool);
+            c.FindShapeModel_num1(Image(Part(L, 80, 70, 6)), w, tool);
             Assert.False(tool.Location_Test_Ok_NG_Array[0]);
-            At(tool, 80, 70, -35);
+            At(tool, 80, 70, 6);
 
             c.FindShapeModel(Image(), w, tool);
             Assert.True(tool.Location_Test_Ok_NG_Array[0]);
@@ -249,6 +251,8 @@ namespace Security.Tests
             var (c, w) = New();
             var tool = new Ncc_Matching();
             c.Int_Ncc_Parameter(tool, "grey");
+            tool.List_Angle_Start[0] = -30;
+            tool.List_Angle_Extent[0] = 60;
             HObject taught = Image(Part(L, 60, 60));
             mRectangle1 area = tool.Location_Rec1_Area[0];
             area.row1 = 50; area.column1 = 50; area.row2 = 90; area.column2 = 90;
@@ -261,9 +265,13 @@ namespace Security.Tests
             c.Crate_Ncc_Template(taught, w, tool);
             Assert.Equal(1, tool.List_int_Set_OK[0]);
 
-            c.Find_Ncc_Matching(Image(Part(L, 75, 80, 30)), w, tool);
+            foreach (var (row, col, deg) in new[] { (60, 60, 0), (70, 75, 6), (66, 58, -15) })
+            {
+                c.Find_Ncc_Matching(Image(Part(L, row, col, deg)), w, tool);
+                At(tool.Out_hv_Row, tool.Out_hv_Column, tool.Out_hv_Angle, row, col, deg);
+                Assert.InRange(tool.List_Out_Scores[0], deg == 0 ? 0.99 : 0.95, 1);
+            }
             Assert.False(tool.Test_Ok_NG_Array[0]);
-            At(tool.Out_hv_Row, tool.Out_hv_Column, tool.Out_hv_Angle, 75, 80, 30);
             c.Test_Ncc_Matching_Result(tool);
             Assert.False(tool.Total_OK_NG_Results);
             var list = new ListBox();

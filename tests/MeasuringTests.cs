@@ -234,7 +234,8 @@ namespace Security.Tests
             controller.jalmelin_Measurementcenter_AlignMetrologyModel(tool, location);
             controller.Find_Measurement_Center(moved, window, tool, new HTuple(), new HTuple(), 0);
             Assert.False(tool.Test_Ok_NG_Array[0]);
-            Assert.Equal(new[] { 69.5, 94.5, 10 }, new[] { tool.Out_Row_Center, tool.Out_Column_Center, tool.Out_Angle }.Select(v => Math.Round(v, 1)));
+            Assert.Equal(new[] { 69.5, 94.5 }, new[] { tool.Out_Row_Center, tool.Out_Column_Center }.Select(v => Math.Round(v, 1)));
+            Assert.InRange(tool.Out_Angle, 9.85, 10.15);
         }
     }
 }

@@ -2,7 +2,7 @@
 // A shape model keeps edge points around its origin with their edge directions and scores a pose by how well
 // the image's edge directions agree there; an NCC model keeps the template's grey values around its origin and
 // scores a pose by normalised cross-correlation. Both search every pixel of the image's domain at every angle
-// step of the model's range, without pyramids or sub-pixel refinement.
+// step of the model's range, without pyramids, and then refine each match's angle between the steps.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,8 +47,8 @@ namespace HalconDotNet
             return angles;
         }
 
-        // Sobel gradient of the image as unit directions, zero below the minimum contrast.
-        internal static (double[] Row, double[] Col) Gradient(HImage im, double minContrast)
+        // Sobel gradient of the image, row and column parts.
+        static (double[] Row, double[] Col) Sobel(HImage im)
         {
             int w = im.Width, h = im.Height;
             var gr = new double[w * h]; var gc = new double[w * h];
@@ -56,35 +56,57 @@ namespace HalconDotNet
             for (int r = 0; r < h; r++)
                 for (int c = 0; c < w; c++)
                 {
-                    double dr = (at(r + 1, c - 1) + 2 * at(r + 1, c) + at(r + 1, c + 1) - at(r - 1, c - 1) - 2 * at(r - 1, c) - at(r - 1, c + 1)) / 4.0;
-                    double dc = (at(r - 1, c + 1) + 2 * at(r, c + 1) + at(r + 1, c + 1) - at(r - 1, c - 1) - 2 * at(r, c - 1) - at(r + 1, c - 1)) / 4.0;
-                    double amp = Math.Sqrt(dr * dr + dc * dc);
-                    if (amp < minContrast || amp == 0) continue;
-                    gr[r * w + c] = dr / amp; gc[r * w + c] = dc / amp;
+                    gr[r * w + c] = (at(r + 1, c - 1) + 2 * at(r + 1, c) + at(r + 1, c + 1) - at(r - 1, c - 1) - 2 * at(r - 1, c) - at(r - 1, c + 1)) / 4.0;
+                    gc[r * w + c] = (at(r - 1, c + 1) + 2 * at(r, c + 1) + at(r + 1, c + 1) - at(r - 1, c - 1) - 2 * at(r, c - 1) - at(r + 1, c - 1)) / 4.0;
                 }
             return (gr, gc);
+        }
+
+        // The gradient as unit directions, zero below the minimum contrast.
+        static (double[] Row, double[] Col) Directions((double[] Row, double[] Col) g, double minContrast)
+        {
+            var gr = new double[g.Row.Length]; var gc = new double[g.Row.Length];
+            for (int k = 0; k < gr.Length; k++)
+            {
+                double amp = Math.Sqrt(g.Row[k] * g.Row[k] + g.Col[k] * g.Col[k]);
+                if (amp < minContrast || amp == 0) continue;
+                gr[k] = g.Row[k] / amp; gc[k] = g.Col[k] / amp;
+            }
+            return (gr, gc);
+        }
+
+        internal static (double[] Row, double[] Col) Gradient(HImage im, double minContrast) => Directions(Sobel(im), minContrast);
+
+        // The model turned by the angle: point offsets rounded half up to whole pixels (so that angle 0 keeps the
+        // model's shape) and the turned edge directions.
+        (int[] Dr, int[] Dc, double[] Ur, double[] Uc) Turn(double angle)
+        {
+            int n = Rows.Length;
+            double cos = Math.Cos(angle), sin = Math.Sin(angle);
+            var t = (new int[n], new int[n], new double[n], new double[n]);
+            for (int i = 0; i < n; i++)
+            {
+                t.Item1[i] = (int)Math.Floor(cos * Rows[i] - sin * Cols[i] + 0.5); t.Item2[i] = (int)Math.Floor(sin * Rows[i] + cos * Cols[i] + 0.5);
+                t.Item3[i] = cos * DirRows[i] - sin * DirCols[i]; t.Item4[i] = sin * DirRows[i] + cos * DirCols[i];
+            }
+            return t;
         }
 
         internal List<(double Row, double Col, double Angle, double Score)> Find(HImage im, double angleStart, double angleExtent,
             double minScore, int numMatches, double maxOverlap)
         {
             int w = im.Width, h = im.Height, n = Rows.Length;
-            var (gr, gc) = Ncc ? (null, null) : Gradient(im, MinContrast);
+            var sobel = Ncc ? (Row: null, Col: null) : Sobel(im);
+            var (gr, gc) = Ncc ? (null, null) : Directions(sobel, MinContrast);
             byte[] grey = im.Gray;
             int[] template = Ncc ? Grey.Select(g => (int)Math.Round(g)).ToArray() : null;
             double sumT = Ncc ? template.Sum() : 0, sumT2 = Ncc ? template.Sum(t => (double)t * t) - sumT * sumT / n : 0;
             var best = new Dictionary<long, (double Score, double Angle)>();
             foreach (double angle in Angles(angleStart, angleExtent))
             {
-                double cos = Math.Cos(angle), sin = Math.Sin(angle);
-                var dr = new int[n]; var dc = new int[n]; var ur = new double[n]; var uc = new double[n];
-                for (int i = 0; i < n; i++)
-                {
-                    dr[i] = (int)Math.Round(cos * Rows[i] - sin * Cols[i]); dc[i] = (int)Math.Round(sin * Rows[i] + cos * Cols[i]);
-                    ur[i] = cos * DirRows[i] - sin * DirCols[i]; uc[i] = sin * DirRows[i] + cos * DirCols[i];
-                }
-                int rMin = dr.Min(), rMax = dr.Max(), cMin = dc.Min(), cMax = dc.Max();
-                var offsets = Enumerable.Range(0, n).Select(i => dr[i] * w + dc[i]).ToArray();
+                var turned = Turn(angle);
+                int rMin = turned.Dr.Min(), rMax = turned.Dr.Max(), cMin = turned.Dc.Min(), cMax = turned.Dc.Max();
+                var offsets = Enumerable.Range(0, n).Select(i => turned.Dr[i] * w + turned.Dc[i]).ToArray();
                 foreach (HRun run in im.Domain.Runs)
                 {
                     if (run.Row + rMin < 0 || run.Row + rMax >= h) continue;
@@ -92,7 +114,7 @@ namespace HalconDotNet
                     if (c1 < c0) continue;
                     for (int c = c0; c <= c1; c++)
                     {
-                        double score = Ncc ? NccScore(grey, run.Row * w + c, offsets, template, sumT, sumT2) : ShapeScore(gr, gc, run.Row * w + c, offsets, ur, uc, minScore);
+                        double score = Ncc ? NccScore(grey, run.Row * w + c, offsets, template, sumT, sumT2) : ShapeScore(gr, gc, run.Row * w + c, offsets, turned.Ur, turned.Uc, minScore);
                         if (score < minScore) continue;
                         long key = HRegion.Key(run.Row, c);
                         if (!best.TryGetValue(key, out var old) || score > old.Score) best[key] = (score, angle);
@@ -107,7 +129,75 @@ namespace HalconDotNet
                 found.Add((row, col, m.Value.Angle, m.Value.Score));
                 if (numMatches > 0 && found.Count == numMatches) break;
             }
-            return found;
+            double lo = Math.Max(angleStart, AngleStart), hi = Math.Min(angleStart + angleExtent, AngleStart + AngleExtent), fine = AngleStep / 10;
+            if (hi - lo < 1e-9 || w < 2 || h < 2) return found;
+
+            bool local = Metric == "ignore_local_polarity", global = Metric == "ignore_global_polarity", either = Metric == "ignore_polarity";
+            double[] image = Ncc ? grey.Select(g => (double)g).ToArray() : null;
+            HashSet<long> domain = im.Domain.PixelSet();
+            // The score with the model's points turned exactly and the image read between pixels (bilinear); -1
+            // where the model leaves the image.
+            double Exact(double angle, double row, double col)
+            {
+                double cos = Math.Cos(angle), sin = Math.Sin(angle), sum = 0, s = 0, s2 = 0, st = 0;
+                for (int i = 0; i < n; i++)
+                {
+                    double r = row + cos * Rows[i] - sin * Cols[i], c = col + sin * Rows[i] + cos * Cols[i];
+                    if (r < 0 || r > h - 1 || c < 0 || c > w - 1) return -1;
+                    int r0 = Math.Min((int)r, h - 2), c0 = Math.Min((int)c, w - 2), k = r0 * w + c0;
+                    double fr = r - r0, fc = c - c0;
+                    double At(double[] f) => (1 - fr) * ((1 - fc) * f[k] + fc * f[k + 1]) + fr * ((1 - fc) * f[k + w] + fc * f[k + w + 1]);
+                    if (Ncc)
+                    {
+                        double v = At(image);
+                        s += v; s2 += v * v; st += template[i] * v;
+                        continue;
+                    }
+                    double dr = At(sobel.Row), dc = At(sobel.Col), amp = Math.Sqrt(dr * dr + dc * dc);
+                    double dot = amp < MinContrast ? 0 : ((cos * DirRows[i] - sin * DirCols[i]) * dr + (sin * DirRows[i] + cos * DirCols[i]) * dc) / amp;
+                    sum += local ? Math.Abs(dot) : dot;
+                }
+                if (!Ncc) return (global ? Math.Abs(sum) : sum) / n;
+                double var = s2 - s * s / n;
+                if (var <= 1e-9 || sumT2 <= 1e-9) return 0;
+                double ncc = (st - sumT * s / n) / Math.Sqrt(var * sumT2);
+                return either ? Math.Abs(ncc) : ncc;
+            }
+            // The best placement at the angle with the origin on the domain within a pixel of the match, in steps.
+            (double Row, double Col, double Angle, double Score) Place(double angle, (double Row, double Col, double Angle, double Score) f, double step)
+            {
+                var placed = (Row: f.Row, Col: f.Col, Angle: angle, Score: -2.0);
+                for (double r = f.Row - 1; r <= f.Row + 1 + 1e-9; r += step)
+                    for (double c = f.Col - 1; c <= f.Col + 1 + 1e-9; c += step)
+                    {
+                        if (!domain.Contains(HRegion.Key((int)Math.Floor(r + 0.5), (int)Math.Floor(c + 0.5)))) continue;
+                        double score = Exact(angle, r, c);
+                        if (score > placed.Score) placed = (r, c, angle, score);
+                    }
+                return placed;
+            }
+            // Each match's angle refined between the steps: the best of finer angles within two steps of it, with the
+            // model also placed half a pixel aside, and a parabola through that angle's score and its neighbours'.
+            // The match keeps a whole pixel, the best at that angle.
+            for (int k = 0; k < found.Count; k++)
+            {
+                var profile = new List<(double Angle, double Score)>();
+                for (int j = -20; j <= 20; j++)
+                {
+                    double angle = found[k].Angle + j * fine;
+                    if (angle >= lo - 1e-9 && angle <= hi + 1e-9) profile.Add((angle, Place(angle, found[k], 0.5).Score));
+                }
+                double top = profile.Max(p => p.Score);
+                int at = profile.FindIndex(p => p.Score == top);
+                double refined = profile[at].Angle;
+                if (at > 0 && at < profile.Count - 1)
+                {
+                    double a = profile[at - 1].Score, c = profile[at + 1].Score, curve = a - 2 * top + c;
+                    if (curve < 0) refined += 0.5 * (a - c) / curve * fine;
+                }
+                found[k] = Place(Math.Max(lo, Math.Min(hi, refined)), found[k], 1);
+            }
+            return found.Where(f => f.Score >= minScore).OrderByDescending(f => f.Score).ToList();
         }
 
         // The share of the model's disc that a second disc at this distance covers.
@@ -216,7 +306,8 @@ namespace HalconDotNet
             contoursAffineTrans = new HObject(contours.Obj.Select(o => (HIconic)new HXld(((HXld)o).Points.Select(p => Apply(m, p.Row, p.Col)))));
         }
 
-        // Model points: the contour points around the centre of their bounding box, directions normal to the contour.
+        // Model points: the contour points around the centre of their bounding box, directions normal to the contour
+        // between the points two before and two after.
         public static void CreateShapeModelXld(HObject contours, HTuple numLevels, HTuple angleStart, HTuple angleExtent, HTuple angleStep,
             HTuple optimization, HTuple metric, HTuple minContrast, out HTuple modelID)
         {
@@ -232,8 +323,8 @@ namespace HalconDotNet
                 int count = closed ? p.Count - 1 : p.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    var before = p[i > 0 ? i - 1 : closed ? count - 1 : 0];
-                    var after = p[i < count - 1 ? i + 1 : closed ? 0 : count - 1];
+                    var before = p[closed ? (i - 2 + 2 * count) % count : Math.Max(0, i - 2)];
+                    var after = p[closed ? (i + 2) % count : Math.Min(count - 1, i + 2)];
                     double tr = after.Row - before.Row, tc = after.Col - before.Col, len = Math.Sqrt(tr * tr + tc * tc);
                     if (len == 0) continue;
                     points.Add((p[i].Row - oRow, p[i].Col - oCol, -tc / len, tr / len, 0));
