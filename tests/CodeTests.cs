@@ -175,6 +175,15 @@ namespace Security.Tests
             Assert.False(defect.Test_OK_NG);
             c.jalmelin_Barcode_Defect_aff(Scene(20, 14, true), window, defect, location);
             Assert.True(defect.Test_OK_NG);
+            // A turned clean code is OK; a speck in its quiet zone is still NG.
+            foreach (float deg in new[] { 6f, -6f })
+            {
+                c.FindShapeModel(Scene(10, 0, false, deg), window, location);
+                c.jalmelin_Barcode_Defect_aff(Scene(10, 0, false, deg), window, defect, location);
+                Assert.False(defect.Test_OK_NG, $"clean at {deg}");
+                c.jalmelin_Barcode_Defect_aff(Scene(10, 0, true, deg), window, defect, location);
+                Assert.True(defect.Test_OK_NG, $"speck at {deg}");
+            }
         }
     }
 }

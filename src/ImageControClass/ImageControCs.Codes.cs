@@ -71,10 +71,10 @@ namespace ImageControClass
         }
 
         // The bars run across the rectangle's long side: light gaps in a bar shorter than half the rectangle's
-        // short side, and dark parts outside the bars, are spots; NG when a spot's area lies in the range.
+        // short side, and dark parts outside the bars, are spots; NG when a spot at least two pixels thick has its area in the range.
         public void Find_Barcode_Defect_One(HWindow hv_WindowHandle, HObject ho_Image, HObject ho_Rectangle, HTuple hv_MinArea, HTuple hv_MaxArea, out bool Test_OK_NG)
         {
-            HObject ho_ImageReduced, ho_Dark, ho_BarLine, ho_Closed, ho_Bars, ho_Gaps, ho_Specks, ho_Spots, ho_ConnectedSpots, ho_Defects;
+            HObject ho_ImageReduced, ho_Dark, ho_BarLine, ho_Closed, ho_Bars, ho_Gaps, ho_Specks, ho_Spots, ho_Square, ho_ThickSpots, ho_ConnectedSpots, ho_Defects;
             HTuple hv_UsedThreshold, hv_Row, hv_Column, hv_Phi, hv_Length1, hv_Length2, hv_Number, hv_Row1, hv_Column1, hv_Row2, hv_Column2;
             HOperatorSet.ReduceDomain(ho_Image, ho_Rectangle, out ho_ImageReduced);
             HOperatorSet.BinaryThreshold(ho_ImageReduced, out ho_Dark, "max_separability", "dark", out hv_UsedThreshold);
@@ -85,7 +85,9 @@ namespace ImageControClass
             HOperatorSet.Difference(ho_Closed, ho_Dark, out ho_Gaps);
             HOperatorSet.Difference(ho_Closed, ho_Bars, out ho_Specks);
             HOperatorSet.Union2(ho_Gaps, ho_Specks, out ho_Spots);
-            HOperatorSet.Connection(ho_Spots, out ho_ConnectedSpots);
+            HOperatorSet.GenRectangle1(out ho_Square, 0, 0, 1, 1);
+            HOperatorSet.Opening(ho_Spots, ho_Square, out ho_ThickSpots);
+            HOperatorSet.Connection(ho_ThickSpots, out ho_ConnectedSpots);
             HOperatorSet.SelectShape(ho_ConnectedSpots, out ho_Defects, "area", "and", hv_MinArea, hv_MaxArea);
             HOperatorSet.CountObj(ho_Defects, out hv_Number);
             Test_OK_NG = hv_Number.I > 0;
