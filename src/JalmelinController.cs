@@ -108,7 +108,7 @@ public partial class JalmelinController : ImageControClass.ImageControCs
         {
             int m_Select = mDataVariables.Select_Location_Tool;
             string varT;
-            if (mDataVariables.Location_Test_Ok_NG_Array[m_Select])
+            if (!mDataVariables.Location_Test_Ok_NG_Array[m_Select])
             {
                 varT = "通过";
             }
@@ -146,7 +146,7 @@ public partial class JalmelinController : ImageControClass.ImageControCs
         {
             int m_Select = mDataVariables.Select_Location_Tool;
             string varT;
-            if (mDataVariables.Location_Test_Ok_NG_Array[m_Select])
+            if (!mDataVariables.Location_Test_Ok_NG_Array[m_Select])
             {
                 varT = "通过";
             }
@@ -179,7 +179,7 @@ public partial class JalmelinController : ImageControClass.ImageControCs
         {
             int m_Select = mDataVariables.Select_Location_Tool;
             string varT;
-            if (mDataVariables.Location_Test_Ok_NG_Array[m_Select])
+            if (!mDataVariables.Location_Test_Ok_NG_Array[m_Select])
             {
                 varT = "通过";
             }

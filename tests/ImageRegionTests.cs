@@ -37,6 +37,7 @@ namespace Security.Tests
                 Assert.Equal(new[] { 40, 30 }, new[] { result.Width, result.Height });
             }
             Assert.False(tool.Test_Ok_NG_Array[0]);
+            Assert.True(tool.Input_Image[0].IsInitialized());
         }
 
         [Fact]

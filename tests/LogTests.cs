@@ -43,11 +43,12 @@ namespace Security.Tests
 
             Assert.Equal("12:00:01 part 1 OK", c.WritTestDataTxt("12:00:01 part 1 OK"));
             c.List_WritTestDataTxt("12:00:02 part 2, NG");
-            Assert.Equal(new[] { "12:00:01 part 1 OK", "12:00:02 part 2, NG" }, File.ReadAllLines(log));
+            c.WritTestDataTxt("A1");
+            Assert.Equal(new[] { "12:00:01 part 1 OK", "12:00:02 part 2, NG", "A1" }, File.ReadAllLines(log));
             using (var view = new ListView())
             {
                 c.ReadTestDataTxt(Day, view);
-                Assert.Equal(new[] { "1|12:00:01|part 1 OK", "2|12:00:02|part 2, NG" }, Rows(view));
+                Assert.Equal(new[] { "1|12:00:01|part 1 OK", "2|12:00:02|part 2, NG", "3|A1|" }, Rows(view));
 
                 c.WriteCSV_txt("Part, \"A\"", "OK");
                 c.WriteCSV_txt("Part B\nline 2", "NG");

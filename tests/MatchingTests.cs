@@ -83,7 +83,7 @@ namespace Security.Tests
             Assert.EndsWith("]:" + message, (string)list.Items[0]);
             Assert.Contains(tool.P_str_List_Location_Out_Test_Scores[0].ToString("F5"), message);
             Assert.StartsWith("mark1 ", named);
-            Assert.EndsWith("不通过", named);
+            Assert.EndsWith(";通过", named);
 
             c.FindShapeModel_num1(Image(Part(L, 80, 70, 6)), w, tool);
             Assert.False(tool.Location_Test_Ok_NG_Array[0]);

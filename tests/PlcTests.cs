@@ -73,6 +73,20 @@ namespace Security.Tests
             Assert.False(c.Keyence_PLC_Write_16_U("DM", 2, new[] { "8", "x" }));
             c.Keyence_PLC_Read_16_U("DM", 3, ref rd);
             Assert.Equal(new[] { "5", "6", "0" }, Trimmed(rd));
+
+            // A PLC that takes a command only with its carriage return, as the start command has it.
+            var host = new TcpListener(IPAddress.Loopback, 0);
+            host.Start();
+            c.Keyence_PLC_Connect("127.0.0.1", ((IPEndPoint)host.LocalEndpoint).Port.ToString(), ref ok);
+            using (TcpClient peer = host.AcceptTcpClient())
+            {
+                var read = System.Threading.Tasks.Task.Run(() => c.Keyence_PLC_Read_16_U("DM", 1, ref rd));
+                var command = new byte[32];
+                Assert.Equal("RD,DM,1\r", System.Text.Encoding.ASCII.GetString(command, 0, peer.GetStream().Read(command, 0, 32)));
+                peer.Client.Send(System.Text.Encoding.ASCII.GetBytes("9\r\n"));
+                read.Wait();
+            }
+            host.Stop();
         }
     }
 }

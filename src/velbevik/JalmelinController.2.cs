@@ -798,9 +798,10 @@ namespace velbevik
 						int length2 = length - 9;
 						// Each line is expected to hold an 8-character time, one separator
 						// character, then the message from index 9 onward. This is the layout
-						// WritTestDataTxt produces when it is passed a time-prefixed string.
-						string text4 = text3.Substring(0, 8);
-						string text5 = text3.Substring(9, length2);
+						// WritTestDataTxt produces when it is passed a time-prefixed string. A shorter
+						// line is shown as it is, with an empty message.
+						string text4 = text3.Substring(0, Math.Min(8, length));
+						string text5 = length2 > 0 ? text3.Substring(9, length2) : "";
 						ListViewItem listViewItem = new ListViewItem(num.ToString());
 						listViewItem.SubItems.Add(text4);
 						listViewItem.SubItems.Add(text5);

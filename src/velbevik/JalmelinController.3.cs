@@ -340,12 +340,12 @@ namespace velbevik
       {
         string msAdjustSetting_path;
         string mNum, hour, minute, second, handtime;
-        hour = (DateTime.Now).Hour.ToString();
-        minute = (DateTime.Now).Minute.ToString();
-        second = (DateTime.Now).Second.ToString();
+        hour = (DateTime.Now).Hour.ToString("00");
+        minute = (DateTime.Now).Minute.ToString("00");
+        second = (DateTime.Now).Second.ToString("00");
         string mNum2 = (DateTime.Now).ToString(StringLookup.StringTable.n42l1K1md(470));
-        // Hour, minute and second are joined with no separator or padding, so different times can
-        // give the same name. For example 1:11:5 and 11:1:5 both give "1115".
+        // Hour, minute and second are joined with two digits each and no separator, so 1:11:5
+        // gives "011105" and 11:1:5 gives "110105".
         handtime = hour + minute + second;
         //影像路徑
         mNum = handtime;
@@ -370,10 +370,16 @@ namespace velbevik
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Write_Err_Image(HObject ho_Image, string Format, string StrPath)
     {
-      HOperatorSet.WriteImage(ho_Image, Format, 0, StrPath);
       // Ownership of the image passes to this method: it is disposed even when the caller still
-      // holds the reference. If WriteImage throws, the image is not disposed.
-      ho_Image.Dispose();
+      // holds the reference, and also when WriteImage throws.
+      try
+      {
+        HOperatorSet.WriteImage(ho_Image, Format, 0, StrPath);
+      }
+      finally
+      {
+        ho_Image.Dispose();
+      }
     }
     /// <summary>
     /// 儲存影像並釋放影像
@@ -384,8 +390,14 @@ namespace velbevik
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Write_Err_Image1(HObject ho_Image, string Format, string StrPath)
     {
-      HOperatorSet.WriteImage(ho_Image, Format, 0, StrPath);
-      ho_Image.Dispose();
+      try
+      {
+        HOperatorSet.WriteImage(ho_Image, Format, 0, StrPath);
+      }
+      finally
+      {
+        ho_Image.Dispose();
+      }
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Window_Image(HWindow m_hWindowHandle, ref HObject ho_Image)

@@ -394,9 +394,10 @@ namespace velbevik
                 mDataVariables.Location_Out_hv_Row = 0;
                 mDataVariables.Location_Out_hv_Column = 0;
                 mDataVariables.Location_Out_Test_Scores = 0;
-                // The score tuple is cleared so that a failed search does not leave the previous
-                // image's scores behind.
+                // The score tuple is cleared and OK_NG marks no scores, so that a failed search
+                // does not leave the previous image's results behind.
                 mDataVariables.HTuple_Location_Out_Test_Scores = new HTuple();
+                mDataVariables.OK_NG = true;
 
 
                 M_Jalmelin[0].FindShapeModelOut_Count(WindowHandle, mMani_Image, mDataVariables.P_str_List_Location_Rectangle[i_Loc_Algo_Count_Index], mDataVariables.P_str_List_Location_Angle_Start[i_Loc_Algo_Count_Index], mDataVariables.P_str_List_Location_Angle_Extent[i_Loc_Algo_Count_Index], mDataVariables.P_str_List_Location_ModelID[i_Loc_Algo_Count_Index], ref mDataVariables.Location_Out_hv_Row, ref mDataVariables.Location_Out_hv_Column, ref mDataVariables.Location_Out_hv_Angle, ref mDataVariables.HTuple_Location_Out_Test_Scores);
@@ -464,9 +465,10 @@ namespace velbevik
                 mDataVariables.Location_Out_Test_Scores = 0;
 
 
-                // As in FindShapeModel_Count, the score tuple is cleared so that a failed search
-                // does not leave the previous image's scores behind.
+                // As in FindShapeModel_Count, the score tuple is cleared and OK_NG marks no
+                // scores, so that a failed search does not leave the previous image's results.
                 mDataVariables.HTuple_Location_Out_Test_Scores = new HTuple();
+                mDataVariables.OK_NG = true;
                 M_Jalmelin[0].FindShapeModelOut_Count(WindowHandle, mMani_Image, mDataVariables.P_str_List_Location_Rectangle[i_Loc_Algo_Count_Index], mDataVariables.P_str_List_Location_Angle_Start[i_Loc_Algo_Count_Index], mDataVariables.P_str_List_Location_Angle_Extent[i_Loc_Algo_Count_Index], mDataVariables.P_str_List_Location_ModelID[i_Loc_Algo_Count_Index], ref mDataVariables.Location_Out_hv_Row, ref mDataVariables.Location_Out_hv_Column, ref mDataVariables.Location_Out_hv_Angle, ref mDataVariables.HTuple_Location_Out_Test_Scores);
 
 

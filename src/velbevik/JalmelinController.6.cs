@@ -42,7 +42,6 @@ namespace velbevik
                 this.Image_Preprocessing_scale_Image(m_hWindowHandle, mDataVariables.Input_Image[Select_tool], mDataVariables.Mult[Select_tool], mDataVariables.Add[Select_tool], ref Mult_Image_Preprocessing);
                 // The stretched result becomes this tool's output image for later tools.
                 mDataVariables.Out_Image[Select_tool] = Mult_Image_Preprocessing;
-                Image_Preprocessing.Dispose();
                 mDataVariables.Test_Ok_NG_Array[Select_tool] = false;
 
 
@@ -203,9 +202,10 @@ namespace velbevik
                     mDataVariables.List_Set_Gray_level_Max[Select_tool], mDataVariables.List_Set_Features_Widt_Min[Select_tool],
                     mDataVariables.List_Set_Features_Widt_Max[Select_tool], mDataVariables.List_Set_Features_High_Min[Select_tool],
                     mDataVariables.List_Set_Features_High_Max[Select_tool], ref mDataVariables.ho_Reg_sort);
-                // Only the single Test_Ok_NG flag is cleared here. The per-tool array entry set
-                // above stays true.
+                // Both the single Test_Ok_NG flag and the per-tool array entry set above are
+                // cleared here.
                 mDataVariables.Test_Ok_NG = false;
+                mDataVariables.Test_Ok_NG_Array[Select_tool] = false;
 
 
 
@@ -240,6 +240,7 @@ namespace velbevik
                     mDataVariables.List_Set_Features_Widt_Max[Select_tool], mDataVariables.List_Set_Features_High_Min[Select_tool],
                     mDataVariables.List_Set_Features_High_Max[Select_tool], ref mDataVariables.ho_Reg_sort);
                 mDataVariables.Test_Ok_NG = false;
+                mDataVariables.Test_Ok_NG_Array[Select_tool] = false;
 
                
 

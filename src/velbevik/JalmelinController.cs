@@ -29,6 +29,7 @@ namespace velbevik
         private gts.mc.THomeStatus homeStatus; // 모션카드 스테이트 
         private int stateCode;
         private object logLock;
+        private static readonly Font gridRowFont = new Font("맑은 고딕", 10, FontStyle.Bold); // one font for every grid row
 
         public JalmelinController()
         {
@@ -177,7 +178,7 @@ namespace velbevik
                     {
                         int index = dataGridView1.Rows.Add();
                         dataGridView1.Rows[index].DefaultCellStyle.ForeColor = Color.Red;
-                        dataGridView1.Rows[index].DefaultCellStyle.Font = new System.Drawing.Font("맑은 고딕", 10 , FontStyle.Bold);
+                        dataGridView1.Rows[index].DefaultCellStyle.Font = gridRowFont;
                         dataGridView1.Rows[index].Cells[0].Value = (i).ToString();
                         dataGridView1.Rows[index].Cells[1].Value = XYZ_Motor_Pos[i].Name;
                         dataGridView1.Rows[index].Cells[2].Value = XYZ_Motor_Pos[i].Test_Status;
@@ -187,7 +188,7 @@ namespace velbevik
                     {
                         int index = dataGridView1.Rows.Add();
                         dataGridView1.Rows[index].DefaultCellStyle.ForeColor = Color.Lime;
-                        dataGridView1.Rows[index].DefaultCellStyle.Font = new System.Drawing.Font("맑은 고딕", 10, FontStyle.Bold);
+                        dataGridView1.Rows[index].DefaultCellStyle.Font = gridRowFont;
                         dataGridView1.Rows[index].Cells[0].Value = (i).ToString();
                         dataGridView1.Rows[index].Cells[1].Value = XYZ_Motor_Pos[i].Name;
                         dataGridView1.Rows[index].Cells[2].Value = XYZ_Motor_Pos[i].Test_Status;
@@ -546,9 +547,9 @@ namespace velbevik
         public void Keyence_PLC_Read_16_U(string type , int Num, ref string[] RD )
         {
             string str;
-            // This read command is sent with no terminator appended, unlike the start command.
-            // With type "DM" and Num 10 it is "RD,DM,10".
-            str = "RD" + "," + type + "," + Num.ToString();
+            // Like the start command, this read command ends with a carriage return.
+            // With type "DM" and Num 10 it is "RD,DM,10\r".
+            str = "RD" + "," + type + "," + Num.ToString() + "\r";
             plcClient.SendMsess_s(str);
             Thread.Sleep(5);
             string status;
@@ -566,7 +567,7 @@ namespace velbevik
         public void Keyence_PLC_Read_32_D(string type , int Num, ref string[] RD )
         {
             string str;
-            str = "RD" + "," + type + "," + Num.ToString();
+            str = "RD" + "," + type + "," + Num.ToString() + "\r";
             plcClient.SendMsess_s(str);
             Thread.Sleep(5);
             string status;
@@ -579,7 +580,7 @@ namespace velbevik
         public void Keyence_PLC_Read_32_L(string type , int Num, ref string[] RD)
         {
             string str;
-            str = "RD" + "," + type + "," + Num.ToString();
+            str = "RD" + "," + type + "," + Num.ToString() + "\r";
             plcClient.SendMsess_s(str);
             Thread.Sleep(5);
             string status;
@@ -619,9 +620,9 @@ namespace velbevik
             }
 
             string str;
-            // With type "DM", Num 3 and values "1,2,3" the command is "WR,DM,3,1,2,3". Num 0
-            // leaves a trailing comma, "WR,DM,0,".
-            str = "WR" + "," +type + "," + Num.ToString() + "," + str2;
+            // With type "DM", Num 3 and values "1,2,3" the command is "WR,DM,3,1,2,3\r". Num 0
+            // leaves a trailing comma, "WR,DM,0,\r".
+            str = "WR" + "," +type + "," + Num.ToString() + "," + str2 + "\r";
             plcClient.SendMsess_s(str);
             Thread.Sleep(5);
             string status;
@@ -663,7 +664,7 @@ namespace velbevik
             }
 
             string str;
-            str = "WR" + "," + type + "," + Num.ToString() + "," + str2;
+            str = "WR" + "," + type + "," + Num.ToString() + "," + str2 + "\r";
             plcClient.SendMsess_s(str);
             Thread.Sleep(5);
             string status;
@@ -701,7 +702,7 @@ namespace velbevik
             }
 
             string str;
-            str = "WR" + "," + type + "," + Num.ToString() + "," + str2;
+            str = "WR" + "," + type + "," + Num.ToString() + "," + str2 + "\r";
             plcClient.SendMsess_s(str);
             Thread.Sleep(5);
             string status;
