@@ -11,7 +11,7 @@ using Xunit;
 namespace Security.Tests
 {
     // Job 4: blob tools. A tool's score is the area of the bright parts in its region whose area lies in
-    // the feature range; each method sets the tool's flag in its own way.
+    // the feature range; a tool is OK (flag false) when its score lies within its limits.
     public class BlobTests : IDisposable
     {
         readonly JalmelinController c = Station.New();
@@ -70,7 +70,7 @@ namespace Security.Tests
         static readonly double[] BlobRegion = { 60, 98, 0, 20, 20 };
 
         [Fact]
-        public void Unpositioned_checks_score_the_blob_area_and_flag_it_each_in_their_way()
+        public void Unpositioned_checks_score_the_blob_area_and_flag_it_against_the_limits()
         {
             HObject image = Images.Make(160, 120, 20, g =>
             {
@@ -89,7 +89,7 @@ namespace Security.Tests
             }
             Assert.Equal(new[] { 625.0, 1600 }, new[] { tool.P_str_List_Out_Scores[0], tool.P_str_List_Out_Scores[1] });
             Assert.Equal(new[] { 32.0, 32, 79.5, 119.5 }, new double[] { tool.Out_hv_Row[0], tool.Out_hv_Column[0], tool.Out_hv_Row[1], tool.Out_hv_Column[1] });
-            Assert.Equal(new[] { true, false }, new[] { tool.Test_Ok_NG_Array[0], tool.Test_Ok_NG_Array[1] });
+            Assert.Equal(new[] { false, true }, new[] { tool.Test_Ok_NG_Array[0], tool.Test_Ok_NG_Array[1] });
 
             for (int i = 0; i < 2; i++)
             {
@@ -126,8 +126,8 @@ namespace Security.Tests
             double area = tool.P_str_List_Out_Scores[2];
             Assert.InRange(area, 600, 680);
             Assert.Equal(0.0, tool.P_str_List_Out_Scores[1]);
-            Assert.Equal(new[] { "Rectangle2分数结果OK_1600%", "Rectangle2分数结果NG_0% 范围是否在 1~99", "Rectangle2分数结果NG_" + area + "% 范围是否在 1~99" }, File.ReadAllLines(log));
-            Assert.Equal(new[] { true, false, false }, tool.Test_Ok_NG_Array.Take(3));
+            Assert.Equal(new[] { "Rectangle2分数结果NG_1600% 范围是否在 1~99", "Rectangle2分数结果NG_0% 范围是否在 1~99", "Rectangle2分数结果OK_" + area + "%" }, File.ReadAllLines(log));
+            Assert.Equal(new[] { true, true, false }, tool.Test_Ok_NG_Array.Take(3));
             Assert.InRange(tool.hv_Out1_AngleDeg.D, 28.5, 31.5);
             Assert.InRange(Math.Sin((tool.hv_Out2_AngleDeg.D - 30) * Math.PI / 180), -0.03, 0.03);
             Assert.InRange(tool.hv_Out_CoreRow.D, 79, 81);
@@ -167,19 +167,19 @@ namespace Security.Tests
 
             c.Test_Bolb_Region_D(image, window, tool, location);
             Assert.Equal(0.0, tool.P_str_List_Out_Scores[0]);
-            Assert.False(tool.Test_Ok_NG_Array[0]);
+            Assert.True(tool.Test_Ok_NG_Array[0]);
 
             tool.List_Set_Standard[0] = 1;
             c.Test_Bolb_Region_D(image, window, tool, location);
             Assert.InRange(tool.P_str_List_Out_Scores[0], 560, 690);
-            Assert.True(tool.Test_Ok_NG_Array[0]);
+            Assert.False(tool.Test_Ok_NG_Array[0]);
             double[] blob = BlobAt(110, 120, 20 * Math.PI / 180);
             Assert.InRange(tool.Out_hv_Row[0].D, blob[0] - 1, blob[0] + 1);
             Assert.InRange(tool.Out_hv_Column[0].D, blob[1] - 1, blob[1] + 1);
         }
 
         [Fact]
-        public void Find_and_auto_find_compare_the_moved_regions_score_with_the_upper_limit()
+        public void Find_and_auto_find_check_the_moved_regions_score_against_both_limits()
         {
             HWindow window = Images.Window(200, 160);
             Shape_Matching location = Location(window);
@@ -191,7 +191,7 @@ namespace Security.Tests
             c.Auto_Find_Bolb(image, window, tool, location);
             double area = tool.P_str_List_Out_Scores[0];
             Assert.InRange(area, 560, 690);
-            Assert.Equal(new[] { "Rectangle2分数结果NG_" + area + "% 范围是否在 1~99", "Rectangle2分数结果OK_" + area + "%" }, File.ReadAllLines(log));
+            Assert.Equal(new[] { "Rectangle2分数结果OK_" + area + "%", "Rectangle2分数结果NG_" + area + "% 范围是否在 1~99" }, File.ReadAllLines(log));
             Assert.Equal(new[] { false, true }, new[] { tool.Test_Ok_NG_Array[0], tool.Test_Ok_NG_Array[1] });
             double[] blob = BlobAt(110, 120, 20 * Math.PI / 180);
             Assert.InRange(tool.hv_Out_CoreRow.D, blob[0] - 1, blob[0] + 1);
@@ -206,6 +206,10 @@ namespace Security.Tests
             }
             Assert.Equal(new[] { area, area }, new[] { tool.P_str_List_Out_Scores[0], tool.P_str_List_Out_Scores[1] });
             Assert.Equal(new[] { false, true }, new[] { tool.Test_Ok_NG_Array[0], tool.Test_Ok_NG_Array[1] });
+            tool.Select_Tool = 0;
+            tool.P_str_List_Set_Test_Scores_Lowerlimit[0] = 700;   // below the lower limit: NG
+            c.Find_Bolb(image, window, tool, location);
+            Assert.True(tool.Test_Ok_NG_Array[0]);
         }
 
         [Fact]

@@ -63,6 +63,13 @@ namespace Security.Tests
             c.Delete_QR_Code_Select(tool);
             Assert.Equal(new[] { "first", "second" }, tool.List_Set_Name);
             Assert.Equal(2, tool.P_str_List_QR_Code_Rectangle.Count);
+
+            // A tool without a region can't be read, yet it keeps its line.
+            c.Int_QR_Code_Parameter(tool, "undrawn");
+            c.Auto_Find_QR_Code(image, window, tool);
+            lines = File.ReadAllLines(log);
+            File.Delete(log);
+            Assert.Equal(new[] { "LOT-0042", "SN 77-B", "" }, lines);
         }
 
         [Fact]

@@ -277,7 +277,7 @@ namespace Security.Tests
             var list = new ListBox();
             c.Test_Ncc_Result(tool, list);
             Assert.Contains(tool.List_Out_Scores[0].ToString("0.##0") + "  行坐标  : " + tool.Out_hv_Row, (string)list.Items[0]);
-            Assert.EndsWith(" NG", (string)list.Items[0]);
+            Assert.EndsWith(" OK", (string)list.Items[0]);
 
             c.Find_Ncc_Matching(Image(), w, tool);
             Assert.True(tool.Test_Ok_NG_Array[0]);

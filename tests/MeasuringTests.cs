@@ -78,10 +78,10 @@ namespace Security.Tests
             var listBox = new ListBox();
             controller.Test_Measure_Pairs1D_Result(tool, listBox);
             Assert.Equal(3, listBox.Items.Count);
-            Assert.Contains("No Tool: 1Pair 2: 20", listBox.Items[2].ToString());
+            Assert.EndsWith("]:No Tool: 1Pair 2: 20=>OK", listBox.Items[2].ToString());
             string text = "";
             controller.Test_Measure_Pairs1D_Result_str(tool, ref text);
-            Assert.StartsWith("No Tool: 1Pair 2: 20", text);
+            Assert.Equal("No Tool: 1Pair 2: 20=>OK", text);
 
             tool.List_Set_Scores_Upper_Limit[0] = 15;
             controller.Auto_Find_Measure_Pairs1D1(image, window, tool);
@@ -122,11 +122,11 @@ namespace Security.Tests
             var listBox = new ListBox();
             controller.Test_Measurement_Center_Result(tool, listBox);
             Assert.Equal(6, listBox.Items.Count);
-            Assert.Contains("Ten: 1R_Center: 49.50C_Center: 69.5", listBox.Items[4].ToString());
+            Assert.EndsWith("]:Ten: 1R_Center: 49.50C_Center: 69.5=>OK", listBox.Items[4].ToString());
             string centre = "", angle = "";
             controller.Test_Measurement_Center_Result_Str(tool, ref centre, ref angle);
-            Assert.StartsWith("Ten: 1R_Center: 49.50C_Center: 69.5", centre);
-            Assert.StartsWith("Ten: 1Angle: 0.00", angle);
+            Assert.Equal("Ten: 1R_Center: 49.50C_Center: 69.5=>OK", centre);
+            Assert.Equal("Ten: 1Angle: 0.00=>OK", angle);
 
             // Calibrated: a camera 0.5 m above the plane, focus 10 mm, 10 um cells, centre at the image origin.
             controller.Find_Measurement_Center(image, window, tool, new HTuple("area_scan_division", 0.01, 0.0, 1e-5, 1e-5, 0.0, 0.0, 160, 120),

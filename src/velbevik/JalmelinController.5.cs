@@ -209,8 +209,8 @@ namespace velbevik
                 mDataVariables.P_str_List_Out_Scores[Select_Tool] = mDataVariables.Out_Test_Scores;
                 mDataVariables.Test_Ok_NG = false;
                 //判断面积分数 匹配分数是否 是否在范围内
-                if (!(mDataVariables.P_str_List_Set_Test_Scores[Select_Tool] >= mDataVariables.P_str_List_Out_Scores[Select_Tool] &&
-                   mDataVariables.P_str_List_Set_Test_Scores_Lowerlimit[Select_Tool] <= mDataVariables.P_str_List_Out_Scores[Select_Tool]))
+                if (mDataVariables.P_str_List_Set_Test_Scores[Select_Tool] >= mDataVariables.P_str_List_Out_Scores[Select_Tool] &&
+                   mDataVariables.P_str_List_Set_Test_Scores_Lowerlimit[Select_Tool] <= mDataVariables.P_str_List_Out_Scores[Select_Tool])
                 {
                     mDataVariables.Test_Ok_NG_Array[Select_Tool] = false;
                 }
@@ -244,8 +244,8 @@ namespace velbevik
                 mDataVariables.Test_Ok_NG = false;
                 // The same inclusive range check is used as in the unpositioned path. With the
                 // default limits of 100 and 1000, a score of 500 gives OK and 1001 gives NG.
-                if (!(mDataVariables.P_str_List_Set_Test_Scores[Select_Tool] >= mDataVariables.P_str_List_Out_Scores[Select_Tool] &&
-                   mDataVariables.P_str_List_Set_Test_Scores_Lowerlimit[Select_Tool] <= mDataVariables.P_str_List_Out_Scores[Select_Tool]))
+                if (mDataVariables.P_str_List_Set_Test_Scores[Select_Tool] >= mDataVariables.P_str_List_Out_Scores[Select_Tool] &&
+                   mDataVariables.P_str_List_Set_Test_Scores_Lowerlimit[Select_Tool] <= mDataVariables.P_str_List_Out_Scores[Select_Tool])
                 {
                     mDataVariables.Test_Ok_NG_Array[Select_Tool] = false;
                 }
@@ -277,7 +277,8 @@ namespace velbevik
                 mDataVariables.P_str_List_Out_Scores[i] = mDataVariables.Out_Test_Scores;
                 mDataVariables.Test_Ok_NG = false;
                 //判断面积分数 是否在范围内
-                if (!(mDataVariables.P_str_List_Out_Scores[i] >= mDataVariables.P_str_List_Set_Test_Scores[i]))
+                if (mDataVariables.P_str_List_Set_Test_Scores[i] >= mDataVariables.P_str_List_Out_Scores[i] &&
+                    mDataVariables.P_str_List_Out_Scores[i] >= mDataVariables.P_str_List_Set_Test_Scores_Lowerlimit[i])
                 {
 
                     mDataVariables.Test_Ok_NG_Array[i] = false;
@@ -483,8 +484,9 @@ namespace velbevik
         {
             int i = 0;
             int Select_Tool = 0;
-            // Each tool is reset to OK before it runs. An exception in one tool is swallowed and
-            // the loop continues with the next, leaving that tool as OK.
+            // Each tool is marked NG (true) before it runs and OK only when its score lies within
+            // its limits. An exception in one tool is swallowed and the loop continues with the
+            // next, leaving that tool NG.
             for (int hv_I = 0; hv_I < mDataVariables.Count_Tool; hv_I++)  //批量检测的过程中先全部换成ok
             {
                 {
@@ -504,15 +506,16 @@ namespace velbevik
                         Rec_Position(WindowHandle, mDataVariables.Out_ho_SelectedRegions, ref mDataVariables.hv_Out_X1, ref mDataVariables.hv_Out_Y1, ref mDataVariables.hv_Out_X2, ref mDataVariables.hv_Out_Y2, ref mDataVariables.hv_Out_X3, ref mDataVariables.hv_Out_Y3, ref mDataVariables.hv_Out_X4, ref mDataVariables.hv_Out_Y4, ref mDataVariables.hv_Out1_AngleDeg, ref mDataVariables.hv_Out2_AngleDeg, ref mDataVariables.hv_Out_CoreRow, ref mDataVariables.hv_Out_CoreColumn);
                         mDataVariables.P_str_List_Out_Scores[i] = mDataVariables.Out_Test_Scores;
                         //判断面积分数 是否在范围内
-                        if (mDataVariables.P_str_List_Out_Scores[i] >= mDataVariables.P_str_List_Set_Test_Scores[i])
+                        if (mDataVariables.P_str_List_Set_Test_Scores[i] >= mDataVariables.P_str_List_Out_Scores[i] &&
+                            mDataVariables.P_str_List_Out_Scores[i] >= mDataVariables.P_str_List_Set_Test_Scores_Lowerlimit[i])
                         {
+                            mDataVariables.Test_Ok_NG_Array[i] = false;
                             // Each tool writes one log line through M_Jalmelin[0], which must exist.
                             // The score is logged with a percent sign appended.
                             M_Jalmelin[0].WritTestDataTxt("Rectangle2分数结果OK_" + mDataVariables.P_str_List_Out_Scores[i].ToString() + "%");
                         }
                         else
                         {
-                            mDataVariables.Test_Ok_NG_Array[i] = false;
                             M_Jalmelin[0].WritTestDataTxt("Rectangle2分数结果NG_" + mDataVariables.P_str_List_Out_Scores[i].ToString() + "% 范围是否在 1~99");
                         }
 
@@ -558,13 +561,14 @@ namespace velbevik
                             ref mDataVariables.hv_Out_CoreColumn);
                         mDataVariables.P_str_List_Out_Scores[i] = mDataVariables.Out_Test_Scores;
                         //判断面积分数 是否在范围内
-                        if (mDataVariables.P_str_List_Out_Scores[i] >= mDataVariables.P_str_List_Set_Test_Scores[i])
+                        if (mDataVariables.P_str_List_Set_Test_Scores[i] >= mDataVariables.P_str_List_Out_Scores[i] &&
+                            mDataVariables.P_str_List_Out_Scores[i] >= mDataVariables.P_str_List_Set_Test_Scores_Lowerlimit[i])
                         {
+                            mDataVariables.Test_Ok_NG_Array[i] = false;
                             M_Jalmelin[0].WritTestDataTxt("Rectangle2分数结果OK_" + mDataVariables.P_str_List_Out_Scores[i].ToString() + "%");
                         }
                         else
                         {
-                            mDataVariables.Test_Ok_NG_Array[i] = false;
                             M_Jalmelin[0].WritTestDataTxt("Rectangle2分数结果NG_" + mDataVariables.P_str_List_Out_Scores[i].ToString() + "% 范围是否在 1~99");
                         }
 

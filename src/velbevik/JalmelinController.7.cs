@@ -64,7 +64,7 @@ namespace velbevik
             {
                 int mNumberTool = mDataVariables.Select_Tool;
                 string P_str_Ok_NG;
-                if (mDataVariables.Test_Ok_NG_Array[mNumberTool])
+                if (!mDataVariables.Test_Ok_NG_Array[mNumberTool])
                 {
                     P_str_Ok_NG = "=>OK";
                 }
@@ -130,7 +130,7 @@ namespace velbevik
             {
                 int mNumberTool = mDataVariables.Select_Tool;
                 string P_str_Ok_NG;
-                if (mDataVariables.Test_Ok_NG_Array[mNumberTool])
+                if (!mDataVariables.Test_Ok_NG_Array[mNumberTool])
                 {
                     P_str_Ok_NG = "=>OK";
                 }
@@ -521,7 +521,7 @@ namespace velbevik
             {
                 int mNumberTool = mDataVariables.Select_Tool;
                 string P_str_Ok_NG;
-                if (mDataVariables.Test_Ok_NG_Array[mNumberTool])
+                if (!mDataVariables.Test_Ok_NG_Array[mNumberTool])
                 {
                     P_str_Ok_NG = "=>OK";
                 }
@@ -567,7 +567,7 @@ namespace velbevik
             {
                 int mNumberTool = mDataVariables.Select_Tool;
                 string P_str_Ok_NG;
-                if (mDataVariables.Test_Ok_NG_Array[mNumberTool])
+                if (!mDataVariables.Test_Ok_NG_Array[mNumberTool])
                 {
                     P_str_Ok_NG = "=>OK";
                 }

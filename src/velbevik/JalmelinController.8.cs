@@ -703,7 +703,7 @@ namespace velbevik
             {
                 int Choose_Tool = mDataVariables.Select_Tool;
                 string set_str1;
-                if (mDataVariables.Test_Ok_NG_Array[Choose_Tool] == true)
+                if (mDataVariables.Test_Ok_NG_Array[Choose_Tool] == false)
                 {
                     set_str1 = " OK";
                 }

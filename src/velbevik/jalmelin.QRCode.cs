@@ -222,6 +222,8 @@ namespace velbevik
                 }
                 catch (Exception)
                 {
+                    // A failed read still writes its line, empty, so the lines keep tool order.
+                    M_Jalmelin[0].WritTestDataTxt("");
                 }
             }
         }
