@@ -254,6 +254,7 @@ namespace velbevik
                         mDataVariables.Test_OK_NG[0] = false;
                     }
                 }
+                ho_Regions_Select.Dispose();
             }
             catch (Exception ef)
             {
@@ -321,6 +322,7 @@ namespace velbevik
 
                     }
                 }
+                ho_Regions_Select.Dispose();
             }
             catch (Exception ef)
             {
