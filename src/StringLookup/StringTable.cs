@@ -3,7 +3,7 @@ namespace StringLookup
     /// <summary>The project's string table. Entries are looked up by id; this build gives each id's decimal text.</summary>
     public static class StringTable
     {
-        public static string n42l1K1md(int id)
+        public static string GetString(int id)
         {
             return id.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }

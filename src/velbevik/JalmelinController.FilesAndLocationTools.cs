@@ -24,7 +24,7 @@ namespace velbevik
         Viewlist.Items.Clear();
         string sDIr = Global1.Global.gGetDataFileDirPath();
         var directory = new DirectoryInfo(sDIr);
-        foreach (var file in directory.GetFiles(StringLookup.StringTable.n42l1K1md(558)))
+        foreach (var file in directory.GetFiles(StringLookup.StringTable.GetString(558)))
         {
           string date = file.CreationTime.ToString();
           int k = Viewlist.Items.Count;
@@ -50,7 +50,7 @@ namespace velbevik
         List_Name = new List<string>();
         string sDIr = Global1.Global.gGetDataFileDirPath();
         var directory = new DirectoryInfo(sDIr);
-        foreach (var file in directory.GetFiles(StringLookup.StringTable.n42l1K1md(558)))
+        foreach (var file in directory.GetFiles(StringLookup.StringTable.GetString(558)))
         {
           List_Name.Add(file.Name);
         }
@@ -67,12 +67,12 @@ namespace velbevik
       {
         // This deletes from the recipe directory, while DelFileName2 deletes the same name from
         // the backup directory.
-        string sDirPath = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.n42l1K1md(494) + str;
+        string sDirPath = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + str;
         Global1.Global.DelFile(sDirPath);
       }
       catch (Exception)
       {
-        Global1.Global.WriteErrorTxt(StringLookup.StringTable.n42l1K1md(572));
+        Global1.Global.WriteErrorTxt(StringLookup.StringTable.GetString(572));
       }
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -80,12 +80,12 @@ namespace velbevik
     {
       try
       {
-        string sDirPath = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.n42l1K1md(494) + str;
+        string sDirPath = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + str;
         Global1.Global.DelFile(sDirPath);
       }
       catch (Exception)
       {
-        Global1.Global.WriteErrorTxt(StringLookup.StringTable.n42l1K1md(572));
+        Global1.Global.WriteErrorTxt(StringLookup.StringTable.GetString(572));
       }
     }
     #region Copy Files
@@ -96,10 +96,10 @@ namespace velbevik
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Copy_File(string strd)
     {
-      string sRemString = GetRemoveSuffixString(strd, StringLookup.StringTable.n42l1K1md(588));
-      string sSourceFile1 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.n42l1K1md(494) + strd;       //來源檔案
+      string sRemString = GetRemoveSuffixString(strd, StringLookup.StringTable.GetString(588));
+      string sSourceFile1 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + strd;       //來源檔案
       string sSourceFile2 = sSourceFile1;     //來源檔案
-      string spath2 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.n42l1K1md(494) + sRemString + StringLookup.StringTable.n42l1K1md(600);      //檔案路徑
+      string spath2 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + sRemString + StringLookup.StringTable.GetString(600);      //檔案路徑
       bool bOverWrite = false;
       // Overwrite is off, and this existence check is done first. Without the check File.Copy
       // would throw IOException when the target exists, and here the user gets a message instead.
@@ -109,7 +109,7 @@ namespace velbevik
       }
       else
       {
-        MessageBox.Show(StringLookup.StringTable.n42l1K1md(618));
+        MessageBox.Show(StringLookup.StringTable.GetString(618));
       }
     }
     /// <summary>
@@ -125,8 +125,8 @@ namespace velbevik
         Global1.Global.CreateFile(NameTime);
       }
       string NameTime2, hour, minute, second, handtime;
-      NameTime2 = DateTime.Now.ToString(StringLookup.StringTable.n42l1K1md(470));
-      string sDirPath = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.n42l1K1md(494) + NameTime2;
+      NameTime2 = DateTime.Now.ToString(StringLookup.StringTable.GetString(470));
+      string sDirPath = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + NameTime2;
       if (!System.IO.Directory.Exists(sDirPath))
       {
         Global1.Global.CreateFile(sDirPath);
@@ -137,13 +137,13 @@ namespace velbevik
       // The separator is placed before each part and the parts are not zero-padded. At 9:05:03
       // this gives separator+"9"+separator+"5"+separator+"3", so copies made in the same second
       // overwrite each other.
-      handtime = StringLookup.StringTable.n42l1K1md(636) + hour + StringLookup.StringTable.n42l1K1md(636) + minute + StringLookup.StringTable.n42l1K1md(636) + second;
-      string sRemString = GetRemoveSuffixString(strd, StringLookup.StringTable.n42l1K1md(588));
-      string sSourceFile1 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.n42l1K1md(494) + strd;       //來源檔案
+      handtime = StringLookup.StringTable.GetString(636) + hour + StringLookup.StringTable.GetString(636) + minute + StringLookup.StringTable.GetString(636) + second;
+      string sRemString = GetRemoveSuffixString(strd, StringLookup.StringTable.GetString(588));
+      string sSourceFile1 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + strd;       //來源檔案
       string sSourceFile2 = sSourceFile1;     //來源檔案
       // The copy goes into today's dated folder, which was created above. That folder has to exist
       // before File.Copy runs, or the copy throws DirectoryNotFoundException.
-      string spath2 = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.n42l1K1md(494) + NameTime2 + StringLookup.StringTable.n42l1K1md(494) + sRemString + handtime + StringLookup.StringTable.n42l1K1md(588);  //檔案路徑
+      string spath2 = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + NameTime2 + StringLookup.StringTable.GetString(494) + sRemString + handtime + StringLookup.StringTable.GetString(588);  //檔案路徑
 
       // The path is handed back before the copy. If File.Copy throws, the caller still holds a
       // path where no file was written.
@@ -169,7 +169,7 @@ namespace velbevik
       string sSourceFile2 = Name_Path;     //來源檔案
       // This restores a backup: Name_Path is the backup file and strd is the recipe name, used as
       // it is without adding a suffix. An existing recipe with that name is never replaced.
-      string spath2 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.n42l1K1md(494) + sSourceFile1;  //檔案路徑
+      string spath2 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + sSourceFile1;  //檔案路徑
       bool bOverWrite = false;
       if (!(Global1.Global.If_File_Exists(spath2)))
       {
@@ -177,7 +177,7 @@ namespace velbevik
       }
       else
       {
-        MessageBox.Show(StringLookup.StringTable.n42l1K1md(618));
+        MessageBox.Show(StringLookup.StringTable.GetString(618));
       }
     }
     /// <summary>
@@ -187,17 +187,17 @@ namespace velbevik
     [MethodImpl(MethodImplOptions.NoInlining)]
     public string Copy_File2(string strd)
     {
-      string sRemString = GetRemoveSuffixString(strd, StringLookup.StringTable.n42l1K1md(588));
-      string sSourceFile1 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.n42l1K1md(494) + strd;       //來源檔案
+      string sRemString = GetRemoveSuffixString(strd, StringLookup.StringTable.GetString(588));
+      string sSourceFile1 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + strd;       //來源檔案
       string sSourceFile2 = sSourceFile1;     //來源檔案
       return sSourceFile2;
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Copy_And_Paste(string sourceFile, string strd)
     {
-      string sRemString = GetRemoveSuffixString(strd, StringLookup.StringTable.n42l1K1md(588));
+      string sRemString = GetRemoveSuffixString(strd, StringLookup.StringTable.GetString(588));
       string sSourceFile2 = sourceFile;     // 原始檔案
-      string spath2 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.n42l1K1md(494) + sRemString + StringLookup.StringTable.n42l1K1md(588);      // 目地檔案
+      string spath2 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + sRemString + StringLookup.StringTable.GetString(588);      // 目地檔案
       bool bOverWrite = false;
       if (!(Global1.Global.If_File_Exists(spath2)))
       {
@@ -205,7 +205,7 @@ namespace velbevik
       }
       else
       {
-        MessageBox.Show(StringLookup.StringTable.n42l1K1md(618));
+        MessageBox.Show(StringLookup.StringTable.GetString(618));
       }
     }
     #endregion
@@ -213,15 +213,15 @@ namespace velbevik
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Edit_File(string str, string EditFile)
     {
-      string sSpath = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.n42l1K1md(494) + str;
-      string sTpath = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.n42l1K1md(494) + EditFile + StringLookup.StringTable.n42l1K1md(588);
+      string sSpath = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + str;
+      string sTpath = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + EditFile + StringLookup.StringTable.GetString(588);
       // The rename only happens when the source exists and the target name is free, so File.Move
       // never replaces an existing recipe.
       if ((File.Exists(sSpath)))
       {
         if ((File.Exists(sTpath)))
         {
-          MessageBox.Show(StringLookup.StringTable.n42l1K1md(642), StringLookup.StringTable.n42l1K1md(314), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+          MessageBox.Show(StringLookup.StringTable.GetString(642), StringLookup.StringTable.GetString(314), MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
         else
         {
@@ -230,7 +230,7 @@ namespace velbevik
       }
       else
       {
-        MessageBox.Show(StringLookup.StringTable.n42l1K1md(676), StringLookup.StringTable.n42l1K1md(314), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        MessageBox.Show(StringLookup.StringTable.GetString(676), StringLookup.StringTable.GetString(314), MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -245,7 +245,7 @@ namespace velbevik
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Copy_File_Cvs(string INPUTstrd, string COPY_Pth)
     {
-      string spath2 = COPY_Pth + StringLookup.StringTable.n42l1K1md(520);      //檔案路徑
+      string spath2 = COPY_Pth + StringLookup.StringTable.GetString(520);      //檔案路徑
       string sSourceFile2 = INPUTstrd;     //來源檔案
       bool bOverWrite = true;
       // The target is only checked, and the copy only runs, when no file exists there. Because of
@@ -256,7 +256,7 @@ namespace velbevik
       }
       else
       {
-        MessageBox.Show(StringLookup.StringTable.n42l1K1md(618));
+        MessageBox.Show(StringLookup.StringTable.GetString(618));
       }
     }
     #region 圖片檔案
@@ -266,8 +266,8 @@ namespace velbevik
       try
       {
         DateTime dt = System.DateTime.Now;
-        string nowDate = dt.ToString(StringLookup.StringTable.n42l1K1md(470));
-        string sissueDate_Path = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.n42l1K1md(494) + nowDate;
+        string nowDate = dt.ToString(StringLookup.StringTable.GetString(470));
+        string sissueDate_Path = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.GetString(494) + nowDate;
         if ((!System.IO.Directory.Exists(sissueDate_Path)))
         {
           //如果照片資料日期檔案不存在就新建立
@@ -285,8 +285,8 @@ namespace velbevik
       try
       {
         DateTime dt = System.DateTime.Now;
-        string nowDate = dt.ToString(StringLookup.StringTable.n42l1K1md(470));
-        string sissueDate_Path = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.n42l1K1md(494) + nowDate;
+        string nowDate = dt.ToString(StringLookup.StringTable.GetString(470));
+        string sissueDate_Path = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.GetString(494) + nowDate;
         if ((!System.IO.Directory.Exists(sissueDate_Path)))
         {
           //如果照片資料日期檔案不存在就新建立
@@ -298,14 +298,14 @@ namespace velbevik
       }
       catch (Exception err)
       {
-        MessageBox.Show(StringLookup.StringTable.n42l1K1md(710), StringLookup.StringTable.n42l1K1md(314) + err.Message, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        MessageBox.Show(StringLookup.StringTable.GetString(710), StringLookup.StringTable.GetString(314) + err.Message, MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     void DeleteOldImageFolders()
     {
       DateTime dt = System.DateTime.Now;
-      string nowDate = dt.ToString(StringLookup.StringTable.n42l1K1md(470));
+      string nowDate = dt.ToString(StringLookup.StringTable.GetString(470));
       var directory = new DirectoryInfo(Global1.Global.gGetSrveimageDirPath());
       foreach (var file in directory.GetDirectories())
       {
@@ -324,7 +324,7 @@ namespace velbevik
         // difference and is kept.
         if (dayDiff >= 15)
         {
-          string deleteFile = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.n42l1K1md(494) + fileName;
+          string deleteFile = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.GetString(494) + fileName;
           Directory.Delete(deleteFile, true);
         }
       }
@@ -343,7 +343,7 @@ namespace velbevik
         hour = (DateTime.Now).Hour.ToString("00");
         minute = (DateTime.Now).Minute.ToString("00");
         second = (DateTime.Now).Second.ToString("00");
-        string mNum2 = (DateTime.Now).ToString(StringLookup.StringTable.n42l1K1md(470));
+        string mNum2 = (DateTime.Now).ToString(StringLookup.StringTable.GetString(470));
         // Hour, minute and second are joined with two digits each and no separator, so 1:11:5
         // gives "011105" and 11:1:5 gives "110105".
         handtime = hour + minute + second;
@@ -352,8 +352,8 @@ namespace velbevik
         // This writes into today's folder under the image root. CreateFile_Srve_Image or
         // CreateFile_Srve_Image2 must have created that folder earlier today, or the write fails
         // and the empty catch hides the failure.
-        msAdjustSetting_path = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.n42l1K1md(494) + mNum2 + StringLookup.StringTable.n42l1K1md(494) + mNum + OKname + StringLookup.StringTable.n42l1K1md(734); // 影像路徑+副檔名
-        Write_Window_Image(m_hWindowHandle, StringLookup.StringTable.n42l1K1md(746), msAdjustSetting_path);
+        msAdjustSetting_path = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.GetString(494) + mNum2 + StringLookup.StringTable.GetString(494) + mNum + OKname + StringLookup.StringTable.GetString(734); // 影像路徑+副檔名
+        Write_Window_Image(m_hWindowHandle, StringLookup.StringTable.GetString(746), msAdjustSetting_path);
       }
       catch (Exception)
       {
@@ -363,8 +363,8 @@ namespace velbevik
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Save_Image_Mode(HObject ho_Image, string imageName)
     {
-      string nowDate = DateTime.Now.ToString(StringLookup.StringTable.n42l1K1md(470));
-      string savePath = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.n42l1K1md(494) + nowDate + StringLookup.StringTable.n42l1K1md(494) + imageName;
+      string nowDate = DateTime.Now.ToString(StringLookup.StringTable.GetString(470));
+      string savePath = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.GetString(494) + nowDate + StringLookup.StringTable.GetString(494) + imageName;
       Save_Image(ho_Image, savePath);
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -415,8 +415,8 @@ namespace velbevik
       try
       {
         DateTime dt = System.DateTime.Now;
-        string nowDate = dt.ToString(StringLookup.StringTable.n42l1K1md(470));
-        string sissueDate_Path = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.n42l1K1md(494) + nowDate;
+        string nowDate = dt.ToString(StringLookup.StringTable.GetString(470));
+        string sissueDate_Path = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + nowDate;
         if ((!System.IO.Directory.Exists(sissueDate_Path)))
         {
           //如果照片資料日期檔案不存在就新建立
@@ -434,8 +434,8 @@ namespace velbevik
       try
       {
         DateTime dt = System.DateTime.Now;
-        string nowDate = dt.ToString(StringLookup.StringTable.n42l1K1md(470));
-        string sissueDate_Path = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.n42l1K1md(494) + nowDate;
+        string nowDate = dt.ToString(StringLookup.StringTable.GetString(470));
+        string sissueDate_Path = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + nowDate;
         if ((!System.IO.Directory.Exists(sissueDate_Path)))
         {
           //如果照片資料日期檔案不存在就新建立
@@ -447,14 +447,14 @@ namespace velbevik
       }
       catch (Exception err)
       {
-        MessageBox.Show(StringLookup.StringTable.n42l1K1md(710), StringLookup.StringTable.n42l1K1md(314) + err.Message, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        MessageBox.Show(StringLookup.StringTable.GetString(710), StringLookup.StringTable.GetString(314) + err.Message, MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     void DeleteOldCopyFolders()
     {
       DateTime dt = System.DateTime.Now;
-      string nowDate = dt.ToString(StringLookup.StringTable.n42l1K1md(470));
+      string nowDate = dt.ToString(StringLookup.StringTable.GetString(470));
       var directory = new DirectoryInfo(Global1.Global.gGetDataCopyFileDirPath());
       foreach (var file in directory.GetDirectories())
       {
@@ -468,7 +468,7 @@ namespace velbevik
         // day 1 is deleted on day 8.
         if (dayDiff >= 7)
         {
-          string deleteFile = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.n42l1K1md(494) + fileName;
+          string deleteFile = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + fileName;
           Directory.Delete(deleteFile, true);
         }
       }
@@ -588,14 +588,14 @@ namespace velbevik
     public void drawing_Rec1_Region(HObject mMani_Image, HWindow WindowHandle, Shape_Matching mDataVariables)
     {
       int index = mDataVariables.Select_Location_Tool;
-      create_drawing_object_rectangle1_user1(mMani_Image, WindowHandle, mDataVariables.Location_Rec1_Area[index].row1, mDataVariables.Location_Rec1_Area[index].column1, mDataVariables.Location_Rec1_Area[index].row2, mDataVariables.Location_Rec1_Area[index].column2, StringLookup.StringTable.n42l1K1md(756), 1, ref mDataVariables.Location_Area_DrawID);
+      create_drawing_object_rectangle1_user1(mMani_Image, WindowHandle, mDataVariables.Location_Rec1_Area[index].row1, mDataVariables.Location_Rec1_Area[index].column1, mDataVariables.Location_Rec1_Area[index].row2, mDataVariables.Location_Rec1_Area[index].column2, StringLookup.StringTable.GetString(756), 1, ref mDataVariables.Location_Area_DrawID);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void drawing_Rec2_Template(HObject mMani_Image, HWindow WindowHandle, Shape_Matching mDataVariables)
     {
       int index = mDataVariables.Select_Location_Tool;
-      create_drawing_object_rectangle2_user1(mMani_Image, WindowHandle, mDataVariables.Location_Rec2_Template_num1[index].row1, mDataVariables.Location_Rec2_Template_num1[index].column1, mDataVariables.Location_Rec2_Template_num1[index].phi, mDataVariables.Location_Rec2_Template_num1[index].length1, mDataVariables.Location_Rec2_Template_num1[index].length2, StringLookup.StringTable.n42l1K1md(756), 1, ref mDataVariables.Location_Template_DrawID);
+      create_drawing_object_rectangle2_user1(mMani_Image, WindowHandle, mDataVariables.Location_Rec2_Template_num1[index].row1, mDataVariables.Location_Rec2_Template_num1[index].column1, mDataVariables.Location_Rec2_Template_num1[index].phi, mDataVariables.Location_Rec2_Template_num1[index].length1, mDataVariables.Location_Rec2_Template_num1[index].length2, StringLookup.StringTable.GetString(756), 1, ref mDataVariables.Location_Template_DrawID);
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Get_Location_Area_rectangle1(HWindow WindowHandle, Shape_Matching mDataVariables)

@@ -20,14 +20,14 @@ public partial class JalmelinController : ImageControCs
         {
             // Every accessor builds the same INI path and section name from the data directory;
             // the section is the file name without its extension.
-            Global.str = Global.gGetDataIniDirPath() + StringTable.n42l1K1md(120);
+            Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
             Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
-            Upper_Limit = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1428) + CameraName.ToString(), ""));
-            List_Lower_Limit = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1454) + CameraName.ToString(), ""));
-            Upper_Limit1 = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1490) + CameraName.ToString(), ""));
-            List_Lower_Limit1 = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1518) + CameraName.ToString(), ""));
+            Upper_Limit = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1428) + CameraName.ToString(), ""));
+            List_Lower_Limit = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1454) + CameraName.ToString(), ""));
+            Upper_Limit1 = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1490) + CameraName.ToString(), ""));
+            List_Lower_Limit1 = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1518) + CameraName.ToString(), ""));
 
-            k = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1556) + CameraName.ToString(), ""));
+            k = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1556) + CameraName.ToString(), ""));
 
         }
         catch (Exception ex)
@@ -43,10 +43,10 @@ public partial class JalmelinController : ImageControCs
 
     public void Save_camera_Xizui(int CameraName,  double X_xizui, double Y_xizui)
     {
-        Global.str = Global.gGetDataIniDirPath() + StringTable.n42l1K1md(120);
+        Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
         Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
-        Global.WriteIni(Global.strOne, StringTable.n42l1K1md(1562) + CameraName.ToString(), X_xizui.ToString(), Global.str);
-        Global.WriteIni(Global.strOne, StringTable.n42l1K1md(1580) + CameraName.ToString(), Y_xizui.ToString(), Global.str);
+        Global.WriteIni(Global.strOne, StringTable.GetString(1562) + CameraName.ToString(), X_xizui.ToString(), Global.str);
+        Global.WriteIni(Global.strOne, StringTable.GetString(1580) + CameraName.ToString(), Y_xizui.ToString(), Global.str);
 
     }
 
@@ -54,10 +54,10 @@ public partial class JalmelinController : ImageControCs
     {
         try
         {
-            Global.str = Global.gGetDataIniDirPath() + StringTable.n42l1K1md(120);
+            Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
             Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
-            X_xizui = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1562) + CameraName.ToString(), ""));
-            Y_xizui = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1580) + CameraName.ToString(), ""));
+            X_xizui = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1562) + CameraName.ToString(), ""));
+            Y_xizui = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1580) + CameraName.ToString(), ""));
 
         }
         catch (Exception ex)
@@ -69,22 +69,22 @@ public partial class JalmelinController : ImageControCs
 
     public void Save_Calibration(int CameraName, string Name, CPoint XY)
     {
-        Global.str = Global.gGetDataIniDirPath() + StringTable.n42l1K1md(120);
+        Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
         Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
         // The key is the prefix plus the camera number plus Name, with no separator, so camera 1
         // with name "12" gives the same key as camera 11 with name "2".
-        Global.WriteIni(Global.strOne, StringTable.n42l1K1md(1598) + CameraName.ToString() + Name, XY.x.ToString(), Global.str);
-        Global.WriteIni(Global.strOne, StringTable.n42l1K1md(1604) + CameraName.ToString() + Name, XY.y.ToString(), Global.str);
+        Global.WriteIni(Global.strOne, StringTable.GetString(1598) + CameraName.ToString() + Name, XY.x.ToString(), Global.str);
+        Global.WriteIni(Global.strOne, StringTable.GetString(1604) + CameraName.ToString() + Name, XY.y.ToString(), Global.str);
     }
 
     public void Read_Calibration(int CameraName, string Name, ref CPoint XY)
     {
         try
         {
-            Global.str = Global.gGetDataIniDirPath() + StringTable.n42l1K1md(120);
+            Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
             Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
-            XY.x = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1598) + CameraName.ToString() + Name, ""));
-            XY.y = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1604) + CameraName.ToString() + Name, ""));
+            XY.x = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1598) + CameraName.ToString() + Name, ""));
+            XY.y = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1604) + CameraName.ToString() + Name, ""));
         }
         catch (Exception ex)
         {
@@ -96,7 +96,7 @@ public partial class JalmelinController : ImageControCs
 
     public void Save_Date_Name(string Name, string NameDate)
     {
-        Global.str = Global.gGetDataIniDirPath() + StringTable.n42l1K1md(120);
+        Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
         Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
         Global.WriteIni(Global.strOne, Name, NameDate.ToString(), Global.str);
     }
@@ -105,7 +105,7 @@ public partial class JalmelinController : ImageControCs
     {
         try
         {
-            Global.str = Global.gGetDataIniDirPath() + StringTable.n42l1K1md(120);
+            Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
             Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
             NameDate = Convert.ToString(Global.ContentReader(Global.strOne, Name, ""));
         }
@@ -117,7 +117,7 @@ public partial class JalmelinController : ImageControCs
     public void Save_Date_Name_Mes(string NamePath,string Name, string NameDate)
     {
         // Writes to the file under NamePath that Read_Date_Name_Mes reads, built from entry 1610.
-        Global.str2 = NamePath + StringTable.n42l1K1md(1610);
+        Global.str2 = NamePath + StringTable.GetString(1610);
         Global.strOne2 = System.IO.Path.GetFileNameWithoutExtension(Global.str2);
         Global.WriteIni(Global.strOne2, Name, NameDate.ToString(), Global.str2);
     }
@@ -126,7 +126,7 @@ public partial class JalmelinController : ImageControCs
     {
         try
         {
-            Global.str = NamePath + StringTable.n42l1K1md(1610);
+            Global.str = NamePath + StringTable.GetString(1610);
             Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
             NameDate = Convert.ToString(Global.ContentReader(Global.strOne, Name, ""));
         }
@@ -139,22 +139,22 @@ public partial class JalmelinController : ImageControCs
     public void Save_Iint_Pos(CPoint XY,double Cam_Height_Z, double Laser_Height_Z)
     {
 
-        Global.str = Global.gGetDataIniDirPath() + StringTable.n42l1K1md(120);
+        Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
         Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
-        Global.WriteIni(Global.strOne, StringTable.n42l1K1md(1638), XY.x.ToString(), Global.str);
-        Global.WriteIni(Global.strOne, StringTable.n42l1K1md(1656), XY.y.ToString(), Global.str);
-        Global.WriteIni(Global.strOne, StringTable.n42l1K1md(1674), XY.z.ToString(), Global.str);
-        Global.WriteIni(Global.strOne, StringTable.n42l1K1md(1692), Cam_Height_Z.ToString(), Global.str);
-        Global.WriteIni(Global.strOne, StringTable.n42l1K1md(1720), Laser_Height_Z.ToString(), Global.str);
+        Global.WriteIni(Global.strOne, StringTable.GetString(1638), XY.x.ToString(), Global.str);
+        Global.WriteIni(Global.strOne, StringTable.GetString(1656), XY.y.ToString(), Global.str);
+        Global.WriteIni(Global.strOne, StringTable.GetString(1674), XY.z.ToString(), Global.str);
+        Global.WriteIni(Global.strOne, StringTable.GetString(1692), Cam_Height_Z.ToString(), Global.str);
+        Global.WriteIni(Global.strOne, StringTable.GetString(1720), Laser_Height_Z.ToString(), Global.str);
     }
     public void Save_Iint_Pos1(CPoint XY)
     {
 
-        Global.str = Global.gGetDataIniDirPath() + StringTable.n42l1K1md(120);
+        Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
         Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
-        Global.WriteIni(Global.strOne, StringTable.n42l1K1md(1638), XY.x.ToString(), Global.str);
-        Global.WriteIni(Global.strOne, StringTable.n42l1K1md(1656), XY.y.ToString(), Global.str);
-        Global.WriteIni(Global.strOne, StringTable.n42l1K1md(1674), XY.z.ToString(), Global.str);
+        Global.WriteIni(Global.strOne, StringTable.GetString(1638), XY.x.ToString(), Global.str);
+        Global.WriteIni(Global.strOne, StringTable.GetString(1656), XY.y.ToString(), Global.str);
+        Global.WriteIni(Global.strOne, StringTable.GetString(1674), XY.z.ToString(), Global.str);
     }
     /// <summary>
     /// Reads the same three keys that Save_Iint_Pos and Save_Iint_Pos1 write; if any key fails, all
@@ -164,14 +164,14 @@ public partial class JalmelinController : ImageControCs
     {
         try
         {
-            Global.str = Global.gGetDataIniDirPath() + StringTable.n42l1K1md(120);
+            Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
             Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
 
-            XY.x = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1638) , ""));
-            XY.y = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1656) , ""));
-            XY.z = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1674) , ""));
-            Cam_Height_Z = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1692) , ""));
-            Laser_Height_Z = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1720) , ""));
+            XY.x = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1638) , ""));
+            XY.y = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1656) , ""));
+            XY.z = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1674) , ""));
+            Cam_Height_Z = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1692) , ""));
+            Laser_Height_Z = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1720) , ""));
         }
         catch (Exception ex)
         {
@@ -186,12 +186,12 @@ public partial class JalmelinController : ImageControCs
     {
         try
         {
-            Global.str = Global.gGetDataIniDirPath() + StringTable.n42l1K1md(120);
+            Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
             Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
 
-            XY.x = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1638), ""));
-            XY.y = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1656), ""));
-            XY.z = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1674), ""));
+            XY.x = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1638), ""));
+            XY.y = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1656), ""));
+            XY.z = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1674), ""));
         }
         catch (Exception ex)
         {
@@ -204,20 +204,20 @@ public partial class JalmelinController : ImageControCs
 
     public void Save_Manual_Speed(string Name, Motor_Speed speed)
     {
-        Global.str = Global.gGetDataIniDirPath() + StringTable.n42l1K1md(120);
+        Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
         Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
-        Global.WriteIni(Global.strOne, StringTable.n42l1K1md(1752) + Name, speed.Low_speed.ToString(), Global.str);
-        Global.WriteIni(Global.strOne, StringTable.n42l1K1md(1774) + Name, speed.Fast_speed.ToString(), Global.str);
+        Global.WriteIni(Global.strOne, StringTable.GetString(1752) + Name, speed.Low_speed.ToString(), Global.str);
+        Global.WriteIni(Global.strOne, StringTable.GetString(1774) + Name, speed.Fast_speed.ToString(), Global.str);
     }
 
     public void Read_Manual_Speed(string Name, ref Motor_Speed speed)
     {
         try
         {
-            Global.str = Global.gGetDataIniDirPath() + StringTable.n42l1K1md(120);
+            Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
             Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
-            speed.Low_speed = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1752) + Name, ""));
-            speed.Fast_speed = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1774) + Name, ""));
+            speed.Low_speed = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1752) + Name, ""));
+            speed.Fast_speed = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1774) + Name, ""));
         }
         catch (Exception ex)
         {
@@ -229,18 +229,18 @@ public partial class JalmelinController : ImageControCs
 
     public void Save_Auto_Speed( double speed)
     {
-        Global.str = Global.gGetDataIniDirPath() + StringTable.n42l1K1md(120);
+        Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
         Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
-        Global.WriteIni(Global.strOne, StringTable.n42l1K1md(1798), speed.ToString(), Global.str);
+        Global.WriteIni(Global.strOne, StringTable.GetString(1798), speed.ToString(), Global.str);
     }
 
     public void Read_Auto_Speed( ref double speed)
     {
         try
         {
-            Global.str = Global.gGetDataIniDirPath() + StringTable.n42l1K1md(120);
+            Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
             Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
-            speed = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.n42l1K1md(1798), ""));
+            speed = Convert.ToDouble(Global.ContentReader(Global.strOne, StringTable.GetString(1798), ""));
         }
         catch (Exception ex)
         {
@@ -358,7 +358,7 @@ public partial class JalmelinController : ImageControCs
         }
         catch (System.Exception)
         {
-            MessageBox.Show(StringTable.n42l1K1md(1820), StringTable.n42l1K1md(314));
+            MessageBox.Show(StringTable.GetString(1820), StringTable.GetString(314));
             return;
         }
     }

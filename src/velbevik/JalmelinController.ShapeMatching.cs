@@ -143,7 +143,7 @@ namespace velbevik
         // ###영역 생성공업용
         public void Create_Region_Location(HObject mMani_Image, HWindow WindowHandle, Shape_Matching mDataVariables, string StrMessage)
         {
-            disp_message(WindowHandle, StrMessage, StringLookup.StringTable.n42l1K1md(770), 12, 32, StringLookup.StringTable.n42l1K1md(756), StringLookup.StringTable.n42l1K1md(786));
+            disp_message(WindowHandle, StrMessage, StringLookup.StringTable.GetString(770), 12, 32, StringLookup.StringTable.GetString(756), StringLookup.StringTable.GetString(786));
 
             drawing_Rec1_Region(mMani_Image, WindowHandle, mDataVariables);
 
@@ -163,7 +163,7 @@ namespace velbevik
         // ###영역 만들기 
         public void Crate_Mote_Region(HObject mMani_Image, HWindow WindowHandle, Shape_Matching mDataVariables, string StrMessage)
         {
-            disp_message(WindowHandle, StrMessage, StringLookup.StringTable.n42l1K1md(770), 12, 32, StringLookup.StringTable.n42l1K1md(756), StringLookup.StringTable.n42l1K1md(786));
+            disp_message(WindowHandle, StrMessage, StringLookup.StringTable.GetString(770), 12, 32, StringLookup.StringTable.GetString(756), StringLookup.StringTable.GetString(786));
 
             drawing_Rec2_Template(mMani_Image, M_Jalmelin[0].m_Data.m_Set_WindowHandle, mDataVariables);
 
@@ -210,7 +210,7 @@ namespace velbevik
 
                 // The brush edits the thresholded region in place, since it is both the input and
                 // the ref output.
-                M_Jalmelin[0].Region_Erase_Add(mMani_Image, WindowHandle, mDataVariables.Location_Union_Region_Thresold, StringLookup.StringTable.n42l1K1md(798), mDataVariables.Brush_Size,Fill_Margin_Mode, ref mDataVariables.Location_Union_Region_Thresold);
+                M_Jalmelin[0].Region_Erase_Add(mMani_Image, WindowHandle, mDataVariables.Location_Union_Region_Thresold, StringLookup.StringTable.GetString(798), mDataVariables.Brush_Size,Fill_Margin_Mode, ref mDataVariables.Location_Union_Region_Thresold);
 
                 // The reduced image is drawn first so that the edited region shows on top of it.
                 M_Jalmelin[0].disPplay(WindowHandle, mDataVariables.Location_ho_ImageReduced);
