@@ -48,8 +48,8 @@ namespace velbevik
             // which blocks until the UI thread has finished.
             if (mPanel.InvokeRequired)
             {
-                Piner_Form_delegate1 aa = new Piner_Form_delegate1(delegate_Piner_Form_Control);
-                mPanel.Invoke(aa, new object[] { mPanel, hWindow_Mdi });
+                Piner_Form_delegate1 invoker = new Piner_Form_delegate1(delegate_Piner_Form_Control);
+                mPanel.Invoke(invoker, new object[] { mPanel, hWindow_Mdi });
             }
             else
             {
@@ -65,8 +65,8 @@ namespace velbevik
         {
             if (mPanel.InvokeRequired)
             {
-                Piner_Form_delegate1_Hid aa = new Piner_Form_delegate1_Hid(delegate_Piner_Form_Control_Hid);
-                mPanel.Invoke(aa, new object[] { mPanel, hWindow_Mdi });
+                Piner_Form_delegate1_Hid invoker = new Piner_Form_delegate1_Hid(delegate_Piner_Form_Control_Hid);
+                mPanel.Invoke(invoker, new object[] { mPanel, hWindow_Mdi });
             }
             else
             {
@@ -117,17 +117,16 @@ namespace velbevik
         {
             // The database file is expected under Setting_Menu\AccessData below the directory
             // returned by gGetDirPath1ress, which must end with a separator.
-            string text = Global.gGetDirPath1ress() + "Setting_Menu\\AccessData\\AccessDB.accdb";
-            accessDatabase.Iint_Open(text);
+            string databasePath = Global.gGetDirPath1ress() + "Setting_Menu\\AccessData\\AccessDB.accdb";
+            accessDatabase.Iint_Open(databasePath);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Get_Database(ref List<AccseDdte> AccseDdte)
         {
             // There is a database for selecting tables
             string tableName = "AccessDBc";
-            List<AccseDdte> Mdbcs = accessDatabase.Get(tableName);
             // The caller's list is replaced by the one from the database, not filled in place.
-            AccseDdte = Mdbcs;
+            AccseDdte = accessDatabase.Get(tableName);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Add_Database(string val2, string val3, string val4)
@@ -142,8 +141,7 @@ namespace velbevik
         {
             // There is a database for selecting tables
             string tableName = "AccessDBc";
-            List<AccseDdte> listAcce = listacsse;
-            accessDatabase.Change(tableName, listAcce);
+            accessDatabase.Change(tableName, listacsse);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Del_AccseData(string Nname)
@@ -158,8 +156,8 @@ namespace velbevik
         {
             if (dataGridView1.InvokeRequired)
             {
-                dataGrid_delegate4 aa = new dataGrid_delegate4(dataGridDelegate4_Control);
-                dataGridView1.Invoke(aa, new object[] { dataGridView1, XYZ_Motor_Pos });
+                dataGrid_delegate4 invoker = new dataGrid_delegate4(dataGridDelegate4_Control);
+                dataGridView1.Invoke(invoker, new object[] { dataGridView1, XYZ_Motor_Pos });
             }
             else
             {
@@ -200,18 +198,18 @@ namespace velbevik
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Button_Delegate_Control(Button m_Button , int Bool_Falsr )
+        public void Button_Delegate_Control(Button m_Button , int colourState )
         {
             if (m_Button.InvokeRequired)
             {
-                Button_Delegate aa = new Button_Delegate(Button_Delegate_Control);
-                m_Button.Invoke(aa, new object[] { m_Button, Bool_Falsr });
+                Button_Delegate invoker = new Button_Delegate(Button_Delegate_Control);
+                m_Button.Invoke(invoker, new object[] { m_Button, colourState });
             }
             else
             {
                 // Only 1 turns the button lime; every other value, including 0 and negatives,
                 // turns it red.
-                if ( Bool_Falsr == 1 )
+                if ( colourState == 1 )
                 m_Button.BackColor = Color.Lime;
                 else
                     m_Button.BackColor = Color.Red;
@@ -219,17 +217,17 @@ namespace velbevik
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Button_Delegate_Control2(Button m_Button, int Bool_Falsr)
+        public void Button_Delegate_Control2(Button m_Button, int enabledState)
         {
             if (m_Button.InvokeRequired)
             {
-                Button_Delegate2 aa = new Button_Delegate2(Button_Delegate_Control2);
-                m_Button.Invoke(aa, new object[] { m_Button, Bool_Falsr });
+                Button_Delegate2 invoker = new Button_Delegate2(Button_Delegate_Control2);
+                m_Button.Invoke(invoker, new object[] { m_Button, enabledState });
             }
             else
             {
                 // Only 1 enables the button; any other value disables it.
-                if (Bool_Falsr == 1)
+                if (enabledState == 1)
                     m_Button.Enabled = true;
                 else
                     m_Button.Enabled = false;
@@ -237,18 +235,18 @@ namespace velbevik
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Num_Delegate_Control(NumericUpDown m_Button, double Bool_Falsr)
+        public void Num_Delegate_Control(NumericUpDown m_Numeric, double value)
         {
-            if (m_Button.InvokeRequired)
+            if (m_Numeric.InvokeRequired)
             {
-                Num_Delegate aa = new Num_Delegate(Num_Delegate_Control);
-                m_Button.Invoke(aa, new object[] { m_Button, Bool_Falsr });
+                Num_Delegate invoker = new Num_Delegate(Num_Delegate_Control);
+                m_Numeric.Invoke(invoker, new object[] { m_Numeric, value });
             }
             else
             {
                 // The decimal cast throws for NaN or infinity, and the control throws if the value
                 // is outside Minimum..Maximum.
-                m_Button.Value = (decimal)Bool_Falsr;
+                m_Numeric.Value = (decimal)value;
             }
         }
 
@@ -258,33 +256,33 @@ namespace velbevik
         {
             if (mlistView.InvokeRequired)
             {
-                ListView_delegate4 aa = new ListView_delegate4(ListViewDelegate4_Control);
-                mlistView.Invoke(aa, new object[] { Str_Result, OK_NG, mlistView });
+                ListView_delegate4 invoker = new ListView_delegate4(ListViewDelegate4_Control);
+                mlistView.Invoke(invoker, new object[] { Str_Result, OK_NG, mlistView });
             }
             else
             {
-                DateTime dateTime = DateTime.Now;
-                string text = dateTime.ToString();
+                DateTime now = DateTime.Now;
+                string timeText = now.ToString();
                 // Both branches add the same row, so OK_NG does not change the display. The row
                 // number is the current count plus one, so the numbering restarts after the list
                 // is cleared.
                 if (!OK_NG)
                 {
-                    int num = mlistView.Items.Count;
-                    num++;
-                    ListViewItem value = new ListViewItem(num.ToString());
-                    value.SubItems.Add(text);
-                    value.SubItems.Add(Str_Result);
-                    mlistView.Items.Add(value);
+                    int rowNumber = mlistView.Items.Count;
+                    rowNumber++;
+                    ListViewItem item = new ListViewItem(rowNumber.ToString());
+                    item.SubItems.Add(timeText);
+                    item.SubItems.Add(Str_Result);
+                    mlistView.Items.Add(item);
                 }
                 else
                 {
-                    int num2 = mlistView.Items.Count;
-                    num2++;
-                    ListViewItem value2 = new ListViewItem(num2.ToString());
-                    value2.SubItems.Add(text);
-                    value2.SubItems.Add(Str_Result);
-                    mlistView.Items.Add(value2);
+                    int rowNumber = mlistView.Items.Count;
+                    rowNumber++;
+                    ListViewItem item = new ListViewItem(rowNumber.ToString());
+                    item.SubItems.Add(timeText);
+                    item.SubItems.Add(Str_Result);
+                    mlistView.Items.Add(item);
                 }
             }
         }
@@ -294,8 +292,8 @@ namespace velbevik
         {
             if (mlistView.InvokeRequired)
             {
-                ListView_delegate5 aa = new ListView_delegate5(ListViewDelegate4_Control5);
-                mlistView.Invoke(aa, new object[] { mlistView });
+                ListView_delegate5 invoker = new ListView_delegate5(ListViewDelegate4_Control5);
+                mlistView.Invoke(invoker, new object[] { mlistView });
             }
             else
             {
@@ -308,8 +306,8 @@ namespace velbevik
         {
             if (mPanel.InvokeRequired)
             {
-                Piner_delegate1 aa = new Piner_delegate1(delegate_Piner_Control);
-                mPanel.Invoke(aa, new object[] { mPanel, hWindow_Mdi });
+                Piner_delegate1 invoker = new Piner_delegate1(delegate_Piner_Control);
+                mPanel.Invoke(invoker, new object[] { mPanel, hWindow_Mdi });
             }
             else
             {
@@ -320,18 +318,18 @@ namespace velbevik
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void delegate_Piner_Contro2(Panel mPanel, Boolean BOOL)
+        public void delegate_Piner_Contro2(Panel mPanel, Boolean show)
         {
             if (mPanel.InvokeRequired)
             {
-                Piner_delegate2 aa = new Piner_delegate2(delegate_Piner_Contro2);
-                mPanel.Invoke(aa, new object[] { mPanel, BOOL });
+                Piner_delegate2 invoker = new Piner_delegate2(delegate_Piner_Contro2);
+                mPanel.Invoke(invoker, new object[] { mPanel, show });
             }
             else
             {
                 // Visible is set together with z-order so that the shown panel sits on top and the
                 // hidden one sits behind.
-                if ( BOOL == true)
+                if ( show == true)
                 {
                     mPanel.BringToFront();
                     mPanel.Visible = true;
@@ -352,8 +350,8 @@ namespace velbevik
         {
             if (m_listbox.InvokeRequired)
             {
-                ListBox_delegate7 aa = new ListBox_delegate7(ListBoxDelegate_Contro7);
-                m_listbox.Invoke(aa, new object[] { m_listbox, str });
+                ListBox_delegate7 invoker = new ListBox_delegate7(ListBoxDelegate_Contro7);
+                m_listbox.Invoke(invoker, new object[] { m_listbox, str });
             }
             else
             {
@@ -371,8 +369,8 @@ namespace velbevik
         {
             if (mTextBox.InvokeRequired)
             {
-                TextBox_delegate1 aa = new TextBox_delegate1(delegate_TextBox_Control);
-                mTextBox.Invoke(aa, new object[] { mTextBox, strtxet });
+                TextBox_delegate1 invoker = new TextBox_delegate1(delegate_TextBox_Control);
+                mTextBox.Invoke(invoker, new object[] { mTextBox, strtxet });
             }
             else
             {
@@ -387,18 +385,17 @@ namespace velbevik
             // The time is read before marshalling, but the re-invoked call takes its own reading,
             // so the stamp reflects when the UI thread runs. Only the original text is passed
             // across, so the prefix is added only once.
-            DateTime dateTime = DateTime.Now;
-            string str2 = dateTime.ToLongTimeString().ToString();
+            string time = DateTime.Now.ToLongTimeString();
             if (m_listbox.InvokeRequired)
             {
-                ListBox_delegate1 aa = new ListBox_delegate1(ListBoxDelegate_Control);
-                m_listbox.Invoke(aa, new object[] { m_listbox, str });
+                ListBox_delegate1 invoker = new ListBox_delegate1(ListBoxDelegate_Control);
+                m_listbox.Invoke(invoker, new object[] { m_listbox, str });
             }
             else
             {
                 // This gives entries such as "[3:15:42 PM]:text", in the current culture's long
                 // time format.
-                str = "[" + str2 + "]:" + str;
+                str = "[" + time + "]:" + str;
 
                 m_listbox.Items.Add(str);
                 m_listbox.SelectedIndex = m_listbox.Items.Count - 1;
@@ -409,12 +406,10 @@ namespace velbevik
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ListBoxDelegate_Control_LOG(ListBox m_listbox, string str)
         {
-            DateTime dateTime = DateTime.Now;
-            string str2 = dateTime.ToLongTimeString().ToString();
             if (m_listbox.InvokeRequired)
             {
-                ListBox_delegate_LOG aa = new ListBox_delegate_LOG(ListBoxDelegate_Control_LOG);
-                m_listbox.Invoke(aa, new object[] { m_listbox, str });
+                ListBox_delegate_LOG invoker = new ListBox_delegate_LOG(ListBoxDelegate_Control_LOG);
+                m_listbox.Invoke(invoker, new object[] { m_listbox, str });
             }
             else
             {
@@ -431,8 +426,8 @@ namespace velbevik
         {
             if (m_listbox.InvokeRequired)
             {
-                ListBox_delegate5 aa = new ListBox_delegate5(ListBoxDelegate_Contro5);
-                m_listbox.Invoke(aa, new object[] { m_listbox });
+                ListBox_delegate5 invoker = new ListBox_delegate5(ListBoxDelegate_Contro5);
+                m_listbox.Invoke(invoker, new object[] { m_listbox });
             }
             else
             {
@@ -445,8 +440,8 @@ namespace velbevik
         {
             if (m_listbox.InvokeRequired)
             {
-                ListBox_delegateTEX aa = new ListBox_delegateTEX(ListBoxDelegate_ControlTEX);
-                m_listbox.Invoke(aa, new object[] { m_listbox });
+                ListBox_delegateTEX invoker = new ListBox_delegateTEX(ListBoxDelegate_ControlTEX);
+                m_listbox.Invoke(invoker, new object[] { m_listbox });
             }
             else
             {
@@ -462,8 +457,8 @@ namespace velbevik
         {
             if (m_Label.InvokeRequired)
             {
-                Lable_delegate aa = new Lable_delegate(LableDelegate_Contro);
-                m_Label.Invoke(aa, new object[] { m_Label, str });
+                Lable_delegate invoker = new Lable_delegate(LableDelegate_Contro);
+                m_Label.Invoke(invoker, new object[] { m_Label, str });
             }
             else
             {
@@ -512,25 +507,20 @@ namespace velbevik
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string Keyence_PLC_Connect( string serverIP, string serverPort , ref Boolean ConnectOkNg )
         {
-            string Rtsm;
-            Rtsm = plcClient.Connect(serverIP, serverPort, ref ConnectOkNg);
-            return Rtsm;
+            return plcClient.Connect(serverIP, serverPort, ref ConnectOkNg);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Boolean Keyence_PLC_Communication_Start()
         {
-            string str;
             // The start command ends with a carriage return.
-            str = "C1" + "\r";
-            plcClient.SendMsess_s(str);
+            string command = "C1" + "\r";
+            plcClient.SendMsess_s(command);
             // The 5 ms pause gives the PLC a moment to answer before the reply is read.
             Thread.Sleep(5);
-            string status;
-            status = "";
-            status = plcClient.ReceiveMsg();
+            string reply = plcClient.ReceiveMsg();
             // Only the exact reply "C1OK\r\n" counts as a successful start; anything else,
             // including a partial read or null, returns false.
-            if (status == "C1OK\r\n")
+            if (reply == "C1OK\r\n")
             {
                 return true;
             }
@@ -546,48 +536,36 @@ namespace velbevik
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Keyence_PLC_Read_16_U(string type , int Num, ref string[] RD )
         {
-            string str;
             // Like the start command, this read command ends with a carriage return.
             // With type "DM" and Num 10 it is "RD,DM,10\r".
-            str = "RD" + "," + type + "," + Num.ToString() + "\r";
-            plcClient.SendMsess_s(str);
+            string command = "RD" + "," + type + "," + Num.ToString() + "\r";
+            plcClient.SendMsess_s(command);
             Thread.Sleep(5);
-            string status;
-            status = "";
-            status = plcClient.ReceiveMsg();
+            string reply = plcClient.ReceiveMsg();
             // The reply is split on commas, tabs, line feeds and spaces with empty entries
             // dropped, so RD holds one string per returned value and a null reply gives an empty
             // array. A carriage return is not a separator and stays on the last value, so
             // "123,456\r\n" yields "123" and "456\r".
-            string[] values = (status ?? string.Empty).Split( new char[] { ',', '\t', '\n', ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            RD = values;
+            RD = (reply ?? string.Empty).Split( new char[] { ',', '\t', '\n', ' ' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Keyence_PLC_Read_32_D(string type , int Num, ref string[] RD )
         {
-            string str;
-            str = "RD" + "," + type + "," + Num.ToString() + "\r";
-            plcClient.SendMsess_s(str);
+            string command = "RD" + "," + type + "," + Num.ToString() + "\r";
+            plcClient.SendMsess_s(command);
             Thread.Sleep(5);
-            string status;
-            status = "";
-            status = plcClient.ReceiveMsg();
-            string[] values = (status ?? string.Empty).Split( new char[] { ',', '\t', '\n', ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            RD = values;
+            string reply = plcClient.ReceiveMsg();
+            RD = (reply ?? string.Empty).Split( new char[] { ',', '\t', '\n', ' ' }, StringSplitOptions.RemoveEmptyEntries);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Keyence_PLC_Read_32_L(string type , int Num, ref string[] RD)
         {
-            string str;
-            str = "RD" + "," + type + "," + Num.ToString() + "\r";
-            plcClient.SendMsess_s(str);
+            string command = "RD" + "," + type + "," + Num.ToString() + "\r";
+            plcClient.SendMsess_s(command);
             Thread.Sleep(5);
-            string status;
-            status = "";
-            status = plcClient.ReceiveMsg();
-            string[] values = (status ?? string.Empty).Split(new char[] { ',', '\t', '\n', ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            RD = values;
+            string reply = plcClient.ReceiveMsg();
+            RD = (reply ?? string.Empty).Split(new char[] { ',', '\t', '\n', ' ' }, StringSplitOptions.RemoveEmptyEntries);
         }
   
        
@@ -599,38 +577,32 @@ namespace velbevik
         public Boolean Keyence_PLC_Write_16_U(string type , int Num, string[] RD )
         {
 
-            string str2;
-            str2 = "" + "";
+            string payload = "";
             // Num drives the loop, so RD must hold at least Num entries or indexing throws; extra
             // entries are ignored. With Num = 3 and RD = {"1","2","3"} the payload becomes
             // "1,2,3", with a comma after every value but the last.
             for (int i = 0; i < Num; i++)
             {
 
-                int eer;
-                eer = i;
-                if (eer + 1 < Num)
+                if (i + 1 < Num)
                 {
-                    str2 = str2 + RD[i] + ",";
+                    payload = payload + RD[i] + ",";
                 }
                 else
                 {
-                    str2 = str2 + RD[i];
+                    payload = payload + RD[i];
                 }
             }
 
-            string str;
             // With type "DM", Num 3 and values "1,2,3" the command is "WR,DM,3,1,2,3\r". Num 0
             // leaves a trailing comma, "WR,DM,0,\r".
-            str = "WR" + "," +type + "," + Num.ToString() + "," + str2 + "\r";
-            plcClient.SendMsess_s(str);
+            string command = "WR" + "," +type + "," + Num.ToString() + "," + payload + "\r";
+            plcClient.SendMsess_s(command);
             Thread.Sleep(5);
-            string status;
-            status = "";
-            status = plcClient.ReceiveMsg();
+            string reply = plcClient.ReceiveMsg();
             // Only the exact reply "OK\r\n" counts as success; any other text, extra whitespace or
             // a null reply returns false.
-            if (status == "OK\r\n")
+            if (reply == "OK\r\n")
             {
                 return true;
             }
@@ -646,31 +618,25 @@ namespace velbevik
         public Boolean Keyence_PLC_Write_32_D(string type, int Num, string[] RD)
         {
 
-            string str2;
-            str2 = "" + "";
+            string payload = "";
             for (int i = 0; i < Num; i++)
             {
 
-                int eer;
-                eer = i;
-                if (eer + 1 < Num)
+                if (i + 1 < Num)
                 {
-                    str2 = str2 + RD[i] + ",";
+                    payload = payload + RD[i] + ",";
                 }
                 else
                 {
-                    str2 = str2 + RD[i];
+                    payload = payload + RD[i];
                 }
             }
 
-            string str;
-            str = "WR" + "," + type + "," + Num.ToString() + "," + str2 + "\r";
-            plcClient.SendMsess_s(str);
+            string command = "WR" + "," + type + "," + Num.ToString() + "," + payload + "\r";
+            plcClient.SendMsess_s(command);
             Thread.Sleep(5);
-            string status;
-            status = "";
-            status = plcClient.ReceiveMsg();
-            if (status == "OK\r\n")
+            string reply = plcClient.ReceiveMsg();
+            if (reply == "OK\r\n")
             {
                 return true;
             }
@@ -684,31 +650,25 @@ namespace velbevik
         public Boolean Keyence_PLC_Write_32_L(string type, int Num, string[] RD)
         {
 
-            string str2;
-            str2 = "" + "";
+            string payload = "";
             for (int i = 0; i < Num; i++)
             {
 
-                int eer;
-                eer = i;
-                if (eer + 1 < Num)
+                if (i + 1 < Num)
                 {
-                    str2 = str2 + RD[i] + ",";
+                    payload = payload + RD[i] + ",";
                 }
                 else
                 {
-                    str2 = str2 + RD[i];
+                    payload = payload + RD[i];
                 }
             }
 
-            string str;
-            str = "WR" + "," + type + "," + Num.ToString() + "," + str2 + "\r";
-            plcClient.SendMsess_s(str);
+            string command = "WR" + "," + type + "," + Num.ToString() + "," + payload + "\r";
+            plcClient.SendMsess_s(command);
             Thread.Sleep(5);
-            string status;
-            status = "";
-            status = plcClient.ReceiveMsg();
-            if (status == "OK\r\n")
+            string reply = plcClient.ReceiveMsg();
+            if (reply == "OK\r\n")
             {
                 return true;
             }
@@ -721,9 +681,7 @@ namespace velbevik
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string Connect( string serverIP, string serverPort , ref Boolean ConnectOkNg )
         {
-            string Rtsm;
-            Rtsm = tcpClient.Connect( serverIP, serverPort, ref ConnectOkNg);
-            return Rtsm;
+            return tcpClient.Connect( serverIP, serverPort, ref ConnectOkNg);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -739,10 +697,8 @@ namespace velbevik
             // from an empty message.
             try
             {
-                // Initialize the output variable
-                string str_Feedback = "";
                 // Initialize the return receipt
-                str_Feedback = tcpClient.ReceiveMsg();
+                string str_Feedback = tcpClient.ReceiveMsg();
                 return str_Feedback;
             }
             catch ( Exception )
