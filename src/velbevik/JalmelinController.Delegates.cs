@@ -36,7 +36,7 @@ namespace velbevik
         /// <summary>
         /// The bool selects between showing and hiding the window held in the panel.
         /// </summary>
-        public delegate void Piner_delegate2(Panel mPanel, bool BOOL);   //显示或隐藏窗体=============
+        public delegate void Piner_delegate2(Panel mPanel, bool show);   //显示或隐藏窗体=============
 
         public delegate void Piner_Form_delegate1(Panel mPanel, Form hWindow_Mdi);     //最小化委托声明===============
 
@@ -48,10 +48,10 @@ namespace velbevik
         #region  // 数值框===================
 
         /// <summary>
-        /// The double carries the value for the NumericUpDown despite its name; NumericUpDown holds
+        /// The double carries the value for the NumericUpDown; NumericUpDown holds
         /// decimals and rejects values outside Minimum and Maximum.
         /// </summary>
-        public delegate void Num_Delegate(NumericUpDown m_Button, double Bool_Falsr);//NumericUpDown对象
+        public delegate void Num_Delegate(NumericUpDown m_Numeric, double value);//NumericUpDown对象
 
         #endregion
 
