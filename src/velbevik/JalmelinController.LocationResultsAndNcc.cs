@@ -107,30 +107,29 @@ public partial class JalmelinController : ImageControClass.ImageControCs
         try
         {
             int m_Select = mDataVariables.Select_Location_Tool;
-            string varT;
+            string verdict;
             if (!mDataVariables.Location_Test_Ok_NG_Array[m_Select])
             {
-                varT = "通过";
+                verdict = "通过";
             }
             else
             {
-                varT = "不通过";
+                verdict = "不通过";
             }
-            int num1 = 0;
             // Tool numbers are shown one-based, so index 0 is shown as 1.
-            num1 = m_Select + 1;
+            int toolNumber = m_Select + 1;
                                    // Row, Column and Angle come from the shared Location_Out
                                    // fields, so they belong to the last tool located, which need
                                    // not be m_Select. TupleDeg turns the angle from radians into
                                    // degrees.
-                                   string varTemp = "定位工具：" + num1.ToString() + " 相似度：" +
+                                   string line = "定位工具：" + toolNumber.ToString() + " 相似度：" +
                                                mDataVariables.P_str_List_Location_Out_Test_Scores[m_Select].ToString("F5") + "." + " Row：" +
                                                mDataVariables.Location_Out_hv_Row + ";" +
                                                "Column：" + mDataVariables.Location_Out_hv_Column + ";" + "角度：" +
-                                               mDataVariables.Location_Out_hv_Angle.TupleDeg() + ";" + "定位工具：" + ";" + varT;
+                                               mDataVariables.Location_Out_hv_Angle.TupleDeg() + ";" + "定位工具：" + ";" + verdict;
             // The line is added through the ListBox delegate helper instead of being written to
             // the ListBox directly.
-            M_Jalmelin[0].ListBoxDelegate_Control(mListBox, varTemp);
+            M_Jalmelin[0].ListBoxDelegate_Control(mListBox, line);
 
         }
         catch (Exception)
@@ -145,23 +144,22 @@ public partial class JalmelinController : ImageControClass.ImageControCs
         try
         {
             int m_Select = mDataVariables.Select_Location_Tool;
-            string varT;
+            string verdict;
             if (!mDataVariables.Location_Test_Ok_NG_Array[m_Select])
             {
-                varT = "通过";
+                verdict = "通过";
             }
             else
             {
-                varT = "不通过";
+                verdict = "不通过";
             }
-            int num1 = 0;
-            num1 = m_Select + 1;
-            string varTemp = "定位工具：" + num1.ToString() + " 相似度：" +
+            int toolNumber = m_Select + 1;
+            string line = "定位工具：" + toolNumber.ToString() + " 相似度：" +
                                           mDataVariables.P_str_List_Location_Out_Test_Scores[m_Select].ToString("F5") + "." + " Row：" +
                                           mDataVariables.Location_Out_hv_Row + ";" + "Column：" +
                                           mDataVariables.Location_Out_hv_Column + ";" + "角度：" +
-                                          mDataVariables.Location_Out_hv_Angle.TupleDeg() + ";" + "定位工具：" + ";" + varT;
-            mListmess = varTemp;
+                                          mDataVariables.Location_Out_hv_Angle.TupleDeg() + ";" + "定位工具：" + ";" + verdict;
+            mListmess = line;
 
         }
         catch (Exception)
@@ -170,7 +168,7 @@ public partial class JalmelinController : ImageControClass.ImageControCs
     }
     //基于形状定位函数.
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void Test_FindShapeModeResult2(Shape_Matching mDataVariables, string Nanem,
+    public void Test_FindShapeModeResult2(Shape_Matching mDataVariables, string caption,
                                                      ref string strdmess)
     {
         // Unlike the two methods above, a failure here overwrites the output with a fixed text.
@@ -178,25 +176,24 @@ public partial class JalmelinController : ImageControClass.ImageControCs
         try
         {
             int m_Select = mDataVariables.Select_Location_Tool;
-            string varT;
+            string verdict;
             if (!mDataVariables.Location_Test_Ok_NG_Array[m_Select])
             {
-                varT = "通过";
+                verdict = "通过";
             }
             else
             {
-                varT = "不通过";
+                verdict = "不通过";
             }
-            int num1 = 0;
-            num1 = m_Select + 1;
-            // Nanem replaces the fixed tool caption at the start of the line. The rest of the text
+            int toolNumber = m_Select + 1;
+            // caption replaces the fixed tool caption at the start of the line. The rest of the text
             // is the same as in the methods above.
-            string varTemp = Nanem + num1.ToString() + " 相似度：" +
+            string line = caption + toolNumber.ToString() + " 相似度：" +
                                           mDataVariables.P_str_List_Location_Out_Test_Scores[m_Select].ToString("F5") + "." + " Row：" +
                                           mDataVariables.Location_Out_hv_Row + ";" + "Column：" +
                                           mDataVariables.Location_Out_hv_Column + ";" + "角度：" +
-                                          mDataVariables.Location_Out_hv_Angle.TupleDeg() + ";" + "定位工具：" + ";" + varT;
-            strdmess = varTemp;
+                                          mDataVariables.Location_Out_hv_Angle.TupleDeg() + ";" + "定位工具：" + ";" + verdict;
+            strdmess = line;
 
         }
         catch (Exception)
@@ -207,7 +204,7 @@ public partial class JalmelinController : ImageControClass.ImageControCs
 
     //灰度匹配参数.
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void Int_Ncc_Parameter(Ncc_Matching mDataVariables, string mTextBox)
+    public void Int_Ncc_Parameter(Ncc_Matching mDataVariables, string toolName)
     {
 
         // The new tool is added at the end and becomes the selected one. Its index, Count_Tool -
@@ -246,7 +243,7 @@ public partial class JalmelinController : ImageControClass.ImageControCs
 
         mDataVariables.P_str_List_Affine_Rectangle.Add(new HObject());
         mDataVariables.P_str_List_Affine_Rectangle[mDataVariables.Select_Tool] = ho_EmptyObject;
-        mDataVariables.List_Set_Name.Add(mTextBox);
+        mDataVariables.List_Set_Name.Add(toolName);
         // These are the defaults for a new tool: angle start -5, angle extent 200, minimum score
         // 0.8, gray range 20 to 253, feature range 500 to 999999999, and light value 110.
         mDataVariables.List_Angle_Start.Add(-5);
