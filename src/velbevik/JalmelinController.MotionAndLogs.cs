@@ -45,9 +45,8 @@ namespace velbevik
 		{
 			try
 			{
-				short num = gts.mc.GT_LoadConfig("c:\\pmac_no.cfg");
-				bool flag = num != 0;
-				if (flag)
+				short errorCode = gts.mc.GT_LoadConfig("c:\\pmac_no.cfg");
+				if (errorCode != 0)
 				{
 					MessageBox.Show("ERR:", "MESSAGE INFO", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
@@ -114,16 +113,14 @@ namespace velbevik
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int GT_Open_ExtMdl()
 		{
-			short num = gts.mc.GT_OpenExtMdl("PMC-LIO08-0309");
-			bool flag = num != 0;
-			if (flag)
+			short errorCode = gts.mc.GT_OpenExtMdl("PMC-LIO08-0309");
+			if (errorCode != 0)
 			{
 				MessageBox.Show("ERR:", "MESSAGE INFO", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 			// Every error code yields 1; success (0) yields 0.
-			bool flag2 = num != 0;
 			int result;
-			if (flag2)
+			if (errorCode != 0)
 			{
 				result = 1;
 			}
@@ -163,9 +160,8 @@ namespace velbevik
 		{
 			try
 			{
-				short num = gts.mc.GT_LoadExtConfig("c:\\pmac_no.cfg");
-				bool flag = num != 0;
-				if (flag)
+				short errorCode = gts.mc.GT_LoadExtConfig("c:\\pmac_no.cfg");
+				if (errorCode != 0)
 				{
 					MessageBox.Show("ERR:", "MESSAGE INFO", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
@@ -181,16 +177,14 @@ namespace velbevik
 		{
 			try
 			{
-				int num = 0;
-				bool flag = INPortNo < 16;
-				if (flag)
+				int inputBits = 0;
+				if (INPortNo < 16)
 				{
 					// The returned bit is inverted. A set bit reports statusValue 0 and a clear
 					// bit reports 1. For port numbers of 16 or more, statusValue is left untouched
 					// and the method still returns 0. It returns 1 only when the card call throws.
-					gts.mc.GT_GetDi(iIoType, out num);
-					bool flag2 = (num & (1 << INPortNo)) != 0;
-					if (flag2)
+					gts.mc.GT_GetDi(iIoType, out inputBits);
+					if ((inputBits & (1 << INPortNo)) != 0)
 					{
 						statusValue = 0;
 					}
@@ -212,8 +206,7 @@ namespace velbevik
 		{
 			try
 			{
-				bool flag = INPortNo < 16;
-				if (flag)
+				if (INPortNo < 16)
 				{
 					gts.mc.GT_SetDoBit(12, INPortNo, statusValue);
 				}
@@ -254,15 +247,13 @@ namespace velbevik
 		{
 			try
 			{
-				bool flag = INPortNo < 16;
-				if (flag)
+				if (INPortNo < 16)
 				{
-					ushort num;
-					gts.mc.GT_GetExtIoBit(Module_Address, INPortNo, out num);
+					ushort bitValue;
+					gts.mc.GT_GetExtIoBit(Module_Address, INPortNo, out bitValue);
 					// The mapping is inverted in the same way as the local inputs: a raw 0 reports
 					// 1 and anything else reports 0.
-					bool flag2 = num == 0;
-					if (flag2)
+					if (bitValue == 0)
 					{
 						statusValue = 1;
 					}
@@ -284,8 +275,7 @@ namespace velbevik
 		{
 			try
 			{
-				bool flag = INPortNo < 16;
-				if (flag)
+				if (INPortNo < 16)
 				{
 					gts.mc.GT_SetExtIoBit(Module_Address, INPortNo, statusValue);
 				}
@@ -402,36 +392,33 @@ namespace velbevik
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int Org_End_Status(short axis)
 		{
-			ushort result;
-			gts.mc.GT_HomeSts(axis, out result);
-			bool flag = result == 0;
-			int result2;
-			if (flag)
+			ushort homeState;
+			gts.mc.GT_HomeSts(axis, out homeState);
+			int result;
+			if (homeState == 0)
 			{
 				// A home status of 0 maps to 0, 1 to 1 and 2 to 2. Every other value maps to 3.
-				result2 = 0;
+				result = 0;
 			}
 			else
 			{
-				bool flag2 = result == 1;
-				if (flag2)
+				if (homeState == 1)
 				{
-					result2 = 1;
+					result = 1;
 				}
 				else
 				{
-					bool flag3 = result == 2;
-					if (flag3)
+					if (homeState == 2)
 					{
-						result2 = 2;
+						result = 2;
 					}
 					else
 					{
-						result2 = 3;
+						result = 3;
 					}
 				}
 			}
-			return result2;
+			return result;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -440,16 +427,14 @@ namespace velbevik
 			gts.mc.GT_GetHomeStatus(axis, out this.homeStatus);
 			// The card's run flag is mapped so that run 0 returns 1, run 1 returns 0, and any
 			// other value returns -1. The raw status is also kept in homeStatus for callers.
-			bool flag = this.homeStatus.run == 0;
 			int result;
-			if (flag)
+			if (this.homeStatus.run == 0)
 			{
 				result = 1;
 			}
 			else
 			{
-				bool flag2 = this.homeStatus.run == 1;
-				if (flag2)
+				if (this.homeStatus.run == 1)
 				{
 					result = 0;
 				}
@@ -471,25 +456,22 @@ namespace velbevik
 			tTrapPrm.velStart = 0.0;
 			// Only axes 1 to 3 scale the speed, giving 10 × Speed, so Speed 2.5 becomes 25. Any
 			// other axis moves at a fixed velocity of 1.0 whatever Speed is passed.
-			double num = 1.0;
-			bool flag = axis == 1;
-			if (flag)
+			double velocity = 1.0;
+			if (axis == 1)
 			{
-				num = 10.0 * Speed;
+				velocity = 10.0 * Speed;
 			}
-			bool flag2 = axis == 2;
-			if (flag2)
+			if (axis == 2)
 			{
-				num = 10.0 * Speed;
+				velocity = 10.0 * Speed;
 			}
-			bool flag3 = axis == 3;
-			if (flag3)
+			if (axis == 3)
 			{
-				num = 10.0 * Speed;
+				velocity = 10.0 * Speed;
 			}
 			gts.mc.GT_PrfTrap(axis);
 			gts.mc.GT_SetTrapPrm(axis, ref tTrapPrm);
-			gts.mc.GT_SetVel(axis, num);
+			gts.mc.GT_SetVel(axis, velocity);
 			gts.mc.GT_SetPos(axis, Pos);
 			int mask = 1 << (axis - 1);
 			gts.mc.GT_Update(mask);
@@ -504,8 +486,7 @@ namespace velbevik
 			// and 2048 map in order to alarm, error, positive limit, negative limit, smooth stop,
 			// abrupt stop, servo on, motion and motion2.
 			gts.mc.GT_GetSts(axis, out value, 1, out reserved);
-			bool flag = (value & 2) != 0;
-			if (flag)
+			if ((value & 2) != 0)
 			{
 				mAxis_Flag.bFlagAlarm = true;
 			}
@@ -513,8 +494,7 @@ namespace velbevik
 			{
 				mAxis_Flag.bFlagAlarm = false;
 			}
-			bool flag2 = (value & 16) != 0;
-			if (flag2)
+			if ((value & 16) != 0)
 			{
 				mAxis_Flag.bFlagMError = true;
 			}
@@ -522,8 +502,7 @@ namespace velbevik
 			{
 				mAxis_Flag.bFlagMError = false;
 			}
-			bool flag3 = (value & 32) != 0;
-			if (flag3)
+			if ((value & 32) != 0)
 			{
 				mAxis_Flag.bFlagPosLimit = true;
 			}
@@ -531,8 +510,7 @@ namespace velbevik
 			{
 				mAxis_Flag.bFlagPosLimit = false;
 			}
-			bool flag4 = (value & 64) != 0;
-			if (flag4)
+			if ((value & 64) != 0)
 			{
 				mAxis_Flag.bFlagNegLimit = true;
 			}
@@ -540,8 +518,7 @@ namespace velbevik
 			{
 				mAxis_Flag.bFlagNegLimit = false;
 			}
-			bool flag5 = (value & 128) != 0;
-			if (flag5)
+			if ((value & 128) != 0)
 			{
 				mAxis_Flag.bFlagSmoothStop = true;
 			}
@@ -549,8 +526,7 @@ namespace velbevik
 			{
 				mAxis_Flag.bFlagSmoothStop = false;
 			}
-			bool flag6 = (value & 256) != 0;
-			if (flag6)
+			if ((value & 256) != 0)
 			{
 				mAxis_Flag.bFlagAbruptStop = true;
 			}
@@ -558,8 +534,7 @@ namespace velbevik
 			{
 				mAxis_Flag.bFlagAbruptStop = false;
 			}
-			bool flag7 = (value & 512) != 0;
-			if (flag7)
+			if ((value & 512) != 0)
 			{
 				mAxis_Flag.bFlagServoOn = true;
 			}
@@ -567,8 +542,7 @@ namespace velbevik
 			{
 				mAxis_Flag.bFlagServoOn = false;
 			}
-			bool flag8 = (value & 1024) != 0;
-			if (flag8)
+			if ((value & 1024) != 0)
 			{
 				mAxis_Flag.bFlagMotion = true;
 			}
@@ -576,8 +550,7 @@ namespace velbevik
 			{
 				mAxis_Flag.bFlagMotion = false;
 			}
-			bool flag9 = (value & 2048) != 0;
-			if (flag9)
+			if ((value & 2048) != 0)
 			{
 				mAxis_Flag.bFlagMotion2 = true;
 			}
@@ -602,39 +575,35 @@ namespace velbevik
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int mmtopls(int axis, string mm1)
 		{
-			int num = 0;
-			int num2 = 100;
-			double num3 = Convert.ToDouble(mm1);
-			bool flag = axis == 1;
-			if (flag)
+			int pulses = 0;
+			int pulsesPerMm = 100;
+			double mm = Convert.ToDouble(mm1);
+			if (axis == 1)
 			{
-				num = Convert.ToInt32(num3 * (double)num2);
+				pulses = Convert.ToInt32(mm * (double)pulsesPerMm);
 			}
 			else
 			{
-				bool flag2 = axis == 2;
-				if (flag2)
+				if (axis == 2)
 				{
-					num = Convert.ToInt32(num3 * (double)num2);
+					pulses = Convert.ToInt32(mm * (double)pulsesPerMm);
 				}
 				else
 				{
-					bool flag3 = axis == 3;
-					if (flag3)
+					if (axis == 3)
 					{
-						num = Convert.ToInt32(num3 * (double)num2);
+						pulses = Convert.ToInt32(mm * (double)pulsesPerMm);
 					}
 					else
 					{
-						bool flag4 = axis == 4;
-						if (flag4)
+						if (axis == 4)
 						{
-							num = Convert.ToInt32(num3 * (double)num2);
+							pulses = Convert.ToInt32(mm * (double)pulsesPerMm);
 						}
 					}
 				}
 			}
-			return num;
+			return pulses;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -643,10 +612,10 @@ namespace velbevik
 			double result;
 			try
 			{
-				string str = Numdow.Value.ToString();
-				double num = Convert.ToDouble(str);
-				num *= (double)mul;
-				result = num;
+				string valueText = Numdow.Value.ToString();
+				double value = Convert.ToDouble(valueText);
+				value *= (double)mul;
+				result = value;
 			}
 			catch (Exception)
 			{
@@ -656,36 +625,35 @@ namespace velbevik
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void List_LOG(string Nnme, ref Queue<string> List_Log)
+		public void List_LOG(string message, ref Queue<string> List_Log)
 		{
-			object obj = this.logLock;
-			lock (obj)
+			object lockObject = this.logLock;
+			lock (lockObject)
 			{
 				// Milliseconds are not zero-padded, so 7 ms appears as "'7". The time part follows
 				// the current culture's long time format.
-				string str = DateTime.Now.Millisecond.ToString();
-				string text = DateTime.Now.ToLongTimeString().ToString() + "'" + str;
-				string item = "";
-				item = "{" + text + "}" + Nnme;
+				string milliseconds = DateTime.Now.Millisecond.ToString();
+				string time = DateTime.Now.ToLongTimeString().ToString() + "'" + milliseconds;
+				string item = "{" + time + "}" + message;
 				List_Log.Enqueue(item);
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void List_LOG_2(string Nnme, string color, ref Queue<OutputItem2> List_Log)
+		public void List_LOG_2(string message, string color, ref Queue<OutputItem2> List_Log)
 		{
 			try
 			{
 				// This uses the same lock as List_LOG, so the two log methods never enqueue at the
 				// same time. Any exception, including a null queue, is swallowed.
-				object obj = this.logLock;
-				lock (obj)
+				object lockObject = this.logLock;
+				lock (lockObject)
 				{
-					string str = DateTime.Now.Millisecond.ToString();
-					string time = DateTime.Now.ToLongTimeString().ToString() + "'" + str;
+					string milliseconds = DateTime.Now.Millisecond.ToString();
+					string time = DateTime.Now.ToLongTimeString().ToString() + "'" + milliseconds;
 					OutputItem2 item = new OutputItem2
 					{
-						msg = Nnme,
+						msg = message,
 						time = time,
 						color = color
 					};
@@ -709,18 +677,16 @@ namespace velbevik
 			string result;
 			try
 			{
-				DateTime now = DateTime.Now;
-				string text = now.ToLongTimeString();
 				// There is one file per day, named by the culture's month abbreviation, for
 				// example "2024Mar05"-style names. Lines are appended to it, and the input is
 				// returned, or "FAIL" if writing threw.
-				string text2 = DateTime.Now.ToString("yyyyMMMdd");
-				string text3 = str;
-				string str2 = Global.gGetTestDatalogDirPath() + "\\" + text2.ToString() + ".txt";
-				StreamWriter streamWriter = new StreamWriter(str2, true);
-				streamWriter.WriteLine(text3);
+				string dayName = DateTime.Now.ToString("yyyyMMMdd");
+				string line = str;
+				string logPath = Global.gGetTestDatalogDirPath() + "\\" + dayName.ToString() + ".txt";
+				StreamWriter streamWriter = new StreamWriter(logPath, true);
+				streamWriter.WriteLine(line);
 				streamWriter.Close();
-				result = text3;
+				result = line;
 			}
 			catch (Exception)
 			{
@@ -735,30 +701,29 @@ namespace velbevik
 			string result;
 			try
 			{
-				string str2 = DateTime.Now.ToString("yyyyMMMdd");
-				string text = Global.gGetSrveimageDirPath() + "\\" + str2;
+				string dayName = DateTime.Now.ToString("yyyyMMMdd");
+				string dayDir = Global.gGetSrveimageDirPath() + "\\" + dayName;
 				// A per-day folder is created before the file inside it is opened for appending.
-				bool flag = !Directory.Exists(text);
-				if (flag)
+				if (!Directory.Exists(dayDir))
 				{
-					Global.CreateFile(text);
+					Global.CreateFile(dayDir);
 				}
-				string str3 = DateTime.Now.ToLongTimeString();
-				string text2 = DateTime.Now.ToString("yyyyMMMdd");
-				string text3 = Convert.ToString(str3) + ":" + str;
-				string str4 = string.Concat(new string[]
+				string time = DateTime.Now.ToLongTimeString();
+				string fileDayName = DateTime.Now.ToString("yyyyMMMdd");
+				string line = Convert.ToString(time) + ":" + str;
+				string filePath = string.Concat(new string[]
 				{
 					Global.gGetSrveimageDirPath(),
 					"\\",
-					text2.ToString(),
+					fileDayName.ToString(),
 					"\\",
 					name.ToString(),
 					".txt"
 				});
-				StreamWriter streamWriter = new StreamWriter(str4, true);
-				streamWriter.WriteLine(text3);
+				StreamWriter streamWriter = new StreamWriter(filePath, true);
+				streamWriter.WriteLine(line);
 				streamWriter.Close();
-				result = text3;
+				result = line;
 			}
 			catch (Exception)
 			{
@@ -770,11 +735,9 @@ namespace velbevik
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string Path_DataTxt()
 		{
-			DateTime now = DateTime.Now;
-			string text = now.ToLongTimeString();
-			string text2 = DateTime.Now.ToString("yyyyMMMdd");
+			string dayName = DateTime.Now.ToString("yyyyMMMdd");
 			// This builds the same daily path that WritTestDataTxt writes to.
-			string result = Global.gGetTestDatalogDirPath() + "\\" + text2.ToString() + ".txt";
+			string result = Global.gGetTestDatalogDirPath() + "\\" + dayName.ToString() + ".txt";
 			return result;
 		}
 
@@ -782,29 +745,28 @@ namespace velbevik
 		public void ReadTestDataTxt(string StaDate, ListView mlistView)
 		{
 			mlistView.Items.Clear();
-			string text = StaDate;
-			string text2 = Global.gGetTestDatalogDirPath() + "\\" + text.ToString() + ".txt";
-			bool flag = !Global.If_File_Exists(text2);
-			if (!flag)
+			string dayName = StaDate;
+			string filePath = Global.gGetTestDatalogDirPath() + "\\" + dayName.ToString() + ".txt";
+			if (Global.If_File_Exists(filePath))
 			{
-				using (StreamReader streamReader = new StreamReader(text2, Encoding.UTF8))
+				using (StreamReader streamReader = new StreamReader(filePath, Encoding.UTF8))
 				{
-					int num = 0;
-					string text3;
-					while ((text3 = streamReader.ReadLine()) != null)
+					int lineNumber = 0;
+					string line;
+					while ((line = streamReader.ReadLine()) != null)
 					{
-						num++;
-						int length = text3.Length;
-						int length2 = length - 9;
+						lineNumber++;
+						int length = line.Length;
+						int messageLength = length - 9;
 						// Each line is expected to hold an 8-character time, one separator
 						// character, then the message from index 9 onward. This is the layout
 						// WritTestDataTxt produces when it is passed a time-prefixed string. A shorter
 						// line is shown as it is, with an empty message.
-						string text4 = text3.Substring(0, Math.Min(8, length));
-						string text5 = length2 > 0 ? text3.Substring(9, length2) : "";
-						ListViewItem listViewItem = new ListViewItem(num.ToString());
-						listViewItem.SubItems.Add(text4);
-						listViewItem.SubItems.Add(text5);
+						string time = line.Substring(0, Math.Min(8, length));
+						string message = messageLength > 0 ? line.Substring(9, messageLength) : "";
+						ListViewItem listViewItem = new ListViewItem(lineNumber.ToString());
+						listViewItem.SubItems.Add(time);
+						listViewItem.SubItems.Add(message);
 						mlistView.Items.Add(listViewItem);
 					}
 				}
@@ -814,62 +776,56 @@ namespace velbevik
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void WriteCSV_txt(string ContentName, string TestResult)
 		{
-			string str = DateTime.Now.ToLongTimeString();
-			string text = DateTime.Now.ToString("yyyyMMMdd");
+			string time = DateTime.Now.ToLongTimeString();
+			string dayName = DateTime.Now.ToString("yyyyMMMdd");
 			// CSV logs live in a per-day folder, inside a file with the same day name plus ".txt".
-			string text2 = Global.gGetTestDatalogDirPath() + "\\" + text.ToString();
-			bool flag = !Directory.Exists(text2);
-			if (flag)
+			string dayDir = Global.gGetTestDatalogDirPath() + "\\" + dayName.ToString();
+			if (!Directory.Exists(dayDir))
 			{
-				Global.CreateFile(text2);
+				Global.CreateFile(dayDir);
 			}
-			List<string[]> list = new List<string[]>();
-			string[] array = new string[3];
-			DateTime now = DateTime.Now;
-			array[0] = str;
-			array[1] = ContentName;
-			array[2] = TestResult;
+			List<string[]> rows = new List<string[]>();
+			string[] row = new string[3];
+			row[0] = time;
+			row[1] = ContentName;
+			row[2] = TestResult;
 			// The placeholder row is replaced straight away, so exactly one row of time, name and
 			// result is written.
-			list.Add(new string[20]);
-			list[0] = array;
-			string str2 = string.Concat(new string[]
+			rows.Add(new string[20]);
+			rows[0] = row;
+			string filePath = string.Concat(new string[]
 			{
 				Global.gGetTestDatalogDirPath(),
 				"\\",
-				text,
+				dayName,
 				"\\",
-				text,
+				dayName,
 				".txt"
 			});
-			Global.WriteCSV(str2, true, list);
+			Global.WriteCSV(filePath, true, rows);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ReadCSV_txt(string strFile, ListView mlistView)
 		{
-			DateTime now = DateTime.Now;
-			string text = now.ToLongTimeString();
-			string text2 = strFile;
-			string str = Global.gGetTestDatalogDirPath() + "\\" + text2 + "\\" + text2 + ".txt";
+			string dayName = strFile;
+			string filePath = Global.gGetTestDatalogDirPath() + "\\" + dayName + "\\" + dayName + ".txt";
 			mlistView.Items.Clear();
-			bool flag = !Global.If_File_Exists(str);
-			if (!flag)
+			if (Global.If_File_Exists(filePath))
 			{
-				List<string[]> list = new List<string[]>();
-				string[] array = new string[3];
-				List<string> list2 = new List<string>();
-				list = Global.ReadCSV(str);
-				int num = 0;
-				for (int i = 0; i < list.Count; i++)
+				List<string[]> rows = new List<string[]>();
+				string[] row = new string[3];
+				rows = Global.ReadCSV(filePath);
+				int rowNumber = 0;
+				for (int i = 0; i < rows.Count; i++)
 				{
-					num++;
+					rowNumber++;
 					// Each row is expected to carry at least three fields: time, name and result.
-					array = list[i];
-					ListViewItem listViewItem = new ListViewItem(num.ToString());
-					listViewItem.SubItems.Add(array[0]);
-					listViewItem.SubItems.Add(array[1]);
-					listViewItem.SubItems.Add(array[2]);
+					row = rows[i];
+					ListViewItem listViewItem = new ListViewItem(rowNumber.ToString());
+					listViewItem.SubItems.Add(row[0]);
+					listViewItem.SubItems.Add(row[1]);
+					listViewItem.SubItems.Add(row[2]);
 					mlistView.Items.Add(listViewItem);
 				}
 			}
@@ -878,15 +834,12 @@ namespace velbevik
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool If_File_Cope_CVS(string strFile, ref string strFile_pht)
 		{
-			DateTime now = DateTime.Now;
-			string text = now.ToLongTimeString();
-			string text2 = strFile;
-			string text3 = Global.gGetTestDatalogDirPath() + "\\" + text2 + "\\" + text2 + ".txt";
+			string dayName = strFile;
+			string filePath = Global.gGetTestDatalogDirPath() + "\\" + dayName + "\\" + dayName + ".txt";
 			// The path is returned through the ref parameter even when the file does not exist.
-			strFile_pht = text3;
-			bool flag = Global.If_File_Exists(text3);
+			strFile_pht = filePath;
 			bool result;
-			if (flag)
+			if (Global.If_File_Exists(filePath))
 			{
 				result = true;
 			}
@@ -900,13 +853,12 @@ namespace velbevik
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Create_File(string str)
 		{
-			string text = Global.gGetPrcDirPath(str);
+			string filePath = Global.gGetPrcDirPath(str);
 			// A new program file is only created when no file of that name exists. Otherwise the
 			// user is shown a message and nothing is written.
-			bool flag = !Global.If_File_Exists(text);
-			if (flag)
+			if (!Global.If_File_Exists(filePath))
 			{
-				Global.CreateFileM(text);
+				Global.CreateFileM(filePath);
 			}
 			else
 			{
@@ -922,8 +874,8 @@ namespace velbevik
 				// The list is cleared before listing. If the directory read throws, it stays empty
 				// and the error is swallowed.
 				list.Items.Clear();
-				string text = Global.gGetDataFileDirPath();
-				DirectoryInfo directoryInfo = new DirectoryInfo(text);
+				string dirPath = Global.gGetDataFileDirPath();
+				DirectoryInfo directoryInfo = new DirectoryInfo(dirPath);
 				// Only the names of ".prc" files are listed, not their full paths.
 				FileInfo[] files = directoryInfo.GetFiles("*.prc");
 				foreach (FileInfo fileInfo in files)
