@@ -291,14 +291,14 @@ public partial class JalmelinController : ImageControCs
         // Select_Tool must be within 0..Count_Tool-1, and the count is decremented before
         // RemoveAt, so an out-of-range index leaves the count off by one.
         mDataVariables.Count_Tool--;
-        int a = mDataVariables.Select_Tool;
-        mDataVariables.List_Set_Name.RemoveAt(a);
-        mDataVariables.List_hv_MetrologyHandle.RemoveAt(a);
-        mDataVariables.List_hv_ArrayMetro1.RemoveAt(a);
-        mDataVariables.List_MeasureLength1.RemoveAt(a);
-        mDataVariables.List_MeasureLength2.RemoveAt(a);
-        mDataVariables.List_MeasureSigma.RemoveAt(a);
-        mDataVariables.List_MeasureThreshold.RemoveAt(a);
+        int selectedTool = mDataVariables.Select_Tool;
+        mDataVariables.List_Set_Name.RemoveAt(selectedTool);
+        mDataVariables.List_hv_MetrologyHandle.RemoveAt(selectedTool);
+        mDataVariables.List_hv_ArrayMetro1.RemoveAt(selectedTool);
+        mDataVariables.List_MeasureLength1.RemoveAt(selectedTool);
+        mDataVariables.List_MeasureLength2.RemoveAt(selectedTool);
+        mDataVariables.List_MeasureSigma.RemoveAt(selectedTool);
+        mDataVariables.List_MeasureThreshold.RemoveAt(selectedTool);
     }
 
     public void Create_Measurement_Center(HObject mMani_Image, HWindow WindowHandle, Measurement_Center mDataVariables)//给定测量卡尺参数用
