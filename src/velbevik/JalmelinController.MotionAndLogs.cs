@@ -580,25 +580,25 @@ namespace velbevik
 			double mm = Convert.ToDouble(mm1);
 			if (axis == 1)
 			{
-				pulses = Convert.ToInt32(mm * (double)pulsesPerMm);
+				pulses = Convert.ToInt32(mm * pulsesPerMm);
 			}
 			else
 			{
 				if (axis == 2)
 				{
-					pulses = Convert.ToInt32(mm * (double)pulsesPerMm);
+					pulses = Convert.ToInt32(mm * pulsesPerMm);
 				}
 				else
 				{
 					if (axis == 3)
 					{
-						pulses = Convert.ToInt32(mm * (double)pulsesPerMm);
+						pulses = Convert.ToInt32(mm * pulsesPerMm);
 					}
 					else
 					{
 						if (axis == 4)
 						{
-							pulses = Convert.ToInt32(mm * (double)pulsesPerMm);
+							pulses = Convert.ToInt32(mm * pulsesPerMm);
 						}
 					}
 				}
