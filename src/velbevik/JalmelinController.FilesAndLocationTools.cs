@@ -22,14 +22,13 @@ namespace velbevik
         // starting at 1. Any error, such as a missing directory, leaves the list partly filled
         // with no message.
         Viewlist.Items.Clear();
-        string sDIr = Global1.Global.gGetDataFileDirPath();
-        var directory = new DirectoryInfo(sDIr);
+        var directory = new DirectoryInfo(Global1.Global.gGetDataFileDirPath());
         foreach (var file in directory.GetFiles(StringLookup.StringTable.GetString(558)))
         {
           string date = file.CreationTime.ToString();
-          int k = Viewlist.Items.Count;
-          k++;
-          ListViewItem item = new ListViewItem(k.ToString());
+          int rowNumber = Viewlist.Items.Count;
+          rowNumber++;
+          ListViewItem item = new ListViewItem(rowNumber.ToString());
           item.SubItems.Add(file.Name);
           item.SubItems.Add(date);
           Viewlist.Items.Add(item);
@@ -48,8 +47,7 @@ namespace velbevik
         // A new list is always assigned, so the caller's old reference is never changed in place.
         // If the directory read fails, the caller gets back an empty or partly filled list.
         List_Name = new List<string>();
-        string sDIr = Global1.Global.gGetDataFileDirPath();
-        var directory = new DirectoryInfo(sDIr);
+        var directory = new DirectoryInfo(Global1.Global.gGetDataFileDirPath());
         foreach (var file in directory.GetFiles(StringLookup.StringTable.GetString(558)))
         {
           List_Name.Add(file.Name);
@@ -97,15 +95,14 @@ namespace velbevik
     public void Copy_File(string strd)
     {
       string sRemString = GetRemoveSuffixString(strd, StringLookup.StringTable.GetString(588));
-      string sSourceFile1 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + strd;       //來源檔案
-      string sSourceFile2 = sSourceFile1;     //來源檔案
-      string spath2 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + sRemString + StringLookup.StringTable.GetString(600);      //檔案路徑
+      string sSourceFile = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + strd;       //來源檔案
+      string sTargetPath = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + sRemString + StringLookup.StringTable.GetString(600);      //檔案路徑
       bool bOverWrite = false;
       // Overwrite is off, and this existence check is done first. Without the check File.Copy
       // would throw IOException when the target exists, and here the user gets a message instead.
-      if (!(Global1.Global.If_File_Exists(spath2)))
+      if (!(Global1.Global.If_File_Exists(sTargetPath)))
       {
-        File.Copy(sSourceFile2, spath2, bOverWrite);
+        File.Copy(sSourceFile, sTargetPath, bOverWrite);
       }
       else
       {
@@ -119,14 +116,14 @@ namespace velbevik
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Copy_File3(string strd, ref string Name_Path)
     {
-      string NameTime = Global1.Global.gGetDataCopyFileDirPath();
-      if (!Directory.Exists(NameTime))
+      string sCopyDirPath = Global1.Global.gGetDataCopyFileDirPath();
+      if (!Directory.Exists(sCopyDirPath))
       {
-        Global1.Global.CreateFile(NameTime);
+        Global1.Global.CreateFile(sCopyDirPath);
       }
-      string NameTime2, hour, minute, second, handtime;
-      NameTime2 = DateTime.Now.ToString(StringLookup.StringTable.GetString(470));
-      string sDirPath = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + NameTime2;
+      string sDayName, hour, minute, second, timeStamp;
+      sDayName = DateTime.Now.ToString(StringLookup.StringTable.GetString(470));
+      string sDirPath = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + sDayName;
       if (!System.IO.Directory.Exists(sDirPath))
       {
         Global1.Global.CreateFile(sDirPath);
@@ -137,21 +134,20 @@ namespace velbevik
       // The separator is placed before each part and the parts are not zero-padded. At 9:05:03
       // this gives separator+"9"+separator+"5"+separator+"3", so copies made in the same second
       // overwrite each other.
-      handtime = StringLookup.StringTable.GetString(636) + hour + StringLookup.StringTable.GetString(636) + minute + StringLookup.StringTable.GetString(636) + second;
+      timeStamp = StringLookup.StringTable.GetString(636) + hour + StringLookup.StringTable.GetString(636) + minute + StringLookup.StringTable.GetString(636) + second;
       string sRemString = GetRemoveSuffixString(strd, StringLookup.StringTable.GetString(588));
-      string sSourceFile1 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + strd;       //來源檔案
-      string sSourceFile2 = sSourceFile1;     //來源檔案
+      string sSourceFile = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + strd;       //來源檔案
       // The copy goes into today's dated folder, which was created above. That folder has to exist
       // before File.Copy runs, or the copy throws DirectoryNotFoundException.
-      string spath2 = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + NameTime2 + StringLookup.StringTable.GetString(494) + sRemString + handtime + StringLookup.StringTable.GetString(588);  //檔案路徑
+      string sTargetPath = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + sDayName + StringLookup.StringTable.GetString(494) + sRemString + timeStamp + StringLookup.StringTable.GetString(588);  //檔案路徑
 
       // The path is handed back before the copy. If File.Copy throws, the caller still holds a
       // path where no file was written.
-      Name_Path = spath2;
+      Name_Path = sTargetPath;
       bool bOverWrite = true;
       // Overwrite is on here because the time stamp in the name is expected to make the name
       // unique in most cases.
-      System.IO.File.Copy(sSourceFile2, spath2, bOverWrite);
+      System.IO.File.Copy(sSourceFile, sTargetPath, bOverWrite);
     }
     /// <summary>
     /// 複製檔案
@@ -160,20 +156,18 @@ namespace velbevik
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Copy_File4(string strd, string Name_Path)
     {
-      string NameTime = Global1.Global.gGetDataCopyFileDirPath();
-      if (!Directory.Exists(NameTime))
+      string sCopyDirPath = Global1.Global.gGetDataCopyFileDirPath();
+      if (!Directory.Exists(sCopyDirPath))
       {
-        Global1.Global.CreateFile(NameTime);
+        Global1.Global.CreateFile(sCopyDirPath);
       }
-      string sSourceFile1 = strd;       //來源檔案
-      string sSourceFile2 = Name_Path;     //來源檔案
       // This restores a backup: Name_Path is the backup file and strd is the recipe name, used as
       // it is without adding a suffix. An existing recipe with that name is never replaced.
-      string spath2 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + sSourceFile1;  //檔案路徑
+      string sTargetPath = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + strd;  //檔案路徑
       bool bOverWrite = false;
-      if (!(Global1.Global.If_File_Exists(spath2)))
+      if (!(Global1.Global.If_File_Exists(sTargetPath)))
       {
-        File.Copy(sSourceFile2, spath2, bOverWrite);
+        File.Copy(Name_Path, sTargetPath, bOverWrite);
       }
       else
       {
@@ -188,20 +182,17 @@ namespace velbevik
     public string Copy_File2(string strd)
     {
       string sRemString = GetRemoveSuffixString(strd, StringLookup.StringTable.GetString(588));
-      string sSourceFile1 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + strd;       //來源檔案
-      string sSourceFile2 = sSourceFile1;     //來源檔案
-      return sSourceFile2;
+      return Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + strd;       //來源檔案
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Copy_And_Paste(string sourceFile, string strd)
     {
       string sRemString = GetRemoveSuffixString(strd, StringLookup.StringTable.GetString(588));
-      string sSourceFile2 = sourceFile;     // 原始檔案
-      string spath2 = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + sRemString + StringLookup.StringTable.GetString(588);      // 目地檔案
+      string sTargetPath = Global1.Global.gGetDataFileDirPath() + StringLookup.StringTable.GetString(494) + sRemString + StringLookup.StringTable.GetString(588);      // 目地檔案
       bool bOverWrite = false;
-      if (!(Global1.Global.If_File_Exists(spath2)))
+      if (!(Global1.Global.If_File_Exists(sTargetPath)))
       {
-        File.Copy(sSourceFile2, spath2, bOverWrite);
+        File.Copy(sourceFile, sTargetPath, bOverWrite);
       }
       else
       {
@@ -239,20 +230,18 @@ namespace velbevik
       // This throws ArgumentOutOfRangeException when str does not contain strrem, because
       // LastIndexOf returns -1. Callers pass file names that are expected to end with the suffix,
       // and everything from its last occurrence onward is cut off.
-      string nr = str.Remove(str.LastIndexOf(strrem));
-      return nr;
+      return str.Remove(str.LastIndexOf(strrem));
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Copy_File_Cvs(string INPUTstrd, string COPY_Pth)
     {
-      string spath2 = COPY_Pth + StringLookup.StringTable.GetString(520);      //檔案路徑
-      string sSourceFile2 = INPUTstrd;     //來源檔案
+      string sTargetPath = COPY_Pth + StringLookup.StringTable.GetString(520);      //檔案路徑
       bool bOverWrite = true;
       // The target is only checked, and the copy only runs, when no file exists there. Because of
       // that the overwrite flag has no effect in this method.
-      if (!(Global1.Global.If_File_Exists(spath2)))
+      if (!(Global1.Global.If_File_Exists(sTargetPath)))
       {
-        File.Copy(sSourceFile2, spath2, bOverWrite);
+        File.Copy(INPUTstrd, sTargetPath, bOverWrite);
       }
       else
       {
@@ -265,13 +254,12 @@ namespace velbevik
     {
       try
       {
-        DateTime dt = System.DateTime.Now;
-        string nowDate = dt.ToString(StringLookup.StringTable.GetString(470));
-        string sissueDate_Path = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.GetString(494) + nowDate;
-        if ((!System.IO.Directory.Exists(sissueDate_Path)))
+        string nowDate = DateTime.Now.ToString(StringLookup.StringTable.GetString(470));
+        string dayFolderPath = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.GetString(494) + nowDate;
+        if ((!System.IO.Directory.Exists(dayFolderPath)))
         {
           //如果照片資料日期檔案不存在就新建立
-          Global1.Global.CreateFile(sissueDate_Path);
+          Global1.Global.CreateFile(dayFolderPath);
         }
       }
       catch (Exception)
@@ -284,13 +272,12 @@ namespace velbevik
     {
       try
       {
-        DateTime dt = System.DateTime.Now;
-        string nowDate = dt.ToString(StringLookup.StringTable.GetString(470));
-        string sissueDate_Path = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.GetString(494) + nowDate;
-        if ((!System.IO.Directory.Exists(sissueDate_Path)))
+        string nowDate = DateTime.Now.ToString(StringLookup.StringTable.GetString(470));
+        string dayFolderPath = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.GetString(494) + nowDate;
+        if ((!System.IO.Directory.Exists(dayFolderPath)))
         {
           //如果照片資料日期檔案不存在就新建立
-          Global1.Global.CreateFile(sissueDate_Path);
+          Global1.Global.CreateFile(dayFolderPath);
         }
         //刪除日期過於久遠的檔案
         DeleteOldImageFolders();
@@ -304,28 +291,27 @@ namespace velbevik
     [MethodImpl(MethodImplOptions.NoInlining)]
     void DeleteOldImageFolders()
     {
-      DateTime dt = System.DateTime.Now;
-      string nowDate = dt.ToString(StringLookup.StringTable.GetString(470));
+      string nowDate = DateTime.Now.ToString(StringLookup.StringTable.GetString(470));
       var directory = new DirectoryInfo(Global1.Global.gGetSrveimageDirPath());
-      foreach (var file in directory.GetDirectories())
+      foreach (var folder in directory.GetDirectories())
       {
-        string fileName = file.Name;
+        string folderName = folder.Name;
         // Folder names are parsed as dates, so any subfolder whose name Convert.ToDateTime cannot
         // read throws and ends the loop. The exception reaches CreateFile_Srve_Image's handler,
         // and folders that come later in the listing are not checked on that call.
-        DateTime t1 = Convert.ToDateTime(fileName);
+        DateTime folderDate = Convert.ToDateTime(folderName);
         // The current date goes through the same format string as the folder names, so both sides
         // of the subtraction have midnight as their time. The difference is then a whole number of
         // days, for example 15.0 and not 14.6.
-        DateTime t2 = Convert.ToDateTime(nowDate);
-        double dayDiff = (t2 - t1).TotalDays;
+        DateTime today = Convert.ToDateTime(nowDate);
+        double dayDiff = (today - folderDate).TotalDays;
         // Folders 15 or more days old are removed together with everything in them. A folder made
         // on day 1 is deleted on day 16, and a folder whose date is in the future gives a negative
         // difference and is kept.
         if (dayDiff >= 15)
         {
-          string deleteFile = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.GetString(494) + fileName;
-          Directory.Delete(deleteFile, true);
+          string folderPath = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.GetString(494) + folderName;
+          Directory.Delete(folderPath, true);
         }
       }
     }
@@ -338,22 +324,20 @@ namespace velbevik
     {
       try
       {
-        string msAdjustSetting_path;
-        string mNum, hour, minute, second, handtime;
+        string hour, minute, second, timeStamp;
         hour = (DateTime.Now).Hour.ToString("00");
         minute = (DateTime.Now).Minute.ToString("00");
         second = (DateTime.Now).Second.ToString("00");
-        string mNum2 = (DateTime.Now).ToString(StringLookup.StringTable.GetString(470));
+        string dayName = (DateTime.Now).ToString(StringLookup.StringTable.GetString(470));
         // Hour, minute and second are joined with two digits each and no separator, so 1:11:5
         // gives "011105" and 11:1:5 gives "110105".
-        handtime = hour + minute + second;
+        timeStamp = hour + minute + second;
         //影像路徑
-        mNum = handtime;
         // This writes into today's folder under the image root. CreateFile_Srve_Image or
         // CreateFile_Srve_Image2 must have created that folder earlier today, or the write fails
         // and the empty catch hides the failure.
-        msAdjustSetting_path = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.GetString(494) + mNum2 + StringLookup.StringTable.GetString(494) + mNum + OKname + StringLookup.StringTable.GetString(734); // 影像路徑+副檔名
-        Write_Window_Image(m_hWindowHandle, StringLookup.StringTable.GetString(746), msAdjustSetting_path);
+        string imagePath = Global1.Global.gGetSrveimageDirPath() + StringLookup.StringTable.GetString(494) + dayName + StringLookup.StringTable.GetString(494) + timeStamp + OKname + StringLookup.StringTable.GetString(734); // 影像路徑+副檔名
+        Write_Window_Image(m_hWindowHandle, StringLookup.StringTable.GetString(746), imagePath);
       }
       catch (Exception)
       {
@@ -414,13 +398,12 @@ namespace velbevik
     {
       try
       {
-        DateTime dt = System.DateTime.Now;
-        string nowDate = dt.ToString(StringLookup.StringTable.GetString(470));
-        string sissueDate_Path = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + nowDate;
-        if ((!System.IO.Directory.Exists(sissueDate_Path)))
+        string nowDate = DateTime.Now.ToString(StringLookup.StringTable.GetString(470));
+        string dayFolderPath = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + nowDate;
+        if ((!System.IO.Directory.Exists(dayFolderPath)))
         {
           //如果照片資料日期檔案不存在就新建立
-          Global1.Global.CreateFile(sissueDate_Path);
+          Global1.Global.CreateFile(dayFolderPath);
         }
       }
       catch (Exception)
@@ -433,13 +416,12 @@ namespace velbevik
     {
       try
       {
-        DateTime dt = System.DateTime.Now;
-        string nowDate = dt.ToString(StringLookup.StringTable.GetString(470));
-        string sissueDate_Path = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + nowDate;
-        if ((!System.IO.Directory.Exists(sissueDate_Path)))
+        string nowDate = DateTime.Now.ToString(StringLookup.StringTable.GetString(470));
+        string dayFolderPath = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + nowDate;
+        if ((!System.IO.Directory.Exists(dayFolderPath)))
         {
           //如果照片資料日期檔案不存在就新建立
-          Global1.Global.CreateFile(sissueDate_Path);
+          Global1.Global.CreateFile(dayFolderPath);
         }
         //刪除日期過於久遠的檔案
         DeleteOldCopyFolders();
@@ -453,23 +435,22 @@ namespace velbevik
     [MethodImpl(MethodImplOptions.NoInlining)]
     void DeleteOldCopyFolders()
     {
-      DateTime dt = System.DateTime.Now;
-      string nowDate = dt.ToString(StringLookup.StringTable.GetString(470));
+      string nowDate = DateTime.Now.ToString(StringLookup.StringTable.GetString(470));
       var directory = new DirectoryInfo(Global1.Global.gGetDataCopyFileDirPath());
-      foreach (var file in directory.GetDirectories())
+      foreach (var folder in directory.GetDirectories())
       {
-        string fileName = file.Name;
+        string folderName = folder.Name;
         // This has the same parsing rule as the image folders. A subfolder whose name is not a
         // date throws, and CreateFile_Srve_Mode2 reports it in a message box.
-        DateTime t1 = Convert.ToDateTime(fileName);
-        DateTime t2 = Convert.ToDateTime(nowDate);
-        double dayDiff = (t2 - t1).TotalDays;
+        DateTime folderDate = Convert.ToDateTime(folderName);
+        DateTime today = Convert.ToDateTime(nowDate);
+        double dayDiff = (today - folderDate).TotalDays;
         // Backup copies are kept for a shorter time than images: 7 days against 15. A folder dated
         // day 1 is deleted on day 8.
         if (dayDiff >= 7)
         {
-          string deleteFile = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + fileName;
-          Directory.Delete(deleteFile, true);
+          string folderPath = Global1.Global.gGetDataCopyFileDirPath() + StringLookup.StringTable.GetString(494) + folderName;
+          Directory.Delete(folderPath, true);
         }
       }
     }
@@ -500,19 +481,19 @@ namespace velbevik
       mDataVariables.Location_Rec2_Template_num1[index].length2 = 0;
       mDataVariables.Location_Rec2_Template_num1[index].phi = 0;
       mDataVariables.P_str_List_Location_Rectangle.Add(new HObject());
-      HObject mObject;
+      HObject emptyObject;
       // One empty object is stored in three lists, so those three slots start out sharing the same
       // HALCON object.
-      HOperatorSet.GenEmptyObj(out mObject);
-      mDataVariables.P_str_List_Location_Rectangle[index] = mObject;
+      HOperatorSet.GenEmptyObj(out emptyObject);
+      mDataVariables.P_str_List_Location_Rectangle[index] = emptyObject;
       mDataVariables.P_str_List_Location_ModelID.Add(new HTuple());
       // The list item is set back to null after being added, so there is no model until a template
       // is trained. Code that reads it has to handle null.
       mDataVariables.P_str_List_Location_ModelID[index] = null;
       mDataVariables.List_Location_Template_Region.Add(new HObject());
-      mDataVariables.List_Location_Template_Region[index] = mObject;
+      mDataVariables.List_Location_Template_Region[index] = emptyObject;
       mDataVariables.P_str_List_Affine_Rectangle.Add(new HObject());
-      mDataVariables.P_str_List_Affine_Rectangle[index] = mObject;
+      mDataVariables.P_str_List_Affine_Rectangle[index] = emptyObject;
 
       // The default search starts at -50 and spans 90, which covers -50 to +40, with a minimum
       // score of 0.75.
@@ -533,28 +514,28 @@ namespace velbevik
       int SelectIndex = mDataVariables.Select_Location_Tool;
       // Only the first tool of the imported set is copied, and it goes into the currently selected
       // slot. The import has to have at least one tool.
-      int selectIndex = 0;
-      mDataVariables.List_Set_Name[SelectIndex] = mDataVariables_Import.List_Set_Name[selectIndex];
-      mDataVariables.List_int_Set_OK[SelectIndex] = mDataVariables_Import.List_int_Set_OK[selectIndex];
+      int importIndex = 0;
+      mDataVariables.List_Set_Name[SelectIndex] = mDataVariables_Import.List_Set_Name[importIndex];
+      mDataVariables.List_int_Set_OK[SelectIndex] = mDataVariables_Import.List_int_Set_OK[importIndex];
 
       // References are assigned rather than copied, so afterwards both objects share these
       // rectangles and HALCON objects.
-      mDataVariables.Location_Rec1_Area[SelectIndex] = mDataVariables_Import.Location_Rec1_Area[selectIndex];
-      mDataVariables.Location_Rec2_Template_num1[SelectIndex] = mDataVariables_Import.Location_Rec2_Template_num1[selectIndex];
-      mDataVariables.P_str_List_Location_Rectangle[SelectIndex] = mDataVariables_Import.P_str_List_Location_Rectangle[selectIndex];
-      mDataVariables.P_str_List_Location_ModelID[SelectIndex] = mDataVariables_Import.P_str_List_Location_ModelID[selectIndex];
-      mDataVariables.List_Location_Template_Region[SelectIndex] = mDataVariables_Import.List_Location_Template_Region[selectIndex];
-      mDataVariables.P_str_List_Affine_Rectangle[SelectIndex] = mDataVariables_Import.P_str_List_Affine_Rectangle[selectIndex];
+      mDataVariables.Location_Rec1_Area[SelectIndex] = mDataVariables_Import.Location_Rec1_Area[importIndex];
+      mDataVariables.Location_Rec2_Template_num1[SelectIndex] = mDataVariables_Import.Location_Rec2_Template_num1[importIndex];
+      mDataVariables.P_str_List_Location_Rectangle[SelectIndex] = mDataVariables_Import.P_str_List_Location_Rectangle[importIndex];
+      mDataVariables.P_str_List_Location_ModelID[SelectIndex] = mDataVariables_Import.P_str_List_Location_ModelID[importIndex];
+      mDataVariables.List_Location_Template_Region[SelectIndex] = mDataVariables_Import.List_Location_Template_Region[importIndex];
+      mDataVariables.P_str_List_Affine_Rectangle[SelectIndex] = mDataVariables_Import.P_str_List_Affine_Rectangle[importIndex];
 
-      mDataVariables.P_str_List_Location_Angle_Start[SelectIndex] = mDataVariables_Import.P_str_List_Location_Angle_Start[selectIndex];
-      mDataVariables.P_str_List_Location_Angle_Extent[SelectIndex] = mDataVariables_Import.P_str_List_Location_Angle_Extent[selectIndex];
-      mDataVariables.P_str_List_Location_Set_Test_Scores[SelectIndex] = mDataVariables_Import.P_str_List_Location_Set_Test_Scores[selectIndex];
-      mDataVariables.P_str_List_Location_Set_Gray_level_Min[SelectIndex] = mDataVariables_Import.P_str_List_Location_Set_Gray_level_Min[selectIndex];
-      mDataVariables.P_str_List_Location_Set_Gray_level_Max[SelectIndex] = mDataVariables_Import.P_str_List_Location_Set_Gray_level_Max[selectIndex];
-      mDataVariables.P_str_List_Location_Camera_exposure[SelectIndex] = mDataVariables_Import.P_str_List_Location_Camera_exposure[selectIndex];//參數存取
-      mDataVariables.P_str_List_Location_Light_Aisle1[SelectIndex] = mDataVariables_Import.P_str_List_Location_Light_Aisle1[selectIndex];
-      mDataVariables.P_str_List_Location_Mark_X[SelectIndex] = mDataVariables_Import.P_str_List_Location_Mark_X[selectIndex];
-      mDataVariables.P_str_List_Location_Mark_Y[SelectIndex] = mDataVariables_Import.P_str_List_Location_Mark_Y[selectIndex];
+      mDataVariables.P_str_List_Location_Angle_Start[SelectIndex] = mDataVariables_Import.P_str_List_Location_Angle_Start[importIndex];
+      mDataVariables.P_str_List_Location_Angle_Extent[SelectIndex] = mDataVariables_Import.P_str_List_Location_Angle_Extent[importIndex];
+      mDataVariables.P_str_List_Location_Set_Test_Scores[SelectIndex] = mDataVariables_Import.P_str_List_Location_Set_Test_Scores[importIndex];
+      mDataVariables.P_str_List_Location_Set_Gray_level_Min[SelectIndex] = mDataVariables_Import.P_str_List_Location_Set_Gray_level_Min[importIndex];
+      mDataVariables.P_str_List_Location_Set_Gray_level_Max[SelectIndex] = mDataVariables_Import.P_str_List_Location_Set_Gray_level_Max[importIndex];
+      mDataVariables.P_str_List_Location_Camera_exposure[SelectIndex] = mDataVariables_Import.P_str_List_Location_Camera_exposure[importIndex];//參數存取
+      mDataVariables.P_str_List_Location_Light_Aisle1[SelectIndex] = mDataVariables_Import.P_str_List_Location_Light_Aisle1[importIndex];
+      mDataVariables.P_str_List_Location_Mark_X[SelectIndex] = mDataVariables_Import.P_str_List_Location_Mark_X[importIndex];
+      mDataVariables.P_str_List_Location_Mark_Y[SelectIndex] = mDataVariables_Import.P_str_List_Location_Mark_Y[importIndex];
 
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
