@@ -230,17 +230,17 @@ namespace velbevik
         {
 
 
-            int Num = mDataVariables.Select_Location_Tool;
+            int Tool_Num = mDataVariables.Select_Location_Tool;
 
             // This uses whatever region is currently thresholded or edited. Run
             // Create_Region_Template, and optionally Edit_Region_run2, first.
-            M_Jalmelin[0].CreateShapeModeXLD(WindowHandle, mDataVariables.Location_Union_Region_Thresold, mDataVariables.P_str_List_Location_Angle_Start[Num], mDataVariables.P_str_List_Location_Angle_Extent[Num], ref mDataVariables.Location_hv_ModelID);
+            M_Jalmelin[0].CreateShapeModeXLD(WindowHandle, mDataVariables.Location_Union_Region_Thresold, mDataVariables.P_str_List_Location_Angle_Start[Tool_Num], mDataVariables.P_str_List_Location_Angle_Extent[Tool_Num], ref mDataVariables.Location_hv_ModelID);
 
 
-            FindShapeModelOut_xx(WindowHandle, mMani_Image, mDataVariables.Location_ho_ImageReduced, mDataVariables.P_str_List_Location_Angle_Start[Num], mDataVariables.P_str_List_Location_Angle_Extent[Num], ref mDataVariables.Location_hv_ModelID, ref mDataVariables.Location_Out_hv_Row, ref mDataVariables.Location_Out_hv_Column, ref mDataVariables.Location_Out_hv_Angle, ref mDataVariables.Location_Out_Test_Scores);
+            FindShapeModelOut_xx(WindowHandle, mMani_Image, mDataVariables.Location_ho_ImageReduced, mDataVariables.P_str_List_Location_Angle_Start[Tool_Num], mDataVariables.P_str_List_Location_Angle_Extent[Tool_Num], ref mDataVariables.Location_hv_ModelID, ref mDataVariables.Location_Out_hv_Row, ref mDataVariables.Location_Out_hv_Column, ref mDataVariables.Location_Out_hv_Angle, ref mDataVariables.Location_Out_Test_Scores);
             
 
-            mDataVariables.P_str_List_Location_ModelID[Num] = mDataVariables.Location_hv_ModelID;
+            mDataVariables.P_str_List_Location_ModelID[Tool_Num] = mDataVariables.Location_hv_ModelID;
 
             HObject Location_Region3;
             HOperatorSet.GenEmptyObj(out Location_Region3);
@@ -248,7 +248,7 @@ namespace velbevik
 
             M_Jalmelin[0].Shape_Trans_Region_Affine(WindowHandle, mDataVariables.Location_Union_Region_Thresold, ref Location_Region3);
 
-            mDataVariables.P_str_List_Affine_Rectangle[Num] = Location_Region3;
+            mDataVariables.P_str_List_Affine_Rectangle[Tool_Num] = Location_Region3;
             mDataVariables.List_int_Set_OK[mDataVariables.Select_Location_Tool] = 1;
         }
 
@@ -256,23 +256,23 @@ namespace velbevik
         public void Crete_Shape_Mode3(HObject mMani_Image, HWindow WindowHandle, Label_Defect mDataVariables_Defect ,Shape_Matching mDataVariables)
         {
 
-            int Num = mDataVariables.Select_Location_Tool;
+            int Tool_Num = mDataVariables.Select_Location_Tool;
 
             // The flag stays 0 if model creation throws, because this method has no catch.
-            mDataVariables.List_int_Set_OK[Num] = 0;
+            mDataVariables.List_int_Set_OK[Tool_Num] = 0;
 
             // The defect rectangle becomes the search region, the template region and the affine
             // source all at once.
-            mDataVariables.P_str_List_Location_Rectangle[Num] = mDataVariables_Defect.Defect_Rectangle;
-            mDataVariables.P_str_List_Affine_Rectangle[Num] = mDataVariables_Defect.Defect_Rectangle;
-            mDataVariables.List_Location_Template_Region[Num] = mDataVariables_Defect.Defect_Rectangle;
+            mDataVariables.P_str_List_Location_Rectangle[Tool_Num] = mDataVariables_Defect.Defect_Rectangle;
+            mDataVariables.P_str_List_Affine_Rectangle[Tool_Num] = mDataVariables_Defect.Defect_Rectangle;
+            mDataVariables.List_Location_Template_Region[Tool_Num] = mDataVariables_Defect.Defect_Rectangle;
 
             //결함을 모델로 지정해준다.
-            M_Jalmelin[0].CreateShapeMode3H(WindowHandle, mMani_Image, mDataVariables.P_str_List_Location_Rectangle[Num], mDataVariables.P_str_List_Location_Angle_Start[Num], mDataVariables.P_str_List_Location_Angle_Extent[Num], ref mDataVariables.Location_hv_ModelID);
+            M_Jalmelin[0].CreateShapeMode3H(WindowHandle, mMani_Image, mDataVariables.P_str_List_Location_Rectangle[Tool_Num], mDataVariables.P_str_List_Location_Angle_Start[Tool_Num], mDataVariables.P_str_List_Location_Angle_Extent[Tool_Num], ref mDataVariables.Location_hv_ModelID);
 
-            mDataVariables.P_str_List_Location_ModelID[Num] = mDataVariables.Location_hv_ModelID;
+            mDataVariables.P_str_List_Location_ModelID[Tool_Num] = mDataVariables.Location_hv_ModelID;
 
-            mDataVariables.List_int_Set_OK[Num] = 1;
+            mDataVariables.List_int_Set_OK[Tool_Num] = 1;
 
             
 
@@ -418,7 +418,7 @@ namespace velbevik
                     // This slot is overwritten on every pass, so after the loop it holds the last
                     // match's score, not the highest one.
                     mDataVariables.P_str_List_Location_Out_Test_Scores[i_Loc_Algo_Count_Index] = (double)mDataVariables.HTuple_Location_Out_Test_Scores.TupleSelect(hv_index);
-                    if ((double)(mDataVariables.P_str_List_Location_Out_Test_Scores[i_Loc_Algo_Count_Index]) >= (double)(mDataVariables.P_str_List_Location_Set_Test_Scores[i_Loc_Algo_Count_Index]))
+                    if (mDataVariables.P_str_List_Location_Out_Test_Scores[i_Loc_Algo_Count_Index] >= mDataVariables.P_str_List_Location_Set_Test_Scores[i_Loc_Algo_Count_Index])
                     {
                         reOK = false;
 
@@ -482,7 +482,7 @@ namespace velbevik
                     mDataVariables.P_str_List_Location_Out_Test_Scores[i_Loc_Algo_Count_Index] = (double)mDataVariables.HTuple_Location_Out_Test_Scores.TupleSelect(hv_index);
                     // This follows the same rule as FindShapeModel_Count: any score at or above
                     // the limit sets the entry to false. No mark position is recorded.
-                    if ((double)(mDataVariables.P_str_List_Location_Out_Test_Scores[i_Loc_Algo_Count_Index]) >= (double)(mDataVariables.P_str_List_Location_Set_Test_Scores[i_Loc_Algo_Count_Index]))
+                    if (mDataVariables.P_str_List_Location_Out_Test_Scores[i_Loc_Algo_Count_Index] >= mDataVariables.P_str_List_Location_Set_Test_Scores[i_Loc_Algo_Count_Index])
                     {
                         reOK = false;
                     }
@@ -508,8 +508,8 @@ namespace velbevik
         //###Location잡에서
         public void FindShapeModel_Locat(HObject mMani_Image, HWindow WindowHandle, Shape_Matching mDataVariables_2, Shape_Matching mShape_Matching)
         {
-            // mNum and i_Loc_Algo_Count_Index hold the same selected tool index.
-            int mNum = mDataVariables_2.Select_Location_Tool;
+            // Tool_Num and i_Loc_Algo_Count_Index hold the same selected tool index.
+            int Tool_Num = mDataVariables_2.Select_Location_Tool;
 
             try
             {
@@ -532,10 +532,10 @@ namespace velbevik
                 {
                     mShape_Matching.P_str_List_Location_Out_Test_Scores[i_Loc_Algo_Count_Index] = (double)mShape_Matching.HTuple_Location_Out_Test_Scores.TupleSelect(hv_index);
 
-                    if ((double)(mShape_Matching.P_str_List_Location_Out_Test_Scores[i_Loc_Algo_Count_Index]) >= (double)(mShape_Matching.P_str_List_Location_Set_Test_Scores[i_Loc_Algo_Count_Index]))
+                    if (mShape_Matching.P_str_List_Location_Out_Test_Scores[i_Loc_Algo_Count_Index] >= mShape_Matching.P_str_List_Location_Set_Test_Scores[i_Loc_Algo_Count_Index])
                     {
                         //어핀트랜스폼 하기...
-                        AffineTransFormation(WindowHandle, mMani_Image, mShape_Matching.P_str_List_Affine_Rectangle[0], mDataVariables_2.P_str_List_Location_Rectangle[mNum], mShape_Matching.Location_Out_hv_Row.TupleSelect(hv_index), mShape_Matching.Location_Out_hv_Column.TupleSelect(hv_index), mShape_Matching.Location_Out_hv_Angle.TupleSelect(hv_index), ref mShape_Matching.OutRectangle_AffineTrans);
+                        AffineTransFormation(WindowHandle, mMani_Image, mShape_Matching.P_str_List_Affine_Rectangle[0], mDataVariables_2.P_str_List_Location_Rectangle[Tool_Num], mShape_Matching.Location_Out_hv_Row.TupleSelect(hv_index), mShape_Matching.Location_Out_hv_Column.TupleSelect(hv_index), mShape_Matching.Location_Out_hv_Angle.TupleSelect(hv_index), ref mShape_Matching.OutRectangle_AffineTrans);
 
                         // Each passing reference match overwrites the previous result. After the
                         // loop the row, column and score belong to the last reference match that
@@ -548,7 +548,7 @@ namespace velbevik
 
                         // The entry goes false only when this second search also reaches its own
                         // tool's limit. Once false it is never set back to true inside the loop.
-                        if ((double)(mDataVariables_2.Location_Out_Test_Scores) >= (double)(mDataVariables_2.P_str_List_Location_Set_Test_Scores[i_Loc_Algo_Count_Index]))
+                        if ((double)(mDataVariables_2.Location_Out_Test_Scores) >= mDataVariables_2.P_str_List_Location_Set_Test_Scores[i_Loc_Algo_Count_Index])
                         {
                             reOK = false;
 
