@@ -166,10 +166,9 @@ namespace velbevik
                int Select_Tool = mDataVariables.Select_Tool;
                 //先设置全部为ok
                 mDataVariables.Test_Ok_NG_Array[Select_Tool] = true;
-                int List_Set_Standard = mDataVariables.List_Set_Standard[Select_Tool];
                 // A standard of 0 means the region is checked where it was drawn. Any other value
                 // places the region relative to the located reference first.
-                if (List_Set_Standard == 0)
+                if (mDataVariables.List_Set_Standard[Select_Tool] == 0)
                 {
                     //执行后续determination Blob
                         Find_Bolb_No_Positioning(mMani_Image, WindowHandle, mDataVariables, mShape_Matching);
@@ -260,16 +259,16 @@ namespace velbevik
             
         {
             int i = mDataVariables.Select_Tool;
-            // Select_Tool is the one-based number used only in the display label. The zero-based i
+            // toolNumber is the one-based number used only in the display label. The zero-based i
             // is used for indexing.
-            int Select_Tool = i + 1;
+            int toolNumber = i + 1;
             try
             {
                 mDataVariables.Test_Ok_NG_Array[i] = true;
                 //对置平移
                 AffineTransFormation(WindowHandle, mMani_Image, mShape_Matching.P_str_List_Affine_Rectangle[0], mDataVariables.List_Region[i],
                  mShape_Matching.Location_Out_hv_Row, mShape_Matching.Location_Out_hv_Column, mShape_Matching.Location_Out_hv_Angle, ref mShape_Matching.OutRectangle_AffineTrans);
-                Disp_rectangle1N4(WindowHandle, mShape_Matching.OutRectangle_AffineTrans, "green", "Rectangle2" + Select_Tool.ToString() + "_Location_2");
+                Disp_rectangle1N4(WindowHandle, mShape_Matching.OutRectangle_AffineTrans, "green", "Rectangle2" + toolNumber.ToString() + "_Location_2");
                 Find_Bolb(WindowHandle, mMani_Image, mShape_Matching.OutRectangle_AffineTrans, mDataVariables.List_Set_Gray_level_Min[i], mDataVariables.List_Set_Gray_level_Max[i], mDataVariables.List_Set_Features_Min[i], mDataVariables.List_Set_Features_Max[i], ref mDataVariables.Out_Test_Scores, ref mDataVariables.Out_hv_Row[i], ref mDataVariables.Out_hv_Column[i], ref mDataVariables.Out_hv_Angle, ref mDataVariables.Out_ho_SelectedRegions);
                 // The four corner points, the two angles and the centre are written to shared
                 // fields, so only the last tool's geometry remains afterwards.
@@ -303,7 +302,7 @@ namespace velbevik
                 int Select_Location_Tool = mShape_Matching.Select_Location_Tool;
                 //获得寻找定位
                 HTuple hvLocationI = new HTuple();
-                bool Break = false; //用于判断是不是分数全部都不匹配
+                bool anyOutOfRange = false; //用于判断是不是分数全部都不匹配
                 HTuple hv_Row = 0;
                 HTuple hv_Column = 0;
                 HTuple hv_Pi = 0;
@@ -316,8 +315,8 @@ namespace velbevik
                     // instance's score.
                     mShape_Matching.P_str_List_Location_Out_Test_Scores[Select_Location_Tool] = (double)mShape_Matching.HTuple_Location_Out_Test_Scores.TupleSelect(hvLocationI);
                     // Instances scoring below the location threshold are skipped entirely and do
-                    // not affect Break.
-                    if ((double)mShape_Matching.P_str_List_Location_Out_Test_Scores[Select_Location_Tool] >= mShape_Matching.P_str_List_Location_Set_Test_Scores[Select_Location_Tool])
+                    // not affect anyOutOfRange.
+                    if (mShape_Matching.P_str_List_Location_Out_Test_Scores[Select_Location_Tool] >= mShape_Matching.P_str_List_Location_Set_Test_Scores[Select_Location_Tool])
                     {
                         //对置平移
                         AffineTransFormation(WindowHandle, mMani_Image, mShape_Matching.P_str_List_Affine_Rectangle[0], mDataVariables.List_Region[i],
@@ -354,15 +353,15 @@ namespace velbevik
                         }
                         else
                         {
-                            // Break becomes true as soon as any accepted location instance has a
+                            // anyOutOfRange becomes true as soon as any accepted location instance has a
                             // blob score outside the range.
-                            Break = true;
+                            anyOutOfRange = true;
                         }
                     }
                 }
-                // The final flag depends only on Break, so it is set after all instances have been
+                // The final flag depends only on anyOutOfRange, so it is set after all instances have been
                 // examined.
-                if (!Break)
+                if (!anyOutOfRange)
                 {
                     mDataVariables.Test_Ok_NG_Array[i] = false;
                 }
@@ -376,24 +375,24 @@ namespace velbevik
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Find_Bolb2(HObject mMani_Image, HWindow WindowHandle, Bolb mDataVariables)  //具体检测工具
         {
-            int Coordinate_I = mDataVariables.Select_Tool;
-            int Select_Tool = Coordinate_I + 1;
+            int i = mDataVariables.Select_Tool;
+            int toolNumber = i + 1;
             try
             {
-                mDataVariables.Test_Ok_NG_Array[Coordinate_I] = true;
+                mDataVariables.Test_Ok_NG_Array[i] = true;
                 
-                Disp_rectangle1N4(WindowHandle, mDataVariables.List_Region[Coordinate_I], "green", "Rectangle2" + Select_Tool.ToString() + "_Location_2");
+                Disp_rectangle1N4(WindowHandle, mDataVariables.List_Region[i], "green", "Rectangle2" + toolNumber.ToString() + "_Location_2");
                 // The blob search runs directly in the drawn region, with no reference placement.
-                Find_Bolb_BU2(WindowHandle, mMani_Image, mDataVariables.List_Region[Coordinate_I], mDataVariables.List_Set_Gray_level_Min[Coordinate_I], mDataVariables.List_Set_Gray_level_Max[Coordinate_I], mDataVariables.List_Set_Features_Min[Coordinate_I], mDataVariables.List_Set_Features_Max[Coordinate_I], ref mDataVariables.Out_Test_Scores, ref mDataVariables.Out_hv_Row[Coordinate_I], ref mDataVariables.Out_hv_Column[Coordinate_I], ref mDataVariables.Out_hv_Angle, ref mDataVariables.Out_ho_SelectedRegions);
+                Find_Bolb_BU2(WindowHandle, mMani_Image, mDataVariables.List_Region[i], mDataVariables.List_Set_Gray_level_Min[i], mDataVariables.List_Set_Gray_level_Max[i], mDataVariables.List_Set_Features_Min[i], mDataVariables.List_Set_Features_Max[i], ref mDataVariables.Out_Test_Scores, ref mDataVariables.Out_hv_Row[i], ref mDataVariables.Out_hv_Column[i], ref mDataVariables.Out_hv_Angle, ref mDataVariables.Out_ho_SelectedRegions);
                
-                mDataVariables.P_str_List_Out_Scores[Coordinate_I] = mDataVariables.Out_Test_Scores;
+                mDataVariables.P_str_List_Out_Scores[i] = mDataVariables.Out_Test_Scores;
                 mDataVariables.Test_Ok_NG = false;
                 //判断面积分数 匹配分数是否 是否在范围内
-                if (mDataVariables.P_str_List_Set_Test_Scores[Coordinate_I] >= mDataVariables.P_str_List_Out_Scores[Coordinate_I] &&
-                    mDataVariables.P_str_List_Out_Scores[Coordinate_I] >= mDataVariables.P_str_List_Set_Test_Scores_Lowerlimit[Coordinate_I])
+                if (mDataVariables.P_str_List_Set_Test_Scores[i] >= mDataVariables.P_str_List_Out_Scores[i] &&
+                    mDataVariables.P_str_List_Out_Scores[i] >= mDataVariables.P_str_List_Set_Test_Scores_Lowerlimit[i])
                 {
                     //获得行为Out_hv_Row,列Out_hv_Column，Out_hv_Angle
-                    mDataVariables.Test_Ok_NG_Array[Coordinate_I] = false;
+                    mDataVariables.Test_Ok_NG_Array[i] = false;
                 }
             }
             catch (Exception ex)
@@ -404,8 +403,8 @@ namespace velbevik
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Find_Bolb2_Alage(HObject mMani_Image, HWindow WindowHandle, Bolb mDataVariables)
         {
-            int Coordinate_I = mDataVariables.Select_Tool;
-            int Select_Tool = Coordinate_I + 1;
+            int i = mDataVariables.Select_Tool;
+            int nextTool = i + 1;
             try
             {
                 // The angle is computed only when the flags of tools 0 and 1 are both false. This
@@ -420,9 +419,9 @@ namespace velbevik
             catch (Exception ex)
             {
                 // On an exception the selected tool and the next one are both flagged true.
-                // Select_Tool is Coordinate_I+1, so that index must exist in the array.
-                mDataVariables.Test_Ok_NG_Array[Coordinate_I] = true;
-                mDataVariables.Test_Ok_NG_Array[Select_Tool] = true;
+                // nextTool is i+1, so that index must exist in the array.
+                mDataVariables.Test_Ok_NG_Array[i] = true;
+                mDataVariables.Test_Ok_NG_Array[nextTool] = true;
             }
         }
 
@@ -448,8 +447,8 @@ namespace velbevik
             int Select_Tool = mDataVariables.Select_Tool;
             //先转换Hv_Row,Out_hv_Column
             ImagePoints_ToWorld_Plane(hv_CameraParameters, hv_CameraPose, mDataVariables.Out_hv_Row[Select_Tool], mDataVariables.Out_hv_Column[Select_Tool], ref x, ref y);
-            mDataVariables.Out_hv_Row[Select_Tool] = (HTuple)x;
-            mDataVariables.Out_hv_Column[Select_Tool] = (HTuple)y;
+            mDataVariables.Out_hv_Row[Select_Tool] = x;
+            mDataVariables.Out_hv_Column[Select_Tool] = y;
             //再转换hv_Out_X1；hv_Out_Y1
             ImagePoints_ToWorld_Plane(hv_CameraParameters, hv_CameraPose, mDataVariables.hv_Out_X1, mDataVariables.hv_Out_Y1, ref hv_X2, ref hv_Y2);
             //再转换hv_Out_X2；hv_Out_Y2
@@ -463,16 +462,16 @@ namespace velbevik
 
             // Each corner is shifted by one temporary name. hv_X2 holds corner 1, hv_X3 holds
             // corner 2, and so on, while hv_X6 and hv_Y6 hold the centre.
-            mDataVariables.hv_Out_X1 = (HTuple)hv_X2;
-            mDataVariables.hv_Out_Y1 = (HTuple)hv_Y2;
-            mDataVariables.hv_Out_X2 = (HTuple)hv_X3;
-            mDataVariables.hv_Out_Y2 = (HTuple)hv_Y3;
-            mDataVariables.hv_Out_X3 = (HTuple)hv_X4;
-            mDataVariables.hv_Out_Y3 = (HTuple)hv_Y4;
-            mDataVariables.hv_Out_X4 = (HTuple)hv_X5;
-            mDataVariables.hv_Out_Y4 = (HTuple)hv_Y5;
-            mDataVariables.hv_Out_CoreRow = (HTuple)hv_X6;
-            mDataVariables.hv_Out_CoreColumn = (HTuple)hv_Y6;
+            mDataVariables.hv_Out_X1 = hv_X2;
+            mDataVariables.hv_Out_Y1 = hv_Y2;
+            mDataVariables.hv_Out_X2 = hv_X3;
+            mDataVariables.hv_Out_Y2 = hv_Y3;
+            mDataVariables.hv_Out_X3 = hv_X4;
+            mDataVariables.hv_Out_Y3 = hv_Y4;
+            mDataVariables.hv_Out_X4 = hv_X5;
+            mDataVariables.hv_Out_Y4 = hv_Y5;
+            mDataVariables.hv_Out_CoreRow = hv_X6;
+            mDataVariables.hv_Out_CoreColumn = hv_Y6;
 
 
 
@@ -483,7 +482,7 @@ namespace velbevik
         public void Auto_Find_Bolb(HObject mMani_Image, HWindow WindowHandle, Bolb mDataVariables, Shape_Matching mShape_Matching)
         {
             int i = 0;
-            int Select_Tool = 0;
+            int toolNumber = 0;
             // Each tool is marked NG (true) before it runs and OK only when its score lies within
             // its limits. An exception in one tool is swallowed and the loop continues with the
             // next, leaving that tool NG.
@@ -491,14 +490,14 @@ namespace velbevik
             {
                 {
                     i = hv_I;
-                    Select_Tool = i + 1;
+                    toolNumber = i + 1;
                     try
                     {
                         mDataVariables.Test_Ok_NG_Array[i] = true;
                         //对置平移
                         AffineTransFormation(WindowHandle, mMani_Image, mShape_Matching.P_str_List_Affine_Rectangle[0], mDataVariables.List_Region[i],
                                 mShape_Matching.Location_Out_hv_Row, mShape_Matching.Location_Out_hv_Column, mShape_Matching.Location_Out_hv_Angle, ref mShape_Matching.OutRectangle_AffineTrans);
-                        Disp_rectangle1N4(WindowHandle, mShape_Matching.OutRectangle_AffineTrans, "green", "Rectangle2" + Select_Tool.ToString() + "_Location_2");
+                        Disp_rectangle1N4(WindowHandle, mShape_Matching.OutRectangle_AffineTrans, "green", "Rectangle2" + toolNumber.ToString() + "_Location_2");
 
                         // The shared output fields are overwritten for each tool, so after the
                         // loop they describe the last tool only.
@@ -534,19 +533,19 @@ namespace velbevik
         public void Auto_Find_Bolb2(HObject mMani_Image, HWindow WindowHandle, Bolb mDataVariables, Shape_Matching mShape_Matching)
         {
             int i = 0;
-            int Select_Tool = 0;
+            int toolNumber = 0;
             for (int hv_I = 0; hv_I < mDataVariables.Count_Tool; hv_I++)  //批量检测的过程中先全部换成ok
             {
                 {
                     i = hv_I;
-                    Select_Tool = i + 1;
+                    toolNumber = i + 1;
                     try
                     {
                         mDataVariables.Test_Ok_NG_Array[i] = true;
                        
                         // The regions are used as drawn, with no reference placement, but
                         // otherwise this follows Auto_Find_Bolb.
-                        Disp_rectangle1N4(WindowHandle, mDataVariables.List_Region[i], "green", "Rectangle2" + Select_Tool.ToString() + "_Location_2");
+                        Disp_rectangle1N4(WindowHandle, mDataVariables.List_Region[i], "green", "Rectangle2" + toolNumber.ToString() + "_Location_2");
                         Find_Bolb(WindowHandle, mMani_Image, mDataVariables.List_Region[i],
                           mDataVariables.List_Set_Gray_level_Min[i], mDataVariables.List_Set_Gray_level_Max[i],
                           mDataVariables.List_Set_Features_Min[i], mDataVariables.List_Set_Features_Max[i],
