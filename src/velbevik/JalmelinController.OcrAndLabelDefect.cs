@@ -28,20 +28,20 @@ namespace velbevik
                 // bounds.
                 int Select_tool = mDataVariables.Select_Tool;//得到工具数
 
-                HObject Mult_Image_Preprocessing = new HObject();
-                HObject Image_Preprocessing = new HObject();
-                CopyImaget(mMani_Image, ref Image_Preprocessing);
+                HObject scaledImage = new HObject();
+                HObject imageCopy = new HObject();
+                CopyImaget(mMani_Image, ref imageCopy);
 
                 // The copy, not the caller's image, is stored as this tool's input.
-                mDataVariables.Input_Image[Select_tool] = Image_Preprocessing;
+                mDataVariables.Input_Image[Select_tool] = imageCopy;
                 // The flag is true while the tool runs and is reset to false only after the output
                 // is stored.
                 mDataVariables.Test_Ok_NG_Array[Select_tool] = true;
-                Mult_Image_Preprocessing.Dispose();
+                scaledImage.Dispose();
                 // The Mult and Add values for this tool set the linear grey-level stretch.
-                this.Image_Preprocessing_scale_Image(m_hWindowHandle, mDataVariables.Input_Image[Select_tool], mDataVariables.Mult[Select_tool], mDataVariables.Add[Select_tool], ref Mult_Image_Preprocessing);
+                this.Image_Preprocessing_scale_Image(m_hWindowHandle, mDataVariables.Input_Image[Select_tool], mDataVariables.Mult[Select_tool], mDataVariables.Add[Select_tool], ref scaledImage);
                 // The stretched result becomes this tool's output image for later tools.
-                mDataVariables.Out_Image[Select_tool] = Mult_Image_Preprocessing;
+                mDataVariables.Out_Image[Select_tool] = scaledImage;
                 mDataVariables.Test_Ok_NG_Array[Select_tool] = false;
 
 
@@ -150,11 +150,11 @@ namespace velbevik
         {
             // The region is stored under Select_Tool, while the SelectToo argument is only passed
             // on to the drawing call.
-            int Select_Message = mDataVariables.Select_Tool;
-            mDataVariables.Test_Ok_NG_Array[Select_Message] = true;
+            int Select_tool = mDataVariables.Select_Tool;
+            mDataVariables.Test_Ok_NG_Array[Select_tool] = true;
             this.Rectangle2template_D(WindowHandle, mDataVariables.Rectangle1, SelectToo, fontsize, str_Message, ref mDataVariables.Region_Rectangle);
             // The same Region_Rectangle object is stored in the list, not a copy.
-            mDataVariables.List_Region[Select_Message] = mDataVariables.Region_Rectangle;
+            mDataVariables.List_Region[Select_tool] = mDataVariables.Region_Rectangle;
         }
         #region-----学习文本-----
 
@@ -166,11 +166,9 @@ namespace velbevik
             {
                 int Select_tool = mDataVariables.Select_Tool;
                 mDataVariables.Test_Ok_NG_Array[Select_tool] = true;
-                // Set_Standard 0 means learning without positioning. Any other value takes the
+                // List_Set_Standard 0 means learning without positioning. Any other value takes the
                 // positioning path.
-                int Set_Standard = mDataVariables.List_Set_Standard[Select_tool];
-
-                if (Set_Standard == 0)//0:无形状学习
+                if (mDataVariables.List_Set_Standard[Select_tool] == 0)//0:无形状学习
                 {
                     this.Find_Ocr_No_Learn(mMani_Image, WindowHandle, mDataVariables, mShape_Matching);
                 }
@@ -453,7 +451,6 @@ namespace velbevik
         public void drawing_Label_Defect_Rec2_Template(HObject mMani_Image, HWindow WindowHandle, ImageVariableClass.Label_Defect mDataVariables)
         {
             // The current Defect_Rec2_Template_num1 values seed the rectangle the operator drags.
-            int Select_Defect_tool = mDataVariables.Select_Defect_Tool;
             //模板绘制
             this.create_drawing_object_rectangle2_user1(mMani_Image, WindowHandle, mDataVariables.Defect_Rec2_Template_num1.row1,
             mDataVariables.Defect_Rec2_Template_num1.column1, mDataVariables.Defect_Rec2_Template_num1.phi, mDataVariables.Defect_Rec2_Template_num1.length1,
@@ -478,14 +475,14 @@ namespace velbevik
 
             // A one-element list, pre-filled with the current rectangle, is the form the rectangle
             // helpers take.
-            List<ImageVariableClass.mRectangle2> mmRectangle2_ = new List<ImageVariableClass.mRectangle2>();//设置方块传送值
-            mmRectangle2_.Add(new mRectangle2());
-            mmRectangle2_[0] = mDataVariables.Defect_Rec2_Template_num1;//设置
+            List<ImageVariableClass.mRectangle2> rectangles = new List<ImageVariableClass.mRectangle2>();//设置方块传送值
+            rectangles.Add(new mRectangle2());
+            rectangles[0] = mDataVariables.Defect_Rec2_Template_num1;//设置
 
             // Reads the operator's rectangle back through the draw ID.
-            this.Get_drawing_object_rectangle2_user1(mDataVariables.Defect_Template_DrawID, Select_Defect_tool, ref mmRectangle2_);
+            this.Get_drawing_object_rectangle2_user1(mDataVariables.Defect_Template_DrawID, Select_Defect_tool, ref rectangles);
             this.Rectangle2template(WindowHandle,
-                       mmRectangle2_, Select_Defect_tool, ref mDataVariables.Defect_Rectangle);
+                       rectangles, Select_Defect_tool, ref mDataVariables.Defect_Rectangle);
             // The drawing object is cleared after reading, so the rectangle must be drawn again
             // before another read.
             this.Clear_drawing_object_user1(ref mDataVariables.Defect_Template_DrawID);   //获取值就关闭窗口
@@ -583,7 +580,7 @@ namespace velbevik
                 // Reads use the same section and key scheme as Save_Light_parameterss.
                 Global.str = Global.gGetDataIniDirPath() + @"\Data\Static_Var.ini";
                 Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
-                Light_COM = Convert.ToString(Global.ContentReader(Global.strOne, "Light_COM" + CameraName.ToString(), ""));
+                Light_COM = Global.ContentReader(Global.strOne, "Light_COM" + CameraName.ToString(), "");
                 // An empty or non-numeric value makes Convert.ToInt32 throw. The catch then resets
                 // every output, including values already read.
                 aisle1 = Convert.ToInt32(Global.ContentReader(Global.strOne, "Aisle1" + CameraName.ToString(), ""));
