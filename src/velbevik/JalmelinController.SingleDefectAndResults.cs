@@ -48,14 +48,14 @@ namespace velbevik
                 mDataVariables.List_Set_Name[i] = i.ToString();
                 mDataVariables.List_int_Set_OK[i] = 0;
             }
-            string[] str_Array = new string[]{"A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z"};
-            int o1_Bool = 0;
+            string[] letters = new string[]{"A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z"};
+            int letterIndex = 0;
             // The letter index runs alongside i, so i = 10 gets "A" and i = 35 gets "Z". A
             // Count_Tool above 36 would run past the 26 letters and throw.
             for (int i = 10; i <= mDataVariables.Count_Tool - 1; i++)
             {
-                mDataVariables.List_Set_Name[i] = str_Array[o1_Bool];
-                o1_Bool = o1_Bool + 1;
+                mDataVariables.List_Set_Name[i] = letters[letterIndex];
+                letterIndex = letterIndex + 1;
                 mDataVariables.List_int_Set_OK[i] = 0;
             }
             mDataVariables.Rec2_Template_num1 = new mRectangle2();
@@ -63,7 +63,7 @@ namespace velbevik
 
             // All 100 slots are filled, not only Count_Tool, so the later code can index any
             // template slot without hitting a null.
-            for (int i = 0; i < 100; i++)
+            for (int i = 0; i < Slots.Size; i++)
             {
                 mDataVariables.Rectangle[i] = new HObject();
                 mDataVariables.hv_ShapeModelID1[i] = new HTuple();
@@ -95,7 +95,6 @@ namespace velbevik
 
         public void drawing_Lable_Single_Defect_Rec2_Template(HObject mMani_Image, HWindow WindowHandle, Lable_Single_Defect mDataVariables)
         {
-            int XL_Select_Tool = mDataVariables.Select_Tool;
             // Opens an interactive rectangle seeded from Rec2_Template_num1. The drawing ID is
             // kept in Template_DrawID so Get_Lable_Single_Defect_Template_rectangle1 can read it
             // back and clear it.
@@ -125,18 +124,18 @@ namespace velbevik
             int XL_Select_Tool = mDataVariables.Select_Tool;
             // The list is built with one entry so that index 0 exists for the helper. That entry
             // is seeded from the stored template rectangle.
-            List<mRectangle2> mk_List = new List<mRectangle2>();
-            if (mk_List.Count < 1)
+            List<mRectangle2> rectangles = new List<mRectangle2>();
+            if (rectangles.Count < 1)
             {
-                mk_List.Add(new mRectangle2());
+                rectangles.Add(new mRectangle2());
             }
-            mk_List[0] = mDataVariables.Rec2_Template_num1;
+            rectangles[0] = mDataVariables.Rec2_Template_num1;
             // The drawn rectangle must be read back before the drawing object is cleared below,
             // since clearing invalidates Template_DrawID.
-            Get_drawing_object_rectangle2_user1(mDataVariables.Template_DrawID, 0, ref mk_List);
+            Get_drawing_object_rectangle2_user1(mDataVariables.Template_DrawID, 0, ref rectangles);
             // The rectangle is stored in the slot of the currently selected tool, which is the
             // same slot teaching later reads.
-            Rectangle2template(WindowHandle, mk_List, 0, ref mDataVariables.Rectangle[XL_Select_Tool]);
+            Rectangle2template(WindowHandle, rectangles, 0, ref mDataVariables.Rectangle[XL_Select_Tool]);
             Clear_drawing_object_user1(ref mDataVariables.Template_DrawID);
         }
 
@@ -208,48 +207,47 @@ namespace velbevik
 
             try
             {
-                int Choose_Tool = mDataVariables.Select_Tool;
                 mDataVariables.Test_OK_NG[0] = true;
                 HObject ho_Regions_Select = null;
                 HOperatorSet.GenEmptyObj(out ho_Regions_Select);
                 int temp_Count_Num = mDataVariables_OCR.Count_Num;
-                string obj_str = (string)mDataVariables_OCR.hv_Out_OCR_01_0;
-                int i_count = obj_str.Length;
-                int set_Int = 0;
+                string ocrText = (string)mDataVariables_OCR.hv_Out_OCR_01_0;
+                int textLength = ocrText.Length;
+                int slot = 0;
                 mDataVariables.List_str_Score = new List<string>();
                 // The check runs only when the OCR text has exactly Count_Num characters. On any
                 // other length nothing is checked and Test_OK_NG[0] stays true.
-                if (i_count == temp_Count_Num)
+                if (textLength == temp_Count_Num)
                 {
                     bool pass_bool = false;
-                    bool pass_bool_2 = false;
+                    bool anyPass = false;
                     // SelectObj counts from 1, so character index 0 pairs with region 1. This
                     // assumes the dilated OCR regions come in the same order as the characters of
                     // the string.
-                    int pplc = 1;
-                    for (int index = 0; index <= obj_str.Length - 1; index++)
+                    int regionIndex = 1;
+                    for (int index = 0; index <= ocrText.Length - 1; index++)
                     {
-                        string obj_2 = obj_str[index].ToString();
+                        string character = ocrText[index].ToString();
                         // The template is picked by the character's value, not by its position, so
                         // every occurrence of the same character is checked against the same
                         // taught slot.
-                        this.MapCharToIndex(obj_2, ref set_Int);
+                        this.MapCharToIndex(character, ref slot);
                         // The previous selection is released before SelectObj replaces it, so each
                         // pass does not leak a region.
                         ho_Regions_Select.Dispose();
-                        HOperatorSet.SelectObj(mDataVariables_OCR.ho_RegionDilation, out ho_Regions_Select, pplc);
-                        Find_Defect_Label(WindowHandle, mMani_Image, ho_Regions_Select, mDataVariables.Rectangle[set_Int], mDataVariables.hv_ShapeModelID1[set_Int], mDataVariables.hv_VarModelID[set_Int], mDataVariables.Feature_Minimum, mDataVariables.Feature_Maximum, ref mDataVariables.List_str_Score, ref pass_bool);
-                        // pass_bool_2 becomes true once any call reports pass_bool true, and it
+                        HOperatorSet.SelectObj(mDataVariables_OCR.ho_RegionDilation, out ho_Regions_Select, regionIndex);
+                        Find_Defect_Label(WindowHandle, mMani_Image, ho_Regions_Select, mDataVariables.Rectangle[slot], mDataVariables.hv_ShapeModelID1[slot], mDataVariables.hv_VarModelID[slot], mDataVariables.Feature_Minimum, mDataVariables.Feature_Maximum, ref mDataVariables.List_str_Score, ref pass_bool);
+                        // anyPass becomes true once any call reports pass_bool true, and it
                         // never goes back to false. The verdict turns false only when no call
                         // reported a pass.
                         if (pass_bool == true)
                         {
-                            pass_bool_2 = true;
+                            anyPass = true;
                         }
 
-                        pplc = pplc + 1;
+                        regionIndex = regionIndex + 1;
                     }
-                    if (pass_bool_2 == false)
+                    if (anyPass == false)
                     {
                         mDataVariables.Test_OK_NG[0] = false;
                     }
@@ -274,48 +272,46 @@ namespace velbevik
 
             try
             {
-                int Choose_Tool = mDataVariables.Select_Tool;
                 mDataVariables.Test_OK_NG[0] = true;
                 HObject ho_Regions_Select = null;
                 HOperatorSet.GenEmptyObj(out ho_Regions_Select);
                 int temp_Count_Num = mDataVariables_OCR.Count_Num;
-                string temp_str = mDataVariables_Ome.Out_One_Code_Date;
-                int i_Len = temp_str.Length;
+                string code = mDataVariables_Ome.Out_One_Code_Date;
                 // Keeps only the last Count_Num characters of the decoded code. For example
                 // "AB12345" (7) with Count_Num 5 removes 2 and leaves "12345". If the code is
-                // shorter, num_bool is negative and Remove throws. The catch then leaves
+                // shorter, extraChars is negative and Remove throws. The catch then leaves
                 // Test_OK_NG[0] at true.
-                int num_bool = i_Len - temp_Count_Num;
-                string obj_str = temp_str.Remove(0, num_bool);
-                int temp_Count_OneCode = obj_str.Length;
-                int set_Int = 0;
+                int extraChars = code.Length - temp_Count_Num;
+                string trimmedCode = code.Remove(0, extraChars);
+                int temp_Count_OneCode = trimmedCode.Length;
+                int slot = 0;
                 mDataVariables.List_str_Score = new List<string>();
                 // Once Remove succeeds, the trimmed length always equals Count_Num, so this test
                 // only matters when Count_Num is changed elsewhere.
                 if (temp_Count_OneCode == temp_Count_Num)
                 {
                     bool pass_bool = false;
-                    bool pass_bool_2 = false;
+                    bool anyPass = false;
                     // Same 1-based region pairing as in the OCR-only variant.
-                    int pplc = 1;
-                    for (int index = 0; index <= obj_str.Length - 1; index++)
+                    int regionIndex = 1;
+                    for (int index = 0; index <= trimmedCode.Length - 1; index++)
                     {
-                        string obj_2 = obj_str[index].ToString();
+                        string character = trimmedCode[index].ToString();
                         // Characters outside 0-9/A-Z reuse the previous slot, because
-                        // MapCharToIndex leaves set_Int unchanged for them.
-                        this.MapCharToIndex(obj_2, ref set_Int);
+                        // MapCharToIndex leaves slot unchanged for them.
+                        this.MapCharToIndex(character, ref slot);
                         ho_Regions_Select.Dispose();
-                        HOperatorSet.SelectObj(mDataVariables_OCR.ho_RegionDilation, out ho_Regions_Select, pplc);
-                        Find_Defect_Label(WindowHandle, mMani_Image, ho_Regions_Select, mDataVariables.Rectangle[set_Int], mDataVariables.hv_ShapeModelID1[set_Int], mDataVariables.hv_VarModelID[set_Int], mDataVariables.Feature_Minimum, mDataVariables.Feature_Maximum, ref mDataVariables.List_str_Score, ref pass_bool);
+                        HOperatorSet.SelectObj(mDataVariables_OCR.ho_RegionDilation, out ho_Regions_Select, regionIndex);
+                        Find_Defect_Label(WindowHandle, mMani_Image, ho_Regions_Select, mDataVariables.Rectangle[slot], mDataVariables.hv_ShapeModelID1[slot], mDataVariables.hv_VarModelID[slot], mDataVariables.Feature_Minimum, mDataVariables.Feature_Maximum, ref mDataVariables.List_str_Score, ref pass_bool);
                         if (pass_bool == true)
                         {
-                            pass_bool_2 = true;
+                            anyPass = true;
                         }
-                        pplc = pplc + 1;
+                        regionIndex = regionIndex + 1;
 
                     }
 
-                    if (pass_bool_2 == false)
+                    if (anyPass == false)
                     {
 
                         mDataVariables.Test_OK_NG[0] = false;
@@ -336,194 +332,194 @@ namespace velbevik
 
         /// <summary>
         /// Maps one character to its template slot: "0".."9" give 0..9 and "A".."Z" give 10..35.
-        /// Only single upper-case characters match. Anything else returns without assigning, so b
+        /// Only single upper-case characters match. Anything else returns without assigning, so slot
         /// keeps the value the caller already had (the previous character's slot, or 0 at the
         /// start).
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-        private void MapCharToIndex(string a, ref int b)
+        private void MapCharToIndex(string character, ref int slot)
         {
-            switch (a)
+            switch (character)
             {
                 case "0":
                     {
-                        b = 0;
+                        slot = 0;
                         return;
                     }
                 case "1":
                     {
-                        b = 1;
+                        slot = 1;
                         return;
                     }
                 case "2":
                     {
-                        b = 2;
+                        slot = 2;
                         return;
                     }
                 case "3":
                     {
-                        b = 3;
+                        slot = 3;
                         return;
                     }
                 case "4":
                     {
-                        b = 4;
+                        slot = 4;
                         return;
                     }
                 case "5":
                     {
-                        b = 5;
+                        slot = 5;
                         return;
                     }
                 case "6":
                     {
-                        b = 6;
+                        slot = 6;
                         return;
                     }
                 case "7":
                     {
-                        b = 7;
+                        slot = 7;
                         return;
                     }
                 case "8":
                     {
-                        b = 8;
+                        slot = 8;
                         return;
                     }
                 case "9":
                     {
-                        b = 9;
+                        slot = 9;
                         return;
                     }
                 case "A":
                     {
-                        b = 10;
+                        slot = 10;
                         return;
                     }
                 case "B":
                     {
-                        b = 11;
+                        slot = 11;
                         return;
                     }
                 case "C":
                     {
-                        b = 12;
+                        slot = 12;
                         return;
                     }
                 case "D":
                     {
-                        b = 13;
+                        slot = 13;
                         return;
                     }
                 case "E":
                     {
-                        b = 14;
+                        slot = 14;
                         return;
                     }
                 case "F":
                     {
-                        b = 15;
+                        slot = 15;
                         return;
                     }
                 case "G":
                     {
-                        b = 16;
+                        slot = 16;
                         return;
                     }
                 case "H":
                     {
-                        b = 17;
+                        slot = 17;
                         return;
                     }
                 case "I":
                     {
-                        b = 18;
+                        slot = 18;
                         return;
                     }
                 case "J":
                     {
-                        b = 19;
+                        slot = 19;
                         return;
                     }
                 case "K":
                     {
-                        b = 20;
+                        slot = 20;
                         return;
                     }
                 case "L":
                     {
-                        b = 21;
+                        slot = 21;
                         return;
                     }
                 case "M":
                     {
-                        b = 22;
+                        slot = 22;
                         return;
                     }
                 case "N":
                     {
-                        b = 23;
+                        slot = 23;
                         return;
                     }
                 case "O":
                     {
-                        b = 24;
+                        slot = 24;
                         return;
                     }
                 case "P":
                     {
-                        b = 25;
+                        slot = 25;
                         return;
                     }
                 case "Q":
                     {
-                        b = 26;
+                        slot = 26;
                         return;
                     }
                 case "R":
                     {
-                        b = 27;
+                        slot = 27;
                         return;
                     }
                 case "S":
                     {
-                        b = 28;
+                        slot = 28;
                         return;
                     }
                 case "T":
                     {
-                        b = 29;
+                        slot = 29;
                         return;
                     }
                 case "U":
                     {
-                        b = 30;
+                        slot = 30;
                         return;
                     }
                 case "V":
                     {
-                        b = 31;
+                        slot = 31;
                         return;
                     }
                 case "W":
                     {
-                        b = 32;
+                        slot = 32;
                         return;
                     }
                 case "X":
                     {
-                        b = 33;
+                        slot = 33;
                         return;
                     }
                 case "Y":
                     {
-                        b = 34;
+                        slot = 34;
                         return;
                     }
                 case "Z":
                     {
-                        b = 35;
+                        slot = 35;
                         return;
                     }
             }
@@ -576,65 +572,65 @@ namespace velbevik
             // Reset first so a value left from an earlier image does not carry over. With all
             // counts at zero the result stays false.
             mDataVariables.Total_Test_OK_NG = false;
-            for (int kkkk = 0; kkkk <= mShape_Matching.Count_Location_Tool - 1; kkkk++)
+            for (int i = 0; i <= mShape_Matching.Count_Location_Tool - 1; i++)
             {
-                if (mShape_Matching.Location_Test_Ok_NG_Array[kkkk] == true)
+                if (mShape_Matching.Location_Test_Ok_NG_Array[i] == true)
                 {
                     mDataVariables.Total_Test_OK_NG = true;
                 }
             }
-            for (int kkkk = 0; kkkk <= mShape_Find.Count_Location_Tool - 1; kkkk++)
+            for (int i = 0; i <= mShape_Find.Count_Location_Tool - 1; i++)
             {
-                if (mShape_Find.Location_Test_Ok_NG_Array[kkkk] == true)
+                if (mShape_Find.Location_Test_Ok_NG_Array[i] == true)
                 {
                     mDataVariables.Total_Test_OK_NG = true;
                 }
             }
-            for (int k2 = 0; k2 <= mQR_Code.Count_QR_Code_Tool - 1; k2++)
+            for (int i = 0; i <= mQR_Code.Count_QR_Code_Tool - 1; i++)
             {
-                if (mQR_Code.P_str_List_QR_Code_Test_OK_NG[k2] == true)
+                if (mQR_Code.P_str_List_QR_Code_Test_OK_NG[i] == true)
                 {
                     mDataVariables.Total_Test_OK_NG = true;
                 }
             }
-            for (int kkkk = 0; kkkk <= mOne_Code.Count_One_Code_Tool - 1; kkkk++)
+            for (int i = 0; i <= mOne_Code.Count_One_Code_Tool - 1; i++)
             {
-                if (mOne_Code.P_str_List_One_Code_Test_OK_NG[kkkk] == true)
+                if (mOne_Code.P_str_List_One_Code_Test_OK_NG[i] == true)
                 {
                     mDataVariables.Total_Test_OK_NG = true;
                 }
             }
-            for (int kkkk = 0; kkkk <= mBolb.Count_Tool - 1; kkkk++)
+            for (int i = 0; i <= mBolb.Count_Tool - 1; i++)
             {
-                if (mBolb.Test_Ok_NG_Array[kkkk] == true)
+                if (mBolb.Test_Ok_NG_Array[i] == true)
                 {
                     mDataVariables.Total_Test_OK_NG = true;
                 }
             }
-            for (int kkkk = 0; kkkk <= mMeasure_Pairs1D.Count_Tool - 1; kkkk++)
+            for (int i = 0; i <= mMeasure_Pairs1D.Count_Tool - 1; i++)
             {
-                if (mMeasure_Pairs1D.Test_Ok_NG_Array[kkkk] == true)
+                if (mMeasure_Pairs1D.Test_Ok_NG_Array[i] == true)
                 {
                     mDataVariables.Total_Test_OK_NG = true;
                 }
             }
-            for (int kkkk = 0; kkkk <= mNcc_Matching.Count_Tool - 1; kkkk++)
+            for (int i = 0; i <= mNcc_Matching.Count_Tool - 1; i++)
             {
-                if (mNcc_Matching.Test_Ok_NG_Array[kkkk] == true)
+                if (mNcc_Matching.Test_Ok_NG_Array[i] == true)
                 {
                     mDataVariables.Total_Test_OK_NG = true;
                 }
             }
-            for (int kkkk = 0; kkkk <= mMeasurement_Center.Count_Tool - 1; kkkk++)
+            for (int i = 0; i <= mMeasurement_Center.Count_Tool - 1; i++)
             {
-                if (mMeasurement_Center.Test_Ok_NG_Array[kkkk] == true)
+                if (mMeasurement_Center.Test_Ok_NG_Array[i] == true)
                 {
                     mDataVariables.Total_Test_OK_NG = true;
                 }
             }
-            for (int kkkk = 0; kkkk <= mRegion_Circle.Count_Tool - 1; kkkk++)
+            for (int i = 0; i <= mRegion_Circle.Count_Tool - 1; i++)
             {
-                if (mRegion_Circle.Test_Ok_NG_Array[kkkk] == true)
+                if (mRegion_Circle.Test_Ok_NG_Array[i] == true)
                 {
                     mDataVariables.Total_Test_OK_NG = true;
                 }
@@ -659,41 +655,41 @@ namespace velbevik
         {
 
             mDataVariables.Total_Test_OK_NG = false;
-            for (int kkkk = 0; kkkk < 100; kkkk++)
+            for (int i = 0; i < Slots.Size; i++)
             {
-                mShape_Matching.Location_Test_Ok_NG_Array[kkkk] = false;
+                mShape_Matching.Location_Test_Ok_NG_Array[i] = false;
             }
-            for (int kkkk = 0; kkkk < 100; kkkk++)
+            for (int i = 0; i < Slots.Size; i++)
             {
-                mShape_Find.Location_Test_Ok_NG_Array[kkkk] = false;
+                mShape_Find.Location_Test_Ok_NG_Array[i] = false;
             }
-            for (int kkkk = 0; kkkk < 100; kkkk++)
+            for (int i = 0; i < Slots.Size; i++)
             {
-                mQR_Code.P_str_List_QR_Code_Test_OK_NG[kkkk] = false;
+                mQR_Code.P_str_List_QR_Code_Test_OK_NG[i] = false;
             }
-            for (int kkkk = 0; kkkk < 100; kkkk++)
+            for (int i = 0; i < Slots.Size; i++)
             {
-                mOne_Code.P_str_List_One_Code_Test_OK_NG[kkkk] = false;
+                mOne_Code.P_str_List_One_Code_Test_OK_NG[i] = false;
             }
-            for (int kkkk = 0; kkkk < 100; kkkk++)
+            for (int i = 0; i < Slots.Size; i++)
             {
-                mBolb.Test_Ok_NG_Array[kkkk] = false;
+                mBolb.Test_Ok_NG_Array[i] = false;
             }
-            for (int kkkk = 0; kkkk < 100; kkkk++)
+            for (int i = 0; i < Slots.Size; i++)
             {
-                mMeasure_Pairs1D.Test_Ok_NG_Array[kkkk] = false;
+                mMeasure_Pairs1D.Test_Ok_NG_Array[i] = false;
             }
-            for (int kkkk = 0; kkkk < 100; kkkk++)
+            for (int i = 0; i < Slots.Size; i++)
             {
-                mNcc_Matching.Test_Ok_NG_Array[kkkk] = false;
+                mNcc_Matching.Test_Ok_NG_Array[i] = false;
             }
-            for (int kkkk = 0; kkkk < 100; kkkk++)
+            for (int i = 0; i < Slots.Size; i++)
             {
-                mMeasurement_Center.Test_Ok_NG_Array[kkkk] = false;
+                mMeasurement_Center.Test_Ok_NG_Array[i] = false;
             }
-            for (int kkkk = 0; kkkk < 100; kkkk++)
+            for (int i = 0; i < Slots.Size; i++)
             {
-                mRegion_Circle.Test_Ok_NG_Array[kkkk] = false;
+                mRegion_Circle.Test_Ok_NG_Array[i] = false;
             }
 
         }
@@ -704,24 +700,23 @@ namespace velbevik
             try
             {
                 int Choose_Tool = mDataVariables.Select_Tool;
-                string set_str1;
+                string verdict;
                 if (mDataVariables.Test_Ok_NG_Array[Choose_Tool] == false)
                 {
-                    set_str1 = " OK";
+                    verdict = " OK";
                 }
                 else
                 {
-                    set_str1 = " NG";
+                    verdict = " NG";
                 }
 
 
-                int pplc = 0;
                 // Shown to the operator as a 1-based number, so tool 0 is printed as 1.
-                pplc = Choose_Tool + 1;
+                int toolNumber = Choose_Tool + 1;
                 // The line reads the selected tool's score but the single Out_hv_Row/Column/Angle
                 // values. It is written through the shared controller instance M_Jalmelin[0].
-                string mk_meys1 = (string)(" 序号 :" + pplc.ToString() + "  分数值 : " + mDataVariables.List_Out_Scores[Choose_Tool].ToString("0.##0") + "  行坐标  : " + mDataVariables.Out_hv_Row + " 横坐标 : " + mDataVariables.Out_hv_Column + "   角度 : " + mDataVariables.Out_hv_Angle + "  结果 : " + set_str1);
-                JalmelinController.M_Jalmelin[0].ListBoxDelegate_Control(mListBox, mk_meys1);
+                string line = (string)(" 序号 :" + toolNumber.ToString() + "  分数值 : " + mDataVariables.List_Out_Scores[Choose_Tool].ToString("0.##0") + "  行坐标  : " + mDataVariables.Out_hv_Row + " 横坐标 : " + mDataVariables.Out_hv_Column + "   角度 : " + mDataVariables.Out_hv_Angle + "  结果 : " + verdict);
+                JalmelinController.M_Jalmelin[0].ListBoxDelegate_Control(mListBox, line);
             }
             catch (Exception ex)
             {
