@@ -72,43 +72,41 @@ namespace velbevik
                 {
                     P_str_Ok_NG = "=>NG";
                 }
-                int mJ_Bien = 0;
                 // Tools are numbered from 1 in the text, while Select_Tool indexes from 0.
-                mJ_Bien = mNumberTool + 1;
-                string mStr;
+                int toolNumber = mNumberTool + 1;
                 // Rows are formatted to two decimals, but columns use the default ToString, so the
                 // two kinds of value may show different precision.
-                mStr = "Ten: " + mJ_Bien.ToString() +
+                string mStr = "Ten: " + toolNumber.ToString() +
                                  "R1: " + mDataVariables.Out_Row1.ToString("0.00") +
                                  "C1: " + mDataVariables.Out_Column1 +
                                  P_str_Ok_NG;
                 M_Jalmelin[0].ListBoxDelegate_Control(mListBox, mStr);
 
-                mStr = "Ten: " + mJ_Bien.ToString() +
+                mStr = "Ten: " + toolNumber.ToString() +
                                  "R2: " + mDataVariables.Out_Row2.ToString("0.00") +
                                  "C2: " + mDataVariables.Out_Column2 +
                                  P_str_Ok_NG;
                 M_Jalmelin[0].ListBoxDelegate_Control(mListBox, mStr);
 
-                mStr = "Ten: " + mJ_Bien.ToString() +
+                mStr = "Ten: " + toolNumber.ToString() +
                                  "R3: " + mDataVariables.Out_Row3.ToString("0.00") +
                                  "C3: " + mDataVariables.Out_Column3 +
                                  P_str_Ok_NG;
                 M_Jalmelin[0].ListBoxDelegate_Control(mListBox, mStr);
 
-                mStr = "Ten: " + mJ_Bien.ToString() +
+                mStr = "Ten: " + toolNumber.ToString() +
                                  "R4: " + mDataVariables.Out_Row4.ToString("0.00") +
                                  "C4: " + mDataVariables.Out_Column4 +
                                  P_str_Ok_NG;
                 M_Jalmelin[0].ListBoxDelegate_Control(mListBox, mStr);
 
-                mStr = "Ten: " + mJ_Bien.ToString() +
+                mStr = "Ten: " + toolNumber.ToString() +
                                  "R_Center: " + mDataVariables.Out_Row_Center.ToString("0.00") +
                                  "C_Center: " + mDataVariables.Out_Column_Center +
                                  P_str_Ok_NG;
                 M_Jalmelin[0].ListBoxDelegate_Control(mListBox, mStr);
 
-                mStr = "Ten: " + mJ_Bien.ToString() +
+                mStr = "Ten: " + toolNumber.ToString() +
                                  "Angle: " + mDataVariables.Out_Angle.ToString("0.00") +
                                  P_str_Ok_NG;
                 M_Jalmelin[0].ListBoxDelegate_Control(mListBox, mStr);
@@ -138,13 +136,12 @@ namespace velbevik
                 {
                     P_str_Ok_NG = "=>NG";
                 }
-                int mJ_Bien = 0;
-                mJ_Bien = mNumberTool + 1;
-                    mListBox1 = "Ten: " + mJ_Bien.ToString() +
+                int toolNumber = mNumberTool + 1;
+                    mListBox1 = "Ten: " + toolNumber.ToString() +
                                      "R_Center: " + mDataVariables.Out_Row_Center.ToString("0.00") +
                                      "C_Center: " + mDataVariables.Out_Column_Center +
                                      P_str_Ok_NG;
-                    mListBox2 = "Ten: " + mJ_Bien.ToString() +
+                    mListBox2 = "Ten: " + toolNumber.ToString() +
                                      "Angle: " + mDataVariables.Out_Angle.ToString("0.00") +
                                      P_str_Ok_NG;
             }
@@ -215,8 +212,7 @@ namespace velbevik
         {
             disp_message(WindowHandle, StrMessage, "image", 12, 32, "black", "true");
             DrawRectang2e1templateMod(WindowHandle, mMani_Image, "green", "black", ref mDataVariables.Region_Rectangle);
-            int mNumber = mDataVariables.Select_Tool;
-            mDataVariables.List_Region[mNumber] = mDataVariables.Region_Rectangle;
+            mDataVariables.List_Region[mDataVariables.Select_Tool] = mDataVariables.Region_Rectangle;
         }
 
         /// <summary>
@@ -465,21 +461,19 @@ namespace velbevik
 
                 bool mLostFind = false;
                 mDataVariables.Count = 0;
-                double mX = 0;
-                double mY = 0;
+                double scoreSum = 0;
                 if (mList_Out_Scores.Count > 0)
                 {
                     for (int j = 0; j < mList_Out_Scores.Count; j++)
                     {
-                        mX = mList_Out_Scores[j];
-                        mY = mY + mX;
+                        scoreSum = scoreSum + mList_Out_Scores[j];
                     }
                     for (int i = 0; i < mList_Out_Scores.Count; i++)
                     {
                         // Every slot gets the same sum, so each pair logs the same score and the
                         // same OK or NG result. Count still ends equal to the number of pairs
                         // found.
-                        mDataVariables.List_Out_Scores[i] = mY;
+                        mDataVariables.List_Out_Scores[i] = scoreSum;
                         mDataVariables.Count++;
 
                         if (mDataVariables.List_Out_Scores[i] > mDataVariables.List_Set_Scores_Upper_Limit[mNumber_Tool] ||
@@ -529,15 +523,14 @@ namespace velbevik
                 {
                     P_str_Ok_NG = "=>NG";
                 }
-                int mJ_Bien = 0;
-                mJ_Bien = mNumberTool + 1;
+                int toolNumber = mNumberTool + 1;
                 string mStr;
                 // When Count is 0, a single line is printed from slot 0 with no pair index.
                 if (mDataVariables.Count > 0)
                 {
                     for (int i = 0; i < mDataVariables.Count; i++)
                     {
-                        mStr = "No Tool: " + mJ_Bien.ToString() +
+                        mStr = "No Tool: " + toolNumber.ToString() +
                                      "Pair " + i.ToString() + ": " +
                                      mDataVariables.List_Out_Scores[i].ToString() +
                                      P_str_Ok_NG;
@@ -546,7 +539,7 @@ namespace velbevik
                 }
                 else
                 {
-                    mStr = "No Tool: " + mJ_Bien.ToString() +
+                    mStr = "No Tool: " + toolNumber.ToString() +
                                      "Pair " + ": " +
                                      mDataVariables.List_Out_Scores[0].ToString() +
                                      P_str_Ok_NG;
@@ -575,29 +568,25 @@ namespace velbevik
                 {
                     P_str_Ok_NG = "=>NG";
                 }
-                int mJ_Bien = 0;
-                mJ_Bien = mNumberTool + 1;
-                string mStr;
+                int toolNumber = mNumberTool + 1;
                 if (mDataVariables.Count > 0)
                 {
                     // Each pass overwrites the output, so the string ends holding only the line
                     // for the last pair.
                     for (int i = 0; i < mDataVariables.Count; i++)
                     {
-                        mStr = "No Tool: " + mJ_Bien.ToString() +
+                        mListBox = "No Tool: " + toolNumber.ToString() +
                                      "Pair " + i.ToString() + ": " +
                                      mDataVariables.List_Out_Scores[i].ToString() +
                                      P_str_Ok_NG;
-                        mListBox = mStr;
                     }
                 }
                 else
                 {
-                    mStr = "No Tool: " + mJ_Bien.ToString() +
+                    mListBox = "No Tool: " + toolNumber.ToString() +
                                      "Pair " + ": " +
                                      mDataVariables.List_Out_Scores[0].ToString() +
                                      P_str_Ok_NG;
-                    mListBox = mStr;
                 }
             }
             catch (Exception ex)
