@@ -21,14 +21,14 @@ namespace velbevik
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void drawing_One_Code_Rec2_Template(HObject mMani_Image, HWindow WindowHandle, One_Code mDataVariables)
         {
-            int Select_QR_Code_Tool = mDataVariables.Select_One_Code_Tool;
+            int Select_One_Code_Tool = mDataVariables.Select_One_Code_Tool;
 
             create_drawing_object_rectangle2_user1(mMani_Image, WindowHandle,
-                    mDataVariables.One_Code_Rec2_Template_num1[Select_QR_Code_Tool].row1,
-                    mDataVariables.One_Code_Rec2_Template_num1[Select_QR_Code_Tool].column1,
-                    mDataVariables.One_Code_Rec2_Template_num1[Select_QR_Code_Tool].phi,
-                    mDataVariables.One_Code_Rec2_Template_num1[Select_QR_Code_Tool].length1,
-                    mDataVariables.One_Code_Rec2_Template_num1[Select_QR_Code_Tool].length2, "red", 1, ref mDataVariables.One_Code_Template_DrawID);
+                    mDataVariables.One_Code_Rec2_Template_num1[Select_One_Code_Tool].row1,
+                    mDataVariables.One_Code_Rec2_Template_num1[Select_One_Code_Tool].column1,
+                    mDataVariables.One_Code_Rec2_Template_num1[Select_One_Code_Tool].phi,
+                    mDataVariables.One_Code_Rec2_Template_num1[Select_One_Code_Tool].length1,
+                    mDataVariables.One_Code_Rec2_Template_num1[Select_One_Code_Tool].length2, "red", 1, ref mDataVariables.One_Code_Template_DrawID);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Get_One_Code_Template_rectangle1(HObject mMani_Image, HWindow WindowHandle, One_Code mDataVariables)
@@ -53,33 +53,33 @@ namespace velbevik
         {
             try
             {
-                int Select_QR_Code_Tool = mDataVariables.Select_One_Code_Tool;
+                int Select_One_Code_Tool = mDataVariables.Select_One_Code_Tool;
 
-                int i = Select_QR_Code_Tool + 1;
+                int toolNumber = Select_One_Code_Tool + 1;
 
                 // Pass is written and the green "pass" label drawn before decoding; an exception
                 // inside FindBarCodeH4 leaves the pass state in place.
-                mDataVariables.P_str_List_One_Code_Test_OK_NG[Select_QR_Code_Tool] = true;
+                mDataVariables.P_str_List_One_Code_Test_OK_NG[Select_One_Code_Tool] = true;
 
                 Disp_rectangle1N4(WindowHandle,
-                    mDataVariables.P_str_List_One_Code_Rectangle[Select_QR_Code_Tool],
+                    mDataVariables.P_str_List_One_Code_Rectangle[Select_One_Code_Tool],
                     "green",
-                    "條碼編號" + i + "-通過");
+                    "條碼編號" + toolNumber + "-通過");
 
                 // Always uses the first barcode handle; the expected string for the selected tool
                 // is compared against the read result.
                 FindBarCodeH4(WindowHandle, mMani_Image,
-                    mDataVariables.P_str_List_One_Code_Rectangle[Select_QR_Code_Tool],
+                    mDataVariables.P_str_List_One_Code_Rectangle[Select_One_Code_Tool],
                     mDataVariables.hv_BarCodeHandle[0],
-                    mDataVariables.P_str_List_Set_One_Code_Date[Select_QR_Code_Tool],
+                    mDataVariables.P_str_List_Set_One_Code_Date[Select_One_Code_Tool],
                     out  mDataVariables.Out_One_Code_Date,
                     out  mDataVariables.One_Code_Test_OK_NG);
 
-                mDataVariables.P_str_List_Out_One_Code_Date[Select_QR_Code_Tool] = mDataVariables.Out_One_Code_Date;
+                mDataVariables.P_str_List_Out_One_Code_Date[Select_One_Code_Tool] = mDataVariables.Out_One_Code_Date;
                 // The false write is overwritten at once by the decode result, so the stored value
                 // is only the decoder's verdict.
-                mDataVariables.P_str_List_One_Code_Test_OK_NG[Select_QR_Code_Tool] = false;
-                mDataVariables.P_str_List_One_Code_Test_OK_NG[Select_QR_Code_Tool] = mDataVariables.One_Code_Test_OK_NG;
+                mDataVariables.P_str_List_One_Code_Test_OK_NG[Select_One_Code_Tool] = false;
+                mDataVariables.P_str_List_One_Code_Test_OK_NG[Select_One_Code_Tool] = mDataVariables.One_Code_Test_OK_NG;
 
             }
             catch (Exception)
