@@ -85,7 +85,7 @@ namespace velbevik
         {
             int Select_QR_Code_Tool = mDataVariables.Select_QR_Code_Tool;
 
-            int i = Select_QR_Code_Tool + 1;
+            int toolNumber = Select_QR_Code_Tool + 1;
 
             try
             {
@@ -104,7 +104,7 @@ namespace velbevik
                 Disp_rectangle1N4(WindowHandle,
                        mShape_Matching.OutRectangle_AffineTrans,
                        "green",
-                    "t條碼編號" + i + "-通過");
+                    "t條碼編號" + toolNumber + "-通過");
 
                 // All data code models are passed together, so any one of them can decode the
                 // region.
@@ -152,7 +152,7 @@ namespace velbevik
         {
             int Select_QR_Code_Tool = mDataVariables.Select_QR_Code_Tool;
 
-            int i = Select_QR_Code_Tool + 1;
+            int toolNumber = Select_QR_Code_Tool + 1;
 
             try
             {
@@ -161,7 +161,7 @@ namespace velbevik
                 Disp_rectangle1N4(WindowHandle,
                     mDataVariables.P_str_List_QR_Code_Rectangle[Select_QR_Code_Tool],
                     "green",
-                    "條碼編號" + i + "-通過");
+                    "條碼編號" + toolNumber + "-通過");
 
                 FindDataCode2dH1(WindowHandle, mMani_Image,
                     mDataVariables.P_str_List_QR_Code_Rectangle[Select_QR_Code_Tool],
@@ -192,14 +192,14 @@ namespace velbevik
                 try
                 {
                     int Select_QR_Code_Tool = i;
-                    int tmpi = Select_QR_Code_Tool + 1;
+                    int toolNumber = Select_QR_Code_Tool + 1;
 
                     mDataVariables.P_str_List_QR_Code_Test_OK_NG[Select_QR_Code_Tool] = true;
 
                     Disp_rectangle1N1(WindowHandle,
                         mDataVariables.P_str_List_QR_Code_Rectangle[Select_QR_Code_Tool],
                         "green",
-                        "條碼編號" + tmpi + "-通過");
+                        "條碼編號" + toolNumber + "-通過");
 
                     FindDataCode2dH1(WindowHandle, mMani_Image,
                         mDataVariables.P_str_List_QR_Code_Rectangle[Select_QR_Code_Tool],
@@ -213,11 +213,9 @@ namespace velbevik
                     mDataVariables.P_str_List_QR_Code_Test_OK_NG[Select_QR_Code_Tool] = false;
                     mDataVariables.P_str_List_QR_Code_Test_OK_NG[Select_QR_Code_Tool] = mDataVariables.QR_Code_Test_OK_NG;
 
-                    string tmp_s = mDataVariables.Out_QR_Code_Date;
-
                     // Writes each tool's read result to the test data file in tool order,
                     // including failed or empty reads.
-                    M_Jalmelin[0].WritTestDataTxt(tmp_s);
+                    M_Jalmelin[0].WritTestDataTxt(mDataVariables.Out_QR_Code_Date);
 
                 }
                 catch (Exception)
