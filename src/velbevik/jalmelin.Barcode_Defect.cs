@@ -55,8 +55,6 @@ namespace velbevik
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void drawing_Barcode_Defect_Rec2_Template(HObject mMani_Image, HWindow WindowHandle, Barcode_Defect mDataVariables)
         {
-            int Select_Tool = mDataVariables.Select_Tool;
-
             // The drawing starts from the stored rectangle, so a second edit opens at the last
             // saved position; the handle lands in Template_DrawID for the later read-back.
             create_drawing_object_rectangle2_user1(mMani_Image, WindowHandle, 
@@ -124,8 +122,6 @@ namespace velbevik
             try
             {
                 mDataVariables.Test_OK_NG = true;
-
-                int Select_Location_Tool = mShape_Matching.Select_Location_Tool;
 
                 // Moves the stored region by the matched row, column and angle relative to the
                 // first affine reference rectangle, so the check follows a shifted part.

@@ -50,8 +50,6 @@ namespace velbevik
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void drawing_OCR_Rec2_Template(HObject mMani_Image, HWindow WindowHandle, OcrTool mDataVariables)
         {
-            int Select_Tool = mDataVariables.Select_Tool;
-
             create_drawing_object_rectangle2_user1(mMani_Image, WindowHandle,
                     mDataVariables.Rec2_Template_num1.row1,
                     mDataVariables.Rec2_Template_num1.column1,
