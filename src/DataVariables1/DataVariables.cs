@@ -11,7 +11,7 @@ namespace DataVariables1
 
         private static Set_Copy[] New_Set_Copy()
         {
-            var sets = new Set_Copy[100];
+            var sets = new Set_Copy[ImageVariableClass.Slots.Size];
             for (int i = 0; i < sets.Length; i++) sets[i] = new Set_Copy();
             return sets;
         }
