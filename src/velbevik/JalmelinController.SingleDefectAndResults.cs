@@ -17,9 +17,9 @@ namespace velbevik
         /// <summary>
         /// Delegate types that carry a control plus the value to apply to it.
         /// </summary>
-        public delegate void Button_Delegate(Button m_Button, int Bool_Falsr);
+        public delegate void Button_Delegate(Button m_Button, int colourState);
         
-        public delegate void Button_Delegate2(Button m_Button, int Bool_Falsr);
+        public delegate void Button_Delegate2(Button m_Button, int enabledState);
         
         public delegate void Lable_delegate(Label m_Label, string str);
         
