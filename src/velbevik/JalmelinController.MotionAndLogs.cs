@@ -614,7 +614,7 @@ namespace velbevik
 			{
 				string valueText = Numdow.Value.ToString();
 				double value = Convert.ToDouble(valueText);
-				value *= (double)mul;
+				value *= mul;
 				result = value;
 			}
 			catch (Exception)
@@ -633,7 +633,7 @@ namespace velbevik
 				// Milliseconds are not zero-padded, so 7 ms appears as "'7". The time part follows
 				// the current culture's long time format.
 				string milliseconds = DateTime.Now.Millisecond.ToString();
-				string time = DateTime.Now.ToLongTimeString().ToString() + "'" + milliseconds;
+				string time = DateTime.Now.ToLongTimeString() + "'" + milliseconds;
 				string item = "{" + time + "}" + message;
 				List_Log.Enqueue(item);
 			}
@@ -650,7 +650,7 @@ namespace velbevik
 				lock (lockObject)
 				{
 					string milliseconds = DateTime.Now.Millisecond.ToString();
-					string time = DateTime.Now.ToLongTimeString().ToString() + "'" + milliseconds;
+					string time = DateTime.Now.ToLongTimeString() + "'" + milliseconds;
 					OutputItem2 item = new OutputItem2
 					{
 						msg = message,
@@ -682,7 +682,7 @@ namespace velbevik
 				// returned, or "FAIL" if writing threw.
 				string dayName = DateTime.Now.ToString("yyyyMMMdd");
 				string line = str;
-				string logPath = Global.gGetTestDatalogDirPath() + "\\" + dayName.ToString() + ".txt";
+				string logPath = Global.gGetTestDatalogDirPath() + "\\" + dayName + ".txt";
 				StreamWriter streamWriter = new StreamWriter(logPath, true);
 				streamWriter.WriteLine(line);
 				streamWriter.Close();
@@ -710,12 +710,12 @@ namespace velbevik
 				}
 				string time = DateTime.Now.ToLongTimeString();
 				string fileDayName = DateTime.Now.ToString("yyyyMMMdd");
-				string line = Convert.ToString(time) + ":" + str;
+				string line = time + ":" + str;
 				string filePath = string.Concat(new string[]
 				{
 					Global.gGetSrveimageDirPath(),
 					"\\",
-					fileDayName.ToString(),
+					fileDayName,
 					"\\",
 					name.ToString(),
 					".txt"
@@ -737,7 +737,7 @@ namespace velbevik
 		{
 			string dayName = DateTime.Now.ToString("yyyyMMMdd");
 			// This builds the same daily path that WritTestDataTxt writes to.
-			string result = Global.gGetTestDatalogDirPath() + "\\" + dayName.ToString() + ".txt";
+			string result = Global.gGetTestDatalogDirPath() + "\\" + dayName + ".txt";
 			return result;
 		}
 
@@ -779,7 +779,7 @@ namespace velbevik
 			string time = DateTime.Now.ToLongTimeString();
 			string dayName = DateTime.Now.ToString("yyyyMMMdd");
 			// CSV logs live in a per-day folder, inside a file with the same day name plus ".txt".
-			string dayDir = Global.gGetTestDatalogDirPath() + "\\" + dayName.ToString();
+			string dayDir = Global.gGetTestDatalogDirPath() + "\\" + dayName;
 			if (!Directory.Exists(dayDir))
 			{
 				Global.CreateFile(dayDir);

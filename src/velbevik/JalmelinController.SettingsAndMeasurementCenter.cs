@@ -107,7 +107,7 @@ public partial class JalmelinController : ImageControCs
         {
             Global.str = Global.gGetDataIniDirPath() + StringTable.GetString(120);
             Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
-            NameDate = Convert.ToString(Global.ContentReader(Global.strOne, Name, ""));
+            NameDate = Global.ContentReader(Global.strOne, Name, "");
         }
         catch (Exception ex)
         {
@@ -128,7 +128,7 @@ public partial class JalmelinController : ImageControCs
         {
             Global.str = NamePath + StringTable.GetString(1610);
             Global.strOne = System.IO.Path.GetFileNameWithoutExtension(Global.str);
-            NameDate = Convert.ToString(Global.ContentReader(Global.strOne, Name, ""));
+            NameDate = Global.ContentReader(Global.strOne, Name, "");
         }
         catch (Exception ex)
         {
